@@ -1,0 +1,17 @@
+using System;
+
+namespace obritia.Login
+{
+	/// <summary>
+	/// Platform에 대한 Enum
+	/// </summary>
+	public enum Platform
+	{
+		e_unknown = -1,
+		e_android = 0,
+		e_ios = 1,
+		e_unity = 2,
+		e_skt = 3,
+		e_360 = 4,
+	}
+}

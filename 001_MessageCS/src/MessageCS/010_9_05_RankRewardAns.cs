@@ -1,0 +1,25 @@
+using ProtoBuf;
+
+namespace obritia.Game
+{
+    [ProtoContract]
+    public class RankRewardAns
+    {
+        public enum Error
+        {
+            E_OK = 0,
+            E_NO_REWARD = 1,
+            E_ALREADY_PAYED = 2,
+            E_SYSTEM = 3,
+        }
+
+        private Error _errorCode;
+        [ProtoMember(1, IsRequired = true, DataFormat = DataFormat.TwosComplement)]
+        public Error errorCode
+        {
+            get { return _errorCode; }
+            set { _errorCode = value; }
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace obritia.Login
+{
+	[global::ProtoBuf.ProtoContract()]
+	public class LogoutAns
+	{
+	}
+}

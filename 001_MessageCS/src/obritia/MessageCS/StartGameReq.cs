@@ -1,0 +1,23 @@
+#pragma warning disable CS1591, CS0612, CS3021
+namespace obritia.Game
+{
+    [global::ProtoBuf.ProtoContract()]
+    public class StartGameReq
+    {
+        private uint _objectId;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        public uint objectId
+        {
+            get { return _objectId; }
+            set { _objectId = value; }
+        }
+        private bool _timer;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.Default)]
+        public bool timer
+        {
+            get { return _timer; }
+            set { _timer = value; }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

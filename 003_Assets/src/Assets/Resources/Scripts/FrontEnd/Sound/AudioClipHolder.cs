@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AudioClipHolder : MonoBehaviour 
+{
+	public AudioClip _clip = null;
+};
