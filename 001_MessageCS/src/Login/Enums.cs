@@ -13,5 +13,11 @@ namespace obritia.Login
 		e_unity = 2,
 		e_skt = 3,
 		e_360 = 4,
+		Invalid = -1,
+		Twitter = 0,
+		Google = 1,
+		Apple = 2,
+		Facebook = 3,
+		Device = 4,
 	}
 }

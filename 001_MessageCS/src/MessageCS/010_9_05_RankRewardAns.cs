@@ -11,6 +11,14 @@ namespace obritia.Game
             E_NO_REWARD = 1,
             E_ALREADY_PAYED = 2,
             E_SYSTEM = 3,
+            Success = 0,
+            Unknown = 1,
+            NeverGetReward = 2,
+            DBError = 3,
+            Ok = 0,
+            UnvalidElement = 1,
+            InvalidCharNo = 2,
+            NotRegisterRankLog = 3,
         }
 
         private Error _errorCode;

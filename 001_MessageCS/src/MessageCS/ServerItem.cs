@@ -70,6 +70,9 @@ namespace obritia.Login
 		{
 			NORMAL = 0,
 			EVENT = 1,
+			Reserve = 0,
+			Open = 1,
+			Close = 2,
 			MAINTAINANCE = 2
 		}
 		

@@ -27,6 +27,10 @@ namespace obritia.Game
 	{
 		BPR_NO_MOVE,					// 플레이어가 움직이지 않아
 		BPR_CHANGE_MATCHING_GROUP,		// 매칭 구간 이동.
+		Hacking = 0,
+		Abuse = 1,
+		DrawEscape = 0,
+		LowWin = 1,
 	}
 	/// <summary>
 	/// 방 상태

@@ -8,5 +8,11 @@ namespace obritia.Shop
 		jp = 3,
 		cs = 4,
 		ct = 5,
+		Kr = 0,
+		Cn = 1,
+		En = 2,
+		Tr = 3,
+		Thai = 4,
+		Jp = 5,
 	}
 }

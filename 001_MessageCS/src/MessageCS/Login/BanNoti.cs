@@ -27,6 +27,10 @@ namespace obritia.Login
     {
       E_DUP_ID = 0,
       E_ADMIN = 1,
+      TemporaryBan = 0,
+      PermanentBan = 1,
+      PlatformChange = 0,
+      AccountChange = 1,
     }
   }
 }

@@ -28,6 +28,12 @@ namespace obritia.Login
       E_SAVEDATA_EXIST = 0,
       E_SAVEDATA_NOT_EXIST = 1,
       E_SYSTEM = 2,
+      NoDevice = 0,
+      HasDevice = 1,
+      BlockVersion = 2,
+      Ok = 0,
+      Invalid = 1,
+      AlreadyLogin = 2,
     }
   }
 }

@@ -459,6 +459,10 @@ namespace obritia.Game
       A = 2,
       
       S = 3,
+      None = 0,
+      Rank1 = 1,
+      Rank2 = 2,
+      Rank3 = 3,
     }
   
     private uint _stageNo = default(uint);
@@ -631,6 +635,12 @@ namespace obritia.Game
       E_CORRUPTED = 5,
       
       E_NO_TODAY = 6,
+      Success = 0,
+      NeedCreate = 1,
+      DBError = 2,
+      SaveError1 = 4,
+      SaveError2 = 5,
+      SaveError3 = 6,
     }
   
     private LoadCharDataAns.Error _errorCode = default(LoadCharDataAns.Error);

@@ -15,6 +15,8 @@ namespace obritia.Game
         public enum Error
         {
             E_OK = 0,
+            Success = 0,
+            DBError = 1,
             E_SYSTEM = 1
         }
         

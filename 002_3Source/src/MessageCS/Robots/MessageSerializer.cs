@@ -6,10 +6,10 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Game.RankRewardReq obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.RankRewardReq)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.RankRewardReq), obj.GetType());uint number;
         number = obj.rankTable;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteUInt32(number, writer);
         number = obj.charNo;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteUInt32(number, writer);
         string text;
         text = obj.charName;
@@ -21,11 +21,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteString(text, writer);
         }
         number = obj.classType;
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
         ProtoWriter.WriteUInt32(number, writer);
         obritia.Shop.Lang lang;
         lang = obj.langId;
-        ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
         switch(lang)
         {
             case obritia.Shop.Lang.Kr:
@@ -100,7 +100,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Game.RankRewardAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.RankRewardAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.RankRewardAns), obj.GetType());obritia.Game.RankRewardAns.Error error;
         error = obj.errorCode;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(error)
         {
             case obritia.Game.RankRewardAns.Error.Ok:
@@ -150,7 +150,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Shop.SwitchChatReq obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Shop.SwitchChatReq)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Shop.SwitchChatReq), obj.GetType());bool flag;
         flag = obj.onOff;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(flag, writer);
     }
     private static obritia.Shop.SwitchChatReq Read(obritia.Shop.SwitchChatReq obj, ProtoBuf.ProtoReader reader){
@@ -173,7 +173,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Shop.SwitchChatAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Shop.SwitchChatAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Shop.SwitchChatAns), obj.GetType());bool flag;
         flag = obj.onOff;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(flag, writer);
         uint number;
         number = obj.chatRoomNo;
@@ -181,7 +181,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         { }
         else
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
     }
@@ -208,7 +208,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Login.BanNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.BanNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.BanNoti), obj.GetType());obritia.Login.BanNoti.Reason reason;
         reason = obj.reason;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(reason)
         {
             case obritia.Login.BanNoti.Reason.PlatformChange:
@@ -302,7 +302,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Login.CheckDeviceLoginAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.CheckDeviceLoginAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.CheckDeviceLoginAns), obj.GetType());obritia.Login.CheckDeviceLoginAns.Error error;
         error = obj.errorCode;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(error)
         {
             case obritia.Login.CheckDeviceLoginAns.Error.Ok:
@@ -367,18 +367,18 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Game.JuggernautChangeNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.JuggernautChangeNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.JuggernautChangeNoti), obj.GetType());uint number;
         number = obj.objectId;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteUInt32(number, writer);
         bool flag;
         flag = obj.changed;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(flag, writer);
         number = obj.maxHp;
         if(number == 0u)
         { }
         else
         {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         number = obj.attack;
@@ -386,7 +386,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         { }
         else
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         float factor;
@@ -403,7 +403,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         { }
         else
         {
-            ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         number = obj.curHp;
@@ -411,7 +411,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         { }
         else
         {
-            ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
     }
@@ -453,7 +453,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Game.BanPlayerNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.BanPlayerNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.BanPlayerNoti), obj.GetType());obritia.Game.BanPlayerReason reason;
         reason = obj.reason;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(reason)
         {
             case obritia.Game.BanPlayerReason.DrawEscape:
@@ -468,7 +468,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         }
         uint number;
         number = obj.objectId;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteUInt32(number, writer);
     }
     private static obritia.Game.BanPlayerNoti Read(obritia.Game.BanPlayerNoti obj, ProtoBuf.ProtoReader reader){
@@ -500,7 +500,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         if(obj == null){obritia.Game.BanPlayerNoti created; ProtoReader.NoteObject(created = new obritia.Game.BanPlayerNoti(), reader);obj = created;}return obj;
     }
     private static void Write(obritia.Login.Platform platform, ProtoBuf.ProtoWriter writer){
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(platform)
         {
             case obritia.Login.Platform.Invalid:

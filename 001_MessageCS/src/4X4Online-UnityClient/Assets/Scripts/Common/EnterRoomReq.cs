@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace obritia.Game
+{
+	[global::ProtoBuf.ProtoContract()]
+	public class EnterRoomReq
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace obritia.Shop
+{
+	[global::ProtoBuf.ProtoContract()]
+	public class OpenGachaAns
+	{
+	}
+}

@@ -1,0 +1,58 @@
+using ProtoBuf;
+
+namespace obritia.Shop
+{
+	[global::ProtoBuf.ProtoContract()]
+	public class OpenGachaReq
+	{
+		private uint _itemType;
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint itemType
+		{
+			get { return _itemType; }
+			set { _itemType = value; }
+		}
+		private string _localDateTime;
+		[global::ProtoBuf.ProtoMember(2, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public string localDateTime
+		{
+			get { return _localDateTime; }
+			set { _localDateTime = value; }
+		}
+		private uint _classType;
+		[global::ProtoBuf.ProtoMember(3, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint classType
+		{
+			get { return _classType; }
+			set { _classType = value; }
+		}
+		private uint _charNo;
+		[global::ProtoBuf.ProtoMember(4, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint charNo
+		{
+			get { return _charNo; }
+			set { _charNo = value; }
+		}
+		private uint _level;
+		[global::ProtoBuf.ProtoMember(5, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint level
+		{
+			get { return _level; }
+			set { _level = value; }
+		}
+		private string _charName;
+		[global::ProtoBuf.ProtoMember(6, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public string charName
+		{
+			get { return _charName; }
+			set { _charName = value; }
+		}
+		private uint _stackCount;
+		[global::ProtoBuf.ProtoMember(7, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint stackCount
+		{
+			get { return _stackCount; }
+			set { _stackCount = value; }
+		}
+	}
+}
