@@ -12,6 +12,7 @@ using obritia.Game;
 using obritia.Login;
 using obritia.Shop;
 using TorchItemDef;
+using ProtocolNumber = obritia.MessageId.MessageId;
 
 public class ShopClient : MonoBehaviour
 {

@@ -1,11 +1,5 @@
 using System.Text;
 using UnityEngine;
-using PridaRix.Social;
-using CYTADOR.MESSAGE26;
-using obritia.Galvofen.GameLogic.JDReward;
-using obritia.Galvofen.GameLogic.JDStat;
-using obritia.Galvofen.GameLogic.JDItem;
-using obritia.Galvofen.GameLogic.JDStone;
 
 public class RalratiaLiveDialog : MonoBehaviour
 {

@@ -100,7 +100,7 @@ public class ModalDialogController : UnityEngine.MonoBehaviour {
 		}
 	}
 
-	public void Show(bool isShow) {
+	public void Show(bool isShow = true) {
 		UIRootController.ShowLikeModal(transform, isShow);
 		if (isShow) {
 			ShowButtons();

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PridaRix;
 using obritia.Game;
-using obritia.Comm;
 
 public class NoticeMessageController : MonoBehaviour {
 	private UIButton _btn;
@@ -33,7 +32,7 @@ public class NoticeMessageController : MonoBehaviour {
 		transform.BroadcastMessage("PositionOnScreen", SendMessageOptions.DontRequireReceiver);
 	}
 
-	public void Show(string text, float duration) {
+	public void Show(string text, float duration = 0.0f) {
 		_btn.Text = text;
 		_duration = duration;
 

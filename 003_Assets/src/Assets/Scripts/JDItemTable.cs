@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TorchItemDef;
+
+namespace PridaRix
+{
+	// the item table: the data file Resources/ItemTable, tab separated, a row for each item type under a
+	// header row naming the columns (type, grade, icon, name_<language>, desc_<language>); '#' starts a comment
+	public class JDItemTable
+	{
+		private const string ITEM_TABLE = "ItemTable";
+
+		private static Dictionary<ItemType, ItemData> _items = null;
+
+		// null when the table has no row for that type
+		public static ItemData GetItemData(ItemType itemType)
+		{
+			if (null == _items)
+				load();
+
+			ItemData data;
+			_items.TryGetValue(itemType, out data);
+			return data;
+		}
+
+		private static void load()
+		{
+			_items = new Dictionary<ItemType, ItemData>();
+
+			TextAsset asset = Resources.Load(ITEM_TABLE) as TextAsset;
+			if (null == asset) {
+				TorchLogger.LogError("[JDItemTable] cannot load " + ITEM_TABLE);
+				return;
+			}
+
+			string[] header = null;
+			foreach (string line in asset.text.Split('\n')) {
+				string row = line.TrimEnd('\r');
+				if (row.Length == 0 || row.StartsWith("#"))
+					continue;
+				string[] cols = row.Split('\t');
+				if (null == header) {
+					header = cols;
+					continue;
+				}
+
+				ItemData data = new ItemData();
+				for (int i = 0; i < header.Length && i < cols.Length; ++i) {
+					string col = header[i];
+					if (col == "type")
+						data.id = (ItemType)Enum.Parse(typeof(ItemType), cols[i]);
+					else if (col == "grade")
+						data.grade = (ItemData.Grade)Enum.Parse(typeof(ItemData.Grade), cols[i]);
+					else if (col == "icon")
+						data.iconName = cols[i];
+					else if (col.StartsWith("name_"))
+						data._displayNames[langOf(col)] = cols[i];
+					else if (col.StartsWith("desc_"))
+						data._descs[langOf(col)] = cols[i];
+				}
+				_items[data.id] = data;
+			}
+		}
+
+		// name_English -> e_English
+		private static TorchStringTable.LangID langOf(string column)
+		{
+			return (TorchStringTable.LangID)Enum.Parse(typeof(TorchStringTable.LangID), "e_" + column.Substring(column.IndexOf('_') + 1));
+		}
+	}
+}

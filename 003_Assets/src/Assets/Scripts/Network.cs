@@ -1,0 +1,705 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using PridaRix;
+using obritia.Common;
+using obritia.Login;
+using obritia.Shop;
+using ChatReq = obritia.Shop.ChatReq;
+using ProtocolNumber = obritia.MessageId.MessageId;
+
+namespace obritia.Game
+{
+	//---------------------------------
+	// Network.cs
+	//
+	// 로그인 서버와 게임 서버(방, 순위, 탑)로 가는 연결 하나.
+	// 요청은 MessageSerializer 로 만들어 SEPNetClient 로 보내고, 응답은 Update 에서 받아
+	// 요청한 쪽이 준 콜백에, 콜백이 없으면 그 응답을 받는 스크립트에 넘긴다.
+	//---------------------------------
+	public class Network : MonoBehaviour
+	{
+		public class ServerInfo
+		{
+			public string _name;
+			public string _serverIp;
+
+			public ServerInfo(string name, string serverIp)
+			{
+				_name = name;
+				_serverIp = serverIp;
+			}
+		}
+
+		// 로그인한 계정과 들어가 있는 방
+		public class RoomContext
+		{
+			public uint usn_ = 0;
+			public ulong key_ = 0;
+			public string id_ = string.Empty;
+			public uint roomNo_ = 0;
+			public uint objectId_ = 0;
+			public uint hostObjectId_ = 0;
+			public RoomType type_ = RoomType.Normal;
+			public RoomState state_ = RoomState.RS_Wait;
+			public RoomMatchingCategory roomCat_ = RoomMatchingCategory.RMC_Novice;
+			public List<CharacterTotalInfo> players_ = new List<CharacterTotalInfo>();
+			public List<DeathMatchRecord> deathMatchRecs_ = new List<DeathMatchRecord>();
+
+			public void LeaveRoom()
+			{
+				roomNo_ = 0;
+				objectId_ = 0;
+				hostObjectId_ = 0;
+				state_ = RoomState.RS_Wait;
+				players_.Clear();
+				deathMatchRecs_.Clear();
+			}
+
+			public CharacterTotalInfo GetPlayer(uint objectId)
+			{
+				return players_.Find(p => p.instanceInfo.objectId == objectId);
+			}
+		}
+
+		// 서버 주소: 플레이어의 설정 (--server HOST)
+		public static string ServerAddress = "127.0.0.1";
+		// JDGameData.Settings_Server 로 고르는 서버 목록
+		private static readonly string[] _serverNames = { "asia", "northamerica", "europe", "korea" };
+
+		public delegate void OnCheckDeviceLoginAns(CheckDeviceLoginAns ans);
+		public delegate void OnLoginAns(LoginAns ans);
+		public delegate void OnRoomListAns(RoomListAns ans);
+		public delegate void OnEnterRoomAns(EnterRoomAns ans);
+		public delegate void OnRoomPlayersChanged();
+		public delegate void OnReadyGame(uint objectId, bool ready);
+		public delegate void OnStartGameTimer();
+		public delegate void OnStartGameNoti(StartGameNoti noti);
+		public delegate void OnDeathMatchInfoAns(DeathMatchInfoAns ans);
+		public delegate void OnRankListAns(RankListAns ans);
+		public delegate void OnRankRangeAns(RankRangeAns ans);
+		public delegate void OnRankRewardAns(RankRewardAns ans);
+		public delegate void OnTowerInfoAns(TowerInfoAns ans);
+		public delegate void OnTowerBuyKeyAns(TowerBuyKeyAns ans);
+		public delegate void OnTowerStartAns(TowerStartAns ans);
+		public delegate void OnChatReq(ChatReq req);
+		public delegate void OnDeathMatchKillNoti(DeathMatchKillNoti noti);
+		public delegate void OnBossRaidEndNoti(BossRaidEndNoti noti);
+
+		// 호출한 쪽이 콜백을 주지 않는 응답과 알림을 받는 곳.
+		// 받는 스크립트가 빌드에 들어올 때 그 스크립트의 함수를 여기에 잇는다.
+		public OnLoginAns				_onLoginAns = null;				// AccountManager.OnServerLoginOK / OnServerLoginFail
+		public OnEnterRoomAns			_onEnterRoomAns = null;			// 성공: 로비 메뉴로, 실패: RoomListMenuController.OnEnterRoomFailed
+		public OnRoomPlayersChanged		_onRoomPlayersChanged = null;	// NetworkLobbyMenuController.RefreshPlayerList
+		public OnReadyGame				_onReadyGame = null;			// NetworkLobbyMenuController.SetReady
+		public OnStartGameTimer			_onStartGameTimer = null;		// NetworkLobbyMenuController.StartGameTimer
+		public OnStartGameNoti			_onStartGameNoti = null;		// NetworkLobbyMenuController.StartGameScene
+		public OnDeathMatchInfoAns		_onDeathMatchInfoAns = null;	// RoomListMenuController.Init
+		public OnTowerInfoAns			_onTowerInfoAns = null;			// UnlimitedTowerMenuController.Init
+		public OnTowerBuyKeyAns			_onTowerBuyKeyAns = null;		// UnlimitedTowerMenuController.OnBuyKey_Ans
+		public OnTowerStartAns			_onTowerStartAns = null;		// UnlimitedTowerMenuController.OnTowerStartAns
+		public OnChatReq				_onChatReq = null;				// 방 채팅 (ChatController)
+		public OnDeathMatchKillNoti		_onDeathMatchKillNoti = null;	// DeathMatchContext.AddKillNotice
+		public OnBossRaidEndNoti		_onBossRaidEndNoti = null;		// BossRaidContext.End
+
+		public bool			_offlineMode = false;
+		public RoomContext	_roomContext = new RoomContext();
+
+		private static Network _instance = null;
+		private SEPNetClient _sock = new SEPNetClient();
+		private NetDispatcher _dispatcher = new NetDispatcher();
+		private MessageSerializer _serializer = new MessageSerializer();
+		private MemoryStream _sendStream = new MemoryStream();
+		private List<ServerItem> _gameServers = new List<ServerItem>();
+		private BanPlayerReason? _banPlayerReason = null;
+
+		// 게임 서버 접속: 연결 결과는 소켓 스레드에서 오므로 Update 에서 처리한다
+		private OnLoginAns _gameLoginCallback = null;
+		private volatile bool _gameConnectDone = false;
+		private volatile bool _gameConnected = false;
+
+		private OnCheckDeviceLoginAns _checkDeviceLoginCallback = null;
+		private OnLoginAns _loginCallback = null;
+		private OnRoomListAns _roomListCallback = null;
+		private OnRankListAns _rankListCallback = null;
+		private OnRankRangeAns _rankRangeCallback = null;
+		private OnRankRewardAns _rankRewardCallback = null;
+
+		public static Network Instance
+		{
+			get {
+				if (null == _instance) {
+					_instance = FindObjectOfType(typeof(Network)) as Network;
+					if (null == _instance) {
+						GameObject go = new GameObject("Network");
+						_instance = go.AddComponent(typeof(Network)) as Network;
+					}
+				}
+				return _instance;
+			}
+		}
+
+		void Awake()
+		{
+			_instance = this;
+			DontDestroyOnLoad(transform.gameObject);
+
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.CheckDeviceLoginAns, OnMessage_CheckDeviceLoginAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.LoginAns, OnMessage_LoginAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.RoomListAns, OnMessage_RoomListAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.EnterRoomAns, OnMessage_EnterRoomAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.EnterRoomNoti, OnMessage_EnterRoomNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.LeaveRoomNoti, OnMessage_LeaveRoomNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ReadyGameReq, OnMessage_ReadyGameReq);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.StartGameReq, OnMessage_StartGameReq);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.StartGameNoti, OnMessage_StartGameNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchInfoAns, OnMessage_DeathMatchInfoAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.RankListAns, OnMessage_RankListAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.RankRangeAns, OnMessage_RankRangeAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.RankRewardAns, OnMessage_RankRewardAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TowerInfoAns, OnMessage_TowerInfoAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TowerBuyKeyAns, OnMessage_TowerBuyKeyAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TowerStartAns, OnMessage_TowerStartAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ChatReq, OnMessage_ChatReq);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BanPlayerNoti, OnMessage_BanPlayerNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchKillNoti, OnMessage_DeathMatchKillNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BossRaidEndNoti, OnMessage_BossRaidEndNoti);
+		}
+
+		void Update()
+		{
+			if (_gameConnectDone) {
+				_gameConnectDone = false;
+				if (_gameConnected)
+					sendLoginByKeyReq();
+				else
+					callGameLogin(null);
+			}
+
+			UInt16 packetType = 0;
+			MemoryStream s;
+			while ((s = _sock.RecvPacket(ref packetType)) != null) {
+				s.Position = 0;
+				if (!_dispatcher.Dispatch(packetType, s))
+					Debug.Log("[Network] not handled: " + (ProtocolNumber)packetType);
+			}
+		}
+
+		void OnApplicationQuit()
+		{
+			_sock.Close();
+		}
+
+		//---------------------------------
+		// 서버 목록과 연결
+		public ServerInfo GetServerInfo()
+		{
+			int server = JDGameData.Settings_Server;
+			if (server < 0 || server >= _serverNames.Length)
+				return null;
+			return new ServerInfo(_serverNames[server], ServerAddress);
+		}
+
+		public SEPNetClient GetSocket()
+		{
+			return _sock;
+		}
+
+		public bool AsyncConnectLoginServer(string ip, UInt16 port)
+		{
+			Debug.Log("[Network] connect to login server " + ip + ":" + port);
+			if (false == _sock.AsyncConnect(ip, port, null, OnClosed)) {
+				Debug.LogError("[Network] fail to connect login server: " + _sock.GetErrorMessage());
+				return false;
+			}
+			return true;
+		}
+
+		// 로그인 서버가 알려준 게임 서버에 접속해 키로 로그인한다. 결과(LoginAns, 접속 실패면 null)는 callback 으로.
+		public bool AsyncConnectGameServer(ServerType type, OnLoginAns callback)
+		{
+			ServerItem server = _gameServers.Find(x => x.serverType == type);
+			if (null == server)
+				return false;
+			Debug.Log("[Network] connect to game server " + server.ip + ":" + server.port);
+			_gameLoginCallback = callback;
+			return _sock.AsyncConnect(server.ip, (UInt16)server.port, OnGameServerConnected, OnClosed);
+		}
+
+		void OnGameServerConnected(SocketError errorCode)
+		{
+			if (errorCode != SocketError.Success)
+				Debug.LogError("[Network] fail to connect game server: " + errorCode);
+			_gameConnected = (errorCode == SocketError.Success);
+			_gameConnectDone = true;
+		}
+
+		void callGameLogin(LoginAns ans)
+		{
+			OnLoginAns callback = _gameLoginCallback;
+			_gameLoginCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		void OnClosed()
+		{
+			Debug.Log("[Network] disconnected");
+			_roomContext.LeaveRoom();
+		}
+
+		// 보낼 것을 다 보내고 닫는다
+		public void GracefulClose()
+		{
+			_sock.Close();
+			_roomContext.LeaveRoom();
+		}
+
+		public BanPlayerReason? GetBanPlayerReason()
+		{
+			return _banPlayerReason;
+		}
+
+		public void ClearBanPlayerReason()
+		{
+			_banPlayerReason = null;
+		}
+
+		//---------------------------------
+		// 보내기
+		private bool send(ProtocolNumber id, object req, UInt32 key = 0)
+		{
+			if (!_sock.IsConnected())
+				return false;
+			_sendStream.Position = 0;
+			_serializer.Serialize(_sendStream, req);
+			return _sock.SendPacket((UInt16)id, key, _sendStream.GetBuffer(), (UInt16)_sendStream.Position, false);
+		}
+
+		private T Deserialize<T>(MemoryStream s) where T : class
+		{
+			return _serializer.Deserialize(s, null, typeof(T)) as T;
+		}
+
+		private static Lang getLang()
+		{
+			return (Lang)TorchStringTable.GetLangId();
+		}
+
+		// 고른 캐릭터 (JDGameData.GetSelectedCharData): 없으면 빈 캐릭터.
+		private static JDSaveData_v1.PerCharData getChar()
+		{
+			JDSaveData_v1.PerCharData selected = JDGameData.GetSelectedCharData();
+			if (null != selected)
+				return selected;
+
+			JDSaveData_v1.PerCharData charData = new JDSaveData_v1.PerCharData();
+			charData.name = string.Empty;
+			return charData;
+		}
+
+		public bool SendCheckDeviceLoginReq(OnCheckDeviceLoginAns callback)
+		{
+			CheckDeviceLoginReq req = new CheckDeviceLoginReq();
+			req.cscode = JDGameData.GetUUID();
+			_checkDeviceLoginCallback = callback;
+			return send(ProtocolNumber.CheckDeviceLoginReq, req);
+		}
+
+		public bool SendLoginToLoginServer(string id, string authCode, string udid)
+		{
+			LoginReq req = new LoginReq();
+			req.id = id;
+			req.pw = authCode;
+			req.udid = udid;
+			req.appVersion = "1.2.6";
+			req.platform = Platform.e_unity;
+			req.serverType = ServerType.e_All;
+			req.idBased = true;		// Ralratia ID 로그인
+			_loginCallback = null;
+			return send(ProtocolNumber.LoginReq, req);
+		}
+
+		void sendLoginByKeyReq()
+		{
+			LoginByKeyReq req = new LoginByKeyReq();
+			req.id = _roomContext.id_;
+			req.key = _roomContext.key_;
+			req.usn = _roomContext.usn_;
+			req.udid = JDGameData.GetUUID();
+			req.appVersion = "1.2.6";
+			req.platform = Platform.e_unity;
+			req.idBased = true;
+			if (send(ProtocolNumber.LoginByKeyReq, req)) {
+				_loginCallback = _gameLoginCallback;
+				_gameLoginCallback = null;
+			}
+			else
+				callGameLogin(null);
+		}
+
+		public bool SendGetRoomList(RoomType type, OnRoomListAns callback)
+		{
+			RoomListReq req = new RoomListReq();
+			req.type = type;
+			_roomListCallback = callback;
+			return send(ProtocolNumber.RoomListReq, req);
+		}
+
+		public bool SendEnterRoomReq(uint roomNo, bool isFastEnter, RoomType roomType, uint maxUser, uint timeLimit, uint targetScore,
+									bool isFriendlyMatch, uint levelIndex, bool randomDeathMatchType)
+		{
+			EnterRoomReq req = new EnterRoomReq();
+			req.roomNo = roomNo;
+			req.fastEnter = isFastEnter;
+			req.type = roomType;
+			req.maxUser = maxUser;
+			req.timeLimitMin = timeLimit;
+			req.targetScore = targetScore;
+			req.friendlyMatch = isFriendlyMatch;
+			req.mapLevelIndex = levelIndex;
+			req.randomDeathMatchType = randomDeathMatchType;
+			req.player = getPlayer();
+			return send(ProtocolNumber.EnterRoomReq, req);
+		}
+
+		// 방 사람들에게 보이는 내 캐릭터 (objectId 는 서버가 준다)
+		private CharacterTotalInfo getPlayer()
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			CharacterTotalInfo info = new CharacterTotalInfo();
+			info.simpleInfo = new CharacterSimpleInfo();
+			info.simpleInfo.usn = _roomContext.usn_;
+			info.simpleInfo.name = charData.name;
+			info.simpleInfo.objectType = charData.classType;
+			info.simpleInfo.level = charData.level;
+			info.simpleInfo.exp = charData.exp;
+			info.simpleInfo.charNo = charData.charNo;
+			info.simpleInfo.udid = JDGameData.GetUUID();
+			info.simpleInfo.langId = getLang();
+			info.instanceInfo = new CharacterInstanceInfo();
+			return info;
+		}
+
+		public bool SendDeathMatchInfoReq()
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			DeathMatchInfoReq req = new DeathMatchInfoReq();
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.langId = getLang();
+			req.level = charData.level;
+			return send(ProtocolNumber.DeathMatchInfoReq, req);
+		}
+
+		public bool SendRankListReq(List<RankListReq.Item> items, OnRankListAns callback)
+		{
+			RankListReq req = new RankListReq();
+			req.items.AddRange(items);
+			_rankListCallback = callback;
+			return send(ProtocolNumber.RankListReq, req);
+		}
+
+		public bool SendRankRangeReq(uint rankTable, int startRank, int endRank, bool reqMyRank, OnRankRangeAns callback)
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			RankRangeReq req = new RankRangeReq();
+			req.rankTable = rankTable;
+			req.startRank = (uint)startRank;
+			req.endRank = (uint)endRank;
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.reqMyRank = reqMyRank;
+			req.langId = getLang();
+			_rankRangeCallback = callback;
+			return send(ProtocolNumber.RankRangeReq, req);
+		}
+
+		public bool SendRankRewardReq(uint rankTable, OnRankRewardAns callback)
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			RankRewardReq req = new RankRewardReq();
+			req.rankTable = rankTable;
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.langId = getLang();
+			_rankRewardCallback = callback;
+			return send(ProtocolNumber.RankRewardReq, req);
+		}
+
+		public bool SendReadyGameReq(bool ready)
+		{
+			ReadyGameReq req = new ReadyGameReq();
+			req.objectId = _roomContext.objectId_;
+			req.ready = ready;
+			return send(ProtocolNumber.ReadyGameReq, req);
+		}
+
+		public bool SendStartGameReq()
+		{
+			StartGameReq req = new StartGameReq();
+			req.objectId = _roomContext.objectId_;
+			req.timer = false;
+			return send(ProtocolNumber.StartGameReq, req);
+		}
+
+		// 방장이 자동 시작 타이머를 켰다고 알린다
+		public bool SendStartGameTimerReq()
+		{
+			StartGameReq req = new StartGameReq();
+			req.objectId = _roomContext.objectId_;
+			req.timer = true;
+			return send(ProtocolNumber.StartGameReq, req);
+		}
+
+		public bool SendLeaveRoom()
+		{
+			LeaveRoomReq req = new LeaveRoomReq();
+			req.objectId = _roomContext.objectId_;
+			bool success = send(ProtocolNumber.LeaveRoomReq, req);
+			_roomContext.LeaveRoom();
+			return success;
+		}
+
+		public bool SendTowerInfoReq()
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			TowerInfoReq req = new TowerInfoReq();
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.langId = getLang();
+			req.level = charData.level;
+			return send(ProtocolNumber.TowerInfoReq, req);
+		}
+
+		public bool SendTowerBuyKeyReq()
+		{
+			TowerBuyKeyReq req = new TowerBuyKeyReq();
+			req.useGem = 0;		// JDConfig.TowerKeyPriceGem: JDConfig 이 들어오면 잇는다
+			return send(ProtocolNumber.TowerBuyKeyReq, req);
+		}
+
+		public bool SendTowerStartReq(uint startLevel, bool useElevator)
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			TowerStartReq req = new TowerStartReq();
+			req.startLevel = startLevel;
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.langId = getLang();
+			req.useElevator = useElevator;
+			return send(ProtocolNumber.TowerStartReq, req);
+		}
+
+		// 방 채팅
+		public bool SendChatReq(string message)
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			ChatReq req = new ChatReq();
+			req.chnlNo = _roomContext.roomNo_;
+			req.lang = getLang();
+			req.classType = charData.classType;
+			req.objectId = _roomContext.objectId_;
+			req.charName = charData.name;
+			req.message = message;
+			req.category = ChatReq.Category.e_Chat;
+			return send(ProtocolNumber.ChatReq, req, _roomContext.roomNo_);
+		}
+
+		//---------------------------------
+		// 받기
+		private void OnMessage_CheckDeviceLoginAns(MemoryStream s)
+		{
+			CheckDeviceLoginAns ans = Deserialize<CheckDeviceLoginAns>(s);
+			OnCheckDeviceLoginAns callback = _checkDeviceLoginCallback;
+			_checkDeviceLoginCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		private void OnMessage_LoginAns(MemoryStream s)
+		{
+			LoginAns ans = Deserialize<LoginAns>(s);
+			if (ans.errorCode == LoginAns.Error.E_OK) {
+				_roomContext.usn_ = ans.usn;
+				_roomContext.key_ = ans.key;
+				_roomContext.id_ = ans.id;
+				if (null != ans.serverList)
+					_gameServers = ans.serverList.servers;
+			}
+
+			OnLoginAns callback = _loginCallback;
+			_loginCallback = null;
+			if (null != callback)
+				callback(ans);
+			else if (null != _onLoginAns)
+				_onLoginAns(ans);
+		}
+
+		private void OnMessage_RoomListAns(MemoryStream s)
+		{
+			RoomListAns ans = Deserialize<RoomListAns>(s);
+			OnRoomListAns callback = _roomListCallback;
+			_roomListCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		private void OnMessage_EnterRoomAns(MemoryStream s)
+		{
+			EnterRoomAns ans = Deserialize<EnterRoomAns>(s);
+			if (ans.errorCode == EnterRoomAns.Error.E_OK) {
+				_roomContext.roomNo_ = ans.roomNo;
+				_roomContext.hostObjectId_ = ans.hostObjectId;
+				_roomContext.type_ = ans.type;
+				_roomContext.state_ = ans.roomState;
+				_roomContext.roomCat_ = ans.roomCat;
+				_roomContext.players_ = new List<CharacterTotalInfo>(ans.players);
+				_roomContext.deathMatchRecs_ = new List<DeathMatchRecord>(ans.deathMatchRecs);
+				CharacterTotalInfo me = _roomContext.players_.Find(p => p.simpleInfo.usn == _roomContext.usn_);
+				_roomContext.objectId_ = (null != me) ? me.instanceInfo.objectId : 0;
+			}
+			if (null != _onEnterRoomAns)
+				_onEnterRoomAns(ans);
+		}
+
+		private void OnMessage_EnterRoomNoti(MemoryStream s)
+		{
+			EnterRoomNoti noti = Deserialize<EnterRoomNoti>(s);
+			_roomContext.players_.Add(noti.player);
+			if (null != noti.deathMatchRec)
+				_roomContext.deathMatchRecs_.Add(noti.deathMatchRec);
+			if (null != _onRoomPlayersChanged)
+				_onRoomPlayersChanged();
+		}
+
+		private void OnMessage_LeaveRoomNoti(MemoryStream s)
+		{
+			LeaveRoomNoti noti = Deserialize<LeaveRoomNoti>(s);
+			_roomContext.players_.RemoveAll(p => p.instanceInfo.objectId == noti.objectId);
+			_roomContext.deathMatchRecs_.RemoveAll(r => r.objectId == noti.objectId);
+			_roomContext.hostObjectId_ = noti.hostObjectId;
+			if (null != _onRoomPlayersChanged)
+				_onRoomPlayersChanged();
+		}
+
+		// 방 사람의 준비 상태 (서버가 방에 돌려준다)
+		private void OnMessage_ReadyGameReq(MemoryStream s)
+		{
+			ReadyGameReq req = Deserialize<ReadyGameReq>(s);
+			CharacterTotalInfo player = _roomContext.GetPlayer(req.objectId);
+			if (null != player)
+				player.ready = req.ready;
+			if (null != _onReadyGame)
+				_onReadyGame(req.objectId, req.ready);
+		}
+
+		// 방장이 시작 타이머를 켰다 (서버가 방에 돌려준다)
+		private void OnMessage_StartGameReq(MemoryStream s)
+		{
+			StartGameReq req = Deserialize<StartGameReq>(s);
+			if (req.timer && null != _onStartGameTimer)
+				_onStartGameTimer();
+		}
+
+		private void OnMessage_StartGameNoti(MemoryStream s)
+		{
+			StartGameNoti noti = Deserialize<StartGameNoti>(s);
+			if (noti.success)
+				_roomContext.state_ = RoomState.RS_Play;
+			if (null != _onStartGameNoti)
+				_onStartGameNoti(noti);
+		}
+
+		private void OnMessage_DeathMatchInfoAns(MemoryStream s)
+		{
+			DeathMatchInfoAns ans = Deserialize<DeathMatchInfoAns>(s);
+			if (null != _onDeathMatchInfoAns)
+				_onDeathMatchInfoAns(ans);
+		}
+
+		private void OnMessage_RankListAns(MemoryStream s)
+		{
+			RankListAns ans = Deserialize<RankListAns>(s);
+			OnRankListAns callback = _rankListCallback;
+			_rankListCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		private void OnMessage_RankRangeAns(MemoryStream s)
+		{
+			RankRangeAns ans = Deserialize<RankRangeAns>(s);
+			OnRankRangeAns callback = _rankRangeCallback;
+			_rankRangeCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		private void OnMessage_RankRewardAns(MemoryStream s)
+		{
+			RankRewardAns ans = Deserialize<RankRewardAns>(s);
+			OnRankRewardAns callback = _rankRewardCallback;
+			_rankRewardCallback = null;
+			if (null != callback)
+				callback(ans);
+		}
+
+		private void OnMessage_TowerInfoAns(MemoryStream s)
+		{
+			TowerInfoAns ans = Deserialize<TowerInfoAns>(s);
+			if (null != _onTowerInfoAns)
+				_onTowerInfoAns(ans);
+		}
+
+		private void OnMessage_TowerBuyKeyAns(MemoryStream s)
+		{
+			TowerBuyKeyAns ans = Deserialize<TowerBuyKeyAns>(s);
+			if (null != _onTowerBuyKeyAns)
+				_onTowerBuyKeyAns(ans);
+		}
+
+		private void OnMessage_TowerStartAns(MemoryStream s)
+		{
+			TowerStartAns ans = Deserialize<TowerStartAns>(s);
+			if (null != _onTowerStartAns)
+				_onTowerStartAns(ans);
+		}
+
+		private void OnMessage_ChatReq(MemoryStream s)
+		{
+			ChatReq req = Deserialize<ChatReq>(s);
+			if (null != _onChatReq)
+				_onChatReq(req);
+		}
+
+		// 방에서 쫓겨났다
+		private void OnMessage_BanPlayerNoti(MemoryStream s)
+		{
+			BanPlayerNoti noti = Deserialize<BanPlayerNoti>(s);
+			if (noti.objectId == _roomContext.objectId_)
+				_banPlayerReason = noti.reason;
+		}
+
+		private void OnMessage_DeathMatchKillNoti(MemoryStream s)
+		{
+			DeathMatchKillNoti noti = Deserialize<DeathMatchKillNoti>(s);
+			if (null != _onDeathMatchKillNoti)
+				_onDeathMatchKillNoti(noti);
+		}
+
+		private void OnMessage_BossRaidEndNoti(MemoryStream s)
+		{
+			BossRaidEndNoti noti = Deserialize<BossRaidEndNoti>(s);
+			if (null != _onBossRaidEndNoti)
+				_onBossRaidEndNoti(noti);
+		}
+	}
+}

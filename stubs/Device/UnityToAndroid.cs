@@ -1,0 +1,12 @@
+// Stand-in for the device bridge (UnityToAndroid, the game's Java plug-in on the phone):
+// answers from the machine this runs on.
+using System.Globalization;
+
+public class UnityToAndroid
+{
+	// the phone's locale as Java's Locale.toString() gives it ("ko_KR", "zh_CN", "en_US")
+	public static string getLanguage()
+	{
+		return CultureInfo.CurrentUICulture.Name.Replace('-', '_');
+	}
+}

@@ -1,0 +1,88 @@
+// Stand-in for EZ GUI's radio button (UIRadioBtn) and plain sprite (SimpleSprite). A radio button
+// holds its text and value; a tap sets it (the others of its group go off), calls the value-changed
+// delegate when the value changes and scriptWithMethodToInvoke.methodToInvoke, as the library does.
+// Its group: the radio buttons with the same radioGroup under the same parent.
+using UnityEngine;
+
+public class SimpleSprite : SpriteRoot
+{
+}
+
+public class UIRadioBtn : SpriteRoot, IUIObject
+{
+	public int radioGroup;
+
+	[SerializeField]
+	private string _text = string.Empty;
+	[SerializeField]
+	private bool _value;
+	[SerializeField]
+	private bool _controlIsEnabled = true;
+
+	public MonoBehaviour scriptWithMethodToInvoke;
+	public string methodToInvoke = string.Empty;
+	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
+
+	private EZValueChangedDelegate _changeDelegate;
+	private object _data;
+
+	public string Text
+	{
+		get { return _text; }
+		set { _text = value ?? string.Empty; }
+	}
+
+	// on: the other radio buttons of the group go off; a change calls the value-changed delegate
+	public bool Value
+	{
+		get { return _value; }
+		set {
+			bool prevValue = _value;
+			_value = value;
+			if (_value)
+				popOtherButtonsInGroup();
+			if (prevValue != _value && _changeDelegate != null)
+				_changeDelegate(this);
+		}
+	}
+
+	public bool controlIsEnabled
+	{
+		get { return _controlIsEnabled; }
+		set { _controlIsEnabled = value; }
+	}
+
+	public object Data
+	{
+		get { return _data; }
+		set { _data = value; }
+	}
+
+	public void SetValueChangedDelegate(EZValueChangedDelegate del)
+	{
+		_changeDelegate = del;
+	}
+
+	public void OnInput(ref POINTER_INFO ptr)
+	{
+		if (!_controlIsEnabled || !gameObject.activeInHierarchy)
+			return;
+		if (ptr.evt != whenToInvoke)
+			return;
+		Value = true;
+		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
+			scriptWithMethodToInvoke.SendMessage(methodToInvoke, SendMessageOptions.RequireReceiver);
+	}
+
+	private void popOtherButtonsInGroup()
+	{
+		Transform parent = transform.parent;
+		if (parent == null)
+			return;
+		foreach (Transform sibling in parent) {
+			UIRadioBtn other = sibling.GetComponent<UIRadioBtn>();
+			if (other != null && other != this && other.radioGroup == radioGroup && other._value)
+				other.Value = false;
+		}
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for the Ralratia platform (the publisher's SDK on the phone: account sign-in, live page).
+// The sign-in answers with the login id the host gives as a setting (the player's --login) and a
+// session key made from it, or "cancelled" when none is given; the live page is only recorded
+// (and printed) as shown.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+namespace Ralratia
+{
+	public enum LoginResult
+	{
+		Success,
+		Cancelled
+	}
+
+	public delegate void LoginCallback(LoginResult result);
+
+	public static class RalratiaPlatform
+	{
+		private static string _settingLoginId;
+		private static string _loginId;
+		private static string _sessionKey;
+		private static readonly List<string> _shown = new List<string>();
+
+		// a fresh start on the device: the id the user signs in with (null: the user cancels), no session yet
+		public static void Start(string loginId)
+		{
+			_settingLoginId = string.IsNullOrEmpty(loginId) ? null : loginId;
+			_loginId = null;
+			_sessionKey = null;
+			_shown.Clear();
+		}
+
+		// the sign-in page; answers at once
+		public static void Login(LoginCallback callback)
+		{
+			if (_settingLoginId == null) {
+				callback(LoginResult.Cancelled);
+				return;
+			}
+			_loginId = _settingLoginId;
+			_sessionKey = makeSessionKey(_loginId);
+			callback(LoginResult.Success);
+		}
+
+		public static bool IsLoggedIn
+		{
+			get { return _loginId != null; }
+		}
+
+		// the signed-in id, null before
+		public static string LoginId
+		{
+			get { return _loginId; }
+		}
+
+		// the session of the signed-in id, null before
+		public static string SessionKey
+		{
+			get { return _sessionKey; }
+		}
+
+		public static void ShowLivePage()
+		{
+			show("live page" + (_loginId != null ? " of " + _loginId : string.Empty));
+		}
+
+		// what was shown, in order
+		public static IList<string> Shown
+		{
+			get { return _shown.AsReadOnly(); }
+		}
+
+		private static void show(string what)
+		{
+			_shown.Add(what);
+			Debug.Log("[Ralratia] shows the " + what);
+		}
+
+		private static string makeSessionKey(string loginId)
+		{
+			byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes("ralratia-session:" + loginId));
+			return Convert.ToHexString(hash, 0, 16).ToLowerInvariant();
+		}
+	}
+}

@@ -1,0 +1,405 @@
+// Stand-in for the Unity engine's runtime services (UnityEngine.Application, SystemLanguage, Time,
+// Input, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
+// draw nothing (TextAsset, Material with its texture offsets, Camera).
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using StandIn;
+
+namespace UnityEngine
+{
+	public sealed class Application
+	{
+		private Application()
+		{
+		}
+
+		// the player's data folder (--data)
+		public static string persistentDataPath
+		{
+			get { return Engine.DataPath; }
+		}
+
+		// the machine's language, from its culture
+		public static SystemLanguage systemLanguage
+		{
+			get {
+				CultureInfo culture = CultureInfo.CurrentUICulture;
+				while (!culture.IsNeutralCulture && !Equals(culture, CultureInfo.InvariantCulture))
+					culture = culture.Parent;
+				string language = culture.EnglishName.Split(' ')[0];
+				SystemLanguage result;
+				if (Equals(culture, CultureInfo.InvariantCulture) || !Enum.TryParse(language, out result))
+					return SystemLanguage.Unknown;
+				return result;
+			}
+		}
+
+		public static string loadedLevelName
+		{
+			get { return Engine._loadedLevelName; }
+		}
+
+		// loads at the end of the frame, from the host's scene table
+		public static void LoadLevel(string name)
+		{
+			Engine.RequestLevel(name);
+		}
+
+		// loads at the end of the frame, as LoadLevel; done once loaded
+		public static AsyncOperation LoadLevelAsync(string name)
+		{
+			Engine.RequestLevel(name);
+			return new AsyncOperation(name);
+		}
+
+		public static void Quit()
+		{
+			Engine.QuitRequested = true;
+		}
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		private readonly string _level;
+
+		internal AsyncOperation(string level)
+		{
+			_level = level;
+		}
+
+		public bool isDone
+		{
+			get { return !Engine.IsLevelPending(_level); }
+		}
+
+		internal override bool keepWaiting
+		{
+			get { return !isDone; }
+		}
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans = 0,
+		Arabic = 1,
+		Basque = 2,
+		Belarusian = 3,
+		Bulgarian = 4,
+		Catalan = 5,
+		Chinese = 6,
+		Czech = 7,
+		Danish = 8,
+		Dutch = 9,
+		English = 10,
+		Estonian = 11,
+		Faroese = 12,
+		Finnish = 13,
+		French = 14,
+		German = 15,
+		Greek = 16,
+		Hebrew = 17,
+		Hungarian = 18,
+		Icelandic = 19,
+		Indonesian = 20,
+		Italian = 21,
+		Japanese = 22,
+		Korean = 23,
+		Latvian = 24,
+		Lithuanian = 25,
+		Norwegian = 26,
+		Polish = 27,
+		Portuguese = 28,
+		Romanian = 29,
+		Russian = 30,
+		SerboCroatian = 31,
+		Slovak = 32,
+		Slovenian = 33,
+		Spanish = 34,
+		Swedish = 35,
+		Thai = 36,
+		Turkish = 37,
+		Ukrainian = 38,
+		Vietnamese = 39,
+		Unknown = 40
+	}
+
+	// moved by the frame loop, one fixed step a frame
+	public sealed class Time
+	{
+		internal static float _time;
+		internal static float _deltaTime;
+		internal static int _frameCount;
+		private static readonly Stopwatch _clock = Stopwatch.StartNew();
+
+		private Time()
+		{
+		}
+
+		public static float time
+		{
+			get { return _time; }
+		}
+
+		public static float deltaTime
+		{
+			get { return _deltaTime; }
+		}
+
+		public static int frameCount
+		{
+			get { return _frameCount; }
+		}
+
+		public static float realtimeSinceStartup
+		{
+			get { return (float)_clock.Elapsed.TotalSeconds; }
+		}
+	}
+
+	// fed by the host: a key pressed is down for the next frame, up the one after
+	public sealed class Input
+	{
+		private static readonly System.Collections.Generic.HashSet<KeyCode> _pressed = new System.Collections.Generic.HashSet<KeyCode>();
+		private static readonly System.Collections.Generic.HashSet<KeyCode> _down = new System.Collections.Generic.HashSet<KeyCode>();
+		private static readonly System.Collections.Generic.HashSet<KeyCode> _up = new System.Collections.Generic.HashSet<KeyCode>();
+
+		private Input()
+		{
+		}
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return _down.Contains(key);
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return _down.Contains(key);
+		}
+
+		public static bool GetKeyUp(KeyCode key)
+		{
+			return _up.Contains(key);
+		}
+
+		internal static void Press(KeyCode key)
+		{
+			_pressed.Add(key);
+		}
+
+		internal static void NextFrame()
+		{
+			_up.Clear();
+			_up.UnionWith(_down);
+			_down.Clear();
+			_down.UnionWith(_pressed);
+			_pressed.Clear();
+		}
+
+		internal static void Clear()
+		{
+			_pressed.Clear();
+			_down.Clear();
+			_up.Clear();
+		}
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Alpha0 = 48,
+		Alpha1 = 49,
+		Alpha2 = 50,
+		Alpha3 = 51,
+		Alpha4 = 52,
+		Alpha5 = 53,
+		Alpha6 = 54,
+		Alpha7 = 55,
+		Alpha8 = 56,
+		Alpha9 = 57,
+		A = 97,
+		B = 98,
+		C = 99,
+		D = 100,
+		E = 101,
+		F = 102,
+		G = 103,
+		H = 104,
+		I = 105,
+		J = 106,
+		K = 107,
+		L = 108,
+		M = 109,
+		N = 110,
+		O = 111,
+		P = 112,
+		Q = 113,
+		R = 114,
+		S = 115,
+		T = 116,
+		U = 117,
+		V = 118,
+		W = 119,
+		X = 120,
+		Y = 121,
+		Z = 122,
+		Delete = 127,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		Home = 278,
+		Menu = 319
+	}
+
+	// to the console
+	public sealed class Debug
+	{
+		private Debug()
+		{
+		}
+
+		public static void Log(object message)
+		{
+			Console.Out.WriteLine(message);
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Log(message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Console.Out.WriteLine("Warning: " + message);
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			LogWarning(message);
+		}
+
+		public static void LogError(object message)
+		{
+			Console.Error.WriteLine("Error: " + message);
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			LogError(message);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			Console.Error.WriteLine("Exception: " + exception);
+		}
+	}
+
+	// served by the host's prefab table, else by the data files under Resources/
+	public sealed class Resources
+	{
+		private Resources()
+		{
+		}
+
+		public static Object Load(string path)
+		{
+			return Engine.LoadAsset(path);
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object asset = Engine.LoadAsset(path);
+			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		private byte[] _bytes = new byte[0];
+
+		public string text
+		{
+			get { return Encoding.UTF8.GetString(_bytes); }
+		}
+
+		public byte[] bytes
+		{
+			get { return _bytes; }
+		}
+
+		// a data file under Resources/ beside the program, found by its name without extension
+		internal static TextAsset FromResources(string path)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? string.Empty);
+			if (!Directory.Exists(dir))
+				return null;
+			foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*")) {
+				TextAsset asset = new TextAsset();
+				asset.name = Path.GetFileName(path);
+				asset._bytes = File.ReadAllBytes(file);
+				return asset;
+			}
+			return null;
+		}
+	}
+
+	public class Material : Object
+	{
+		protected Material()
+		{
+		}
+
+		public Color color = Color.white;
+		public Vector2 mainTextureScale = Vector2.one;
+
+		private readonly System.Collections.Generic.Dictionary<string, Vector2> _textureOffsets = new System.Collections.Generic.Dictionary<string, Vector2>();
+
+		// a copy of source (Renderer.material)
+		public Material(Material source)
+		{
+			name = source.name + " (Instance)";
+			foreach (System.Collections.Generic.KeyValuePair<string, Vector2> offset in source._textureOffsets)
+				_textureOffsets[offset.Key] = offset.Value;
+			color = source.color;
+			mainTextureScale = source.mainTextureScale;
+		}
+
+		internal Material(string name)
+		{
+			this.name = name;
+		}
+
+		public Vector2 mainTextureOffset
+		{
+			get { return GetTextureOffset("_MainTex"); }
+			set { SetTextureOffset("_MainTex", value); }
+		}
+
+		public void SetTextureOffset(string propertyName, Vector2 offset)
+		{
+			_textureOffsets[propertyName] = offset;
+		}
+
+		public Vector2 GetTextureOffset(string propertyName)
+		{
+			Vector2 offset;
+			return _textureOffsets.TryGetValue(propertyName, out offset) ? offset : Vector2.zero;
+		}
+	}
+
+	public class Camera : Behaviour
+	{
+		protected Camera()
+		{
+		}
+	}
+}
