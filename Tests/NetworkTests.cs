@@ -31,17 +31,6 @@ public class NetworkTests : IDisposable
 		Engine.Reset();
 	}
 
-	// frames of the player until the condition holds (the server answers in real time)
-	static void RunUntil(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done()) {
-			Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-			Engine.Frame();
-			System.Threading.Thread.Sleep(1);
-		}
-	}
-
 	static byte[] Body(object msg)
 	{
 		MemoryStream s = new MemoryStream();
@@ -60,7 +49,7 @@ public class NetworkTests : IDisposable
 	{
 		ushort type = 0;
 		MemoryStream s = null;
-		RunUntil(() => (s = sock.RecvPacket(ref type)) != null);
+		PlayerSession.RunUntil(() => (s = sock.RecvPacket(ref type)) != null);
 		Assert.Equal(expected, (ProtocolNumber)type);
 		return (T)Serializer.Deserialize(s, null, typeof(T));
 	}
@@ -111,9 +100,9 @@ public class NetworkTests : IDisposable
 		LoginAns login = null;
 		net._onLoginAns = ans => login = ans;
 		Assert.True(net.AsyncConnectLoginServer("127.0.0.1", (ushort)_server.LoginPort));
-		RunUntil(() => net.GetSocket().IsConnected());
+		PlayerSession.RunUntil(() => net.GetSocket().IsConnected());
 		Assert.True(net.SendLoginToLoginServer("tester", "session-key", "device-1"));
-		RunUntil(() => login != null);
+		PlayerSession.RunUntil(() => login != null);
 		return login;
 	}
 
@@ -122,10 +111,10 @@ public class NetworkTests : IDisposable
 	{
 		Network net = Network.Instance;
 		Assert.True(net.AsyncConnectLoginServer("127.0.0.1", (ushort)_server.LoginPort));
-		RunUntil(() => net.GetSocket().IsConnected());
+		PlayerSession.RunUntil(() => net.GetSocket().IsConnected());
 		CheckDeviceLoginAns check = null;
 		Assert.True(net.SendCheckDeviceLoginReq(ans => check = ans));
-		RunUntil(() => check != null);
+		PlayerSession.RunUntil(() => check != null);
 		Assert.Equal(PridaRix.JDGameData.GetUUID(), check.cscode);
 
 		// login server -> the game server it names -> a room list
@@ -134,21 +123,21 @@ public class NetworkTests : IDisposable
 		Assert.Equal(login.usn, net._roomContext.usn_);
 		LoginAns gameLogin = null;
 		Assert.True(net.AsyncConnectGameServer(ServerType.e_DeathMatch, ans => gameLogin = ans));
-		RunUntil(() => gameLogin != null);
+		PlayerSession.RunUntil(() => gameLogin != null);
 		Assert.Equal(LoginAns.Error.E_OK, gameLogin.errorCode);
 
 		// a new room: the answer fills the room context; the room list then holds it
 		EnterRoomAns enter = null;
 		net._onEnterRoomAns = ans => enter = ans;
 		Assert.True(net.SendEnterRoomReq(0, false, RoomType.DeathMatch, 4, 5, 20, false, 301, false));
-		RunUntil(() => enter != null);
+		PlayerSession.RunUntil(() => enter != null);
 		Assert.Equal(EnterRoomAns.Error.E_OK, enter.errorCode);
 		Assert.NotEqual(0u, net._roomContext.roomNo_);
 		Assert.Equal(net._roomContext.hostObjectId_, net._roomContext.objectId_);
 		Assert.Single(net._roomContext.players_);
 		RoomListAns rooms = null;
 		Assert.True(net.SendGetRoomList(RoomType.DeathMatch, ans => rooms = ans));
-		RunUntil(() => rooms != null);
+		PlayerSession.RunUntil(() => rooms != null);
 		Assert.Equal(net._roomContext.roomNo_, rooms.rooms.Single().roomNo);
 	}
 
@@ -159,7 +148,7 @@ public class NetworkTests : IDisposable
 		_server.Stop();
 		LoginAns gameLogin = new LoginAns();
 		Assert.True(Network.Instance.AsyncConnectGameServer(ServerType.e_Tower, ans => gameLogin = ans));
-		RunUntil(() => gameLogin == null);
+		PlayerSession.RunUntil(() => gameLogin == null);
 		Assert.False(Network.Instance.GetSocket().IsConnected());
 		Assert.False(Network.Instance.SendTowerInfoReq());
 	}

@@ -1,56 +1,26 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using obritia.Game;
 using obritia.Shop;
 using PridaRix;
 using StandIn;
-using TorchPlayer;
 using UnityEngine;
 using Xunit;
 
 // J9 (the exp booster) and J14 (second part: notice message, title message, server select,
 // Ralratia live dialog), run as the player joins them.
 [Collection("Engine")]
-public class NoticeBoosterTests : IDisposable
+public class NoticeBoosterTests : PlayerSession
 {
-	private readonly string _data = Path.Combine(Path.GetTempPath(), "torch-test-" + Guid.NewGuid().ToString("N"));
-	private readonly StringWriter _output = new StringWriter();
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Directory.Delete(_data, true);
-	}
-
 	private void boot(string login = null)
 	{
-		Program.Boot(new Options { Data = _data, Lang = "en", Login = login });
+		boot("en", login);
 	}
 
-	private string run(params string[] commands)
-	{
-		_output.GetStringBuilder().Clear();
-		Commands player = new Commands(_output);
-		foreach (string command in commands)
-			player.Execute(command);
-		return _output.ToString();
-	}
-
-	// a fresh start of the player program on the test's data folder
 	private string start(string commands)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --lang en --data \"" + _data + "\"");
-		info.RedirectStandardInput = true;
-		info.RedirectStandardOutput = true;
-		using (Process player = Process.Start(info)) {
-			player.StandardInput.Write(commands + "quit\n");
-			player.StandardInput.Close();
-			string output = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-			return output;
-		}
+		return start("--lang en", commands);
 	}
 
 	// the boot scene, which goes on to the menu with the exp booster and the notice message

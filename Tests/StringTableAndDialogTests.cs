@@ -1,52 +1,21 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using TorchPlayer;
 using Xunit;
 
 // J14 (first part): the string table and the modal dialog, run as the player joins them.
 [Collection("Engine")]
-public class StringTableAndDialogTests : IDisposable
+public class StringTableAndDialogTests : PlayerSession
 {
-	private readonly string _data = Path.Combine(Path.GetTempPath(), "torch-test-" + Guid.NewGuid().ToString("N"));
-	private readonly StringWriter _output = new StringWriter();
 	private readonly List<string> _calls = new List<string>();
 
 	public StringTableAndDialogTests()
 	{
-		Program.Boot(new Options { Data = _data });
+		boot();
 	}
 
-	public void Dispose()
-	{
-		Directory.Delete(_data, true);
-	}
-
-	private string run(params string[] commands)
-	{
-		_output.GetStringBuilder().Clear();
-		Commands player = new Commands(_output);
-		foreach (string command in commands)
-			player.Execute(command);
-		return _output.ToString();
-	}
-
-	// a fresh start of the player program on the test's data folder
 	private string start(string options)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + Path.Combine(_data, "player") + "\" " + options);
-		info.RedirectStandardInput = true;
-		info.RedirectStandardOutput = true;
-		info.Environment["LANG"] = "C.UTF-8";
-		info.Environment["LC_ALL"] = "C.UTF-8";
-		using (Process player = Process.Start(info)) {
-			player.StandardInput.Write("open Dialog_SimpleModal\nscreen\nquit\n");
-			player.StandardInput.Close();
-			string output = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-			return output;
-		}
+		return start(options, "open Dialog_SimpleModal\nscreen\n");
 	}
 
 	private static string cancelText(Action<Dictionary<string, string>> build)

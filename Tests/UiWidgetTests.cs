@@ -1,43 +1,18 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using obritia.Shop;
 using TorchItemDef;
-using TorchPlayer;
 using UnityEngine;
 using Xunit;
 
 // J14 (widgets): gold/gem/BP, price, reward, class icon, set item and random box popups, item names by grade,
 // opened and driven through the player's commands as the program joins them.
 [Collection("Engine")]
-public class UiWidgetTests : IDisposable
+public class UiWidgetTests : PlayerSession
 {
-	private readonly string _data = Path.Combine(Path.GetTempPath(), "torch-test-" + Guid.NewGuid().ToString("N"));
-	private readonly StringWriter _output = new StringWriter();
-
 	public UiWidgetTests()
 	{
-		Program.Boot(new Options { Data = _data });
+		boot();
 		TorchStringTable.SetLangId(TorchStringTable.LangID.e_English);
-	}
-
-	public void Dispose()
-	{
-		Directory.Delete(_data, true);
-	}
-
-	private string run(params string[] commands)
-	{
-		_output.GetStringBuilder().Clear();
-		Commands player = new Commands(_output);
-		foreach (string command in commands)
-			player.Execute(command);
-		return _output.ToString();
-	}
-
-	private static T opened<T>() where T : Component
-	{
-		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	}
 
 	private static ProductInfo product(string name, params uint[] typeAndCount)
@@ -56,16 +31,7 @@ public class UiWidgetTests : IDisposable
 		PridaRix.JDGameData.BP = 300;
 		PridaRix.JDGameData.Flush();
 
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" --data \"" + _data + "\"");
-		info.RedirectStandardInput = true;
-		info.RedirectStandardOutput = true;
-		string screen;
-		using (Process player = Process.Start(info)) {
-			player.StandardInput.Write("open UI_GoldGemBP\nscreen\nquit\n");
-			player.StandardInput.Close();
-			screen = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-		}
+		string screen = start("", "open UI_GoldGemBP\nscreen\n");
 
 		Assert.Contains("_textGold  SpriteText  \"1500\"", screen);
 		Assert.Contains("_textGem  SpriteText  \"42\"", screen);
