@@ -51,7 +51,9 @@ namespace TorchPlayer
 				}
 				else if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !t.Namespace.StartsWithSafe("System") && nesting < 7) {
 					if (value == null) {
-						value = Activator.CreateInstance(t, true);
+						value = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+							? Activator.CreateInstance(t, true)
+							: System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);	// as Unity, when it has no parameterless constructor
 						f.SetValue(target, value);
 					}
 					fillFields(value, owner, depth, todo, nesting + 1);

@@ -26,6 +26,214 @@ namespace TorchPlayer
 			add("UI_TitleMessage", titleMessage);
 			add("Dialog_RalratiaLive", ralratiaLive);
 			add("Dialog_ServerSelect", serverSelect);
+
+			// the battle's prefabs (not UI): what every stage uses, projectiles, another player's character
+			Engine.Prefabs["TorchGlobalPrefabs"] = () => { GameObject root = new GameObject("TorchGlobalPrefabs"); root.AddComponent<TorchGlobalPrefabs>(); return root; };
+			Engine.Prefabs["FX_Fireball"] = fireball;
+			Engine.Prefabs["FX_Arrow"] = arrow;
+			Engine.Prefabs["FX_FirePillar"] = firePillar;
+			Engine.Prefabs["FX_FireWall"] = fireWall;
+			Engine.Prefabs["FX_GroundTrap"] = groundTrap;
+			Engine.Prefabs["FX_PoisonPool"] = poisonPool;
+			Engine.Prefabs["FX_ValueGained"] = () => { GameObject root = new GameObject("FX_ValueGained"); root.AddComponent<ValueGainedEffectHandler>(); return root; };
+			Engine.Prefabs["PC_Simulated"] = simulatedPC;
+			add("Dialog_DeathMatchResult", () => deathMatchResult("Dialog_DeathMatchResult"));
+			add("Dialog_JuggernautResult", () => deathMatchResult("Dialog_JuggernautResult"));
+		}
+
+		//---------------------------------
+		// the battle
+
+		// a character: its animations, its body (a capsule on the ground)
+		private static GameObject character(string name, Vector3 position, float rotY)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.position = position;
+			go.transform.rotation = Quaternion.Euler(0f, rotY, 0f);
+			go.AddComponent<Animation>();
+			go.AddComponent<CapsuleCollider>().center = new Vector3(0f, 1f, 0f);
+			return go;
+		}
+
+		private static TorchCharacterController.AnimContext anim(float runSpeed)
+		{
+			TorchCharacterController.AnimContext context = new TorchCharacterController.AnimContext();
+			context.runSpeed = runSpeed;
+			context.runAnimPlayRate = 1f;
+			return context;
+		}
+
+		// the player's own character: a sorceress (unless the save data's selected character says otherwise)
+		public static TorchPCLocalController LocalPC(Vector3 position)
+		{
+			TorchPCLocalController pc = character("LocalPC", position, 0f).AddComponent<TorchPCLocalController>();
+			pc._objectType = TorchRaceContext.eRaceID.e_Sorceress;
+			pc._MaxHP = 500f;
+			pc._MaxMana = 100f;
+			pc._attackPower = 50;
+			pc._defense = 3f;
+			pc._criticalProb = 0.1f;
+			pc._resistPriority = new TorchCharacterController.ResistPriority(1, 1);
+			pc._animContext = anim(5f);
+			return pc;
+		}
+
+		// a monster with one melee attack (knocking down, or making stand), its defense, resistance and resist priority
+		public static TorchMobAIController Mob(string name, Vector3 position, float hp, int damage, float defense, float resist, int resistPriority, bool knockdown)
+		{
+			TorchMobAIController mob = character(name, position, 180f).AddComponent<TorchMobAIController>();
+			mob._mobName = name;
+			mob._MaxHP = hp;
+			mob._defense = defense;
+			mob._damageResist = resist;
+			mob._criticalProb = 0f;
+			mob._sightRange = 6f;
+			mob._resistPriority = new TorchCharacterController.ResistPriority(resistPriority, resistPriority);
+			mob._animContext = anim(3f);
+
+			TorchMobAIController.AttackContext attack = new TorchMobAIController.AttackContext();
+			attack.damage = damage;
+			attack.range = 1.8f;
+			attack.duration = 1.2f;
+			attack.coolTime = 2.5f;
+			TorchMobAIController.HitDetector hit = new TorchMobAIController.HitDetector();
+			hit.hitTime = 0.4f;
+			hit.range = 2f;
+			hit.angle = 120f;
+			hit.applyAttr = Hit(true, knockdown, knockdown ? 1.5f : 0.5f);
+			attack.hitDetects = new TorchMobAIController.HitDetector[] { hit };
+			mob._attackContexts = new TorchMobAIController.AttackContext[] { attack };
+			return mob;
+		}
+
+		// a hit that makes stand (or knocks down) and pushes back
+		public static TorchCharacterController.HitStatusAttr Hit(bool gotoHitState, bool knockdown, float pushDist)
+		{
+			TorchCharacterController.HitStatusAttr attr = new TorchCharacterController.HitStatusAttr();
+			attr.isGotoHitState = gotoHitState;
+			attr.isKnockdowned = knockdown;
+			attr.pushBackDist = pushDist;
+			attr.pushBackDuration = 0.2f;
+			attr.idxEffect1 = 0;
+			attr.idxEffect2 = 1;
+			attr._elementalContext = new TorchCharacterController.ElementalContext();
+			return attr;
+		}
+
+		private static GameObject simulatedPC()
+		{
+			TorchPCSimulatedController pc = character("PC_Simulated", Vector3.zero, 0f).AddComponent<TorchPCSimulatedController>();
+			pc._MaxHP = 500f;
+			pc._MaxMana = 100f;
+			pc._resistPriority = new TorchCharacterController.ResistPriority(1, 1);
+			pc._animContext = anim(5f);
+			return pc.gameObject;
+		}
+
+		// a projectile: what it is on its root, its hit box (a trigger sphere) a child
+		private static GameObject projectile(string name, float hitRadius)
+		{
+			GameObject root = new GameObject(name);
+			GameObject hitBox = child(root, "hitbox", Vector3.zero);
+			SphereCollider sphere = hitBox.AddComponent<SphereCollider>();
+			sphere.isTrigger = true;
+			sphere.radius = hitRadius;
+			hitBox.AddComponent<TriggerDetector>();
+			return root;
+		}
+
+		// flies ahead and bursts on the first one it hits, hurting those around it too
+		private static GameObject fireball()
+		{
+			GameObject root = projectile("FX_Fireball", 0.5f);
+			ProjectileUpdater fly = root.AddComponent<ProjectileUpdater>();
+			fly.LifeTime = 1.5f;
+			fly.Speed = 8f;
+			return root;
+		}
+
+		// flies ahead, hits the first one and flies on
+		private static GameObject arrow()
+		{
+			GameObject root = projectile("FX_Arrow", 0.3f);
+			ProjectileUpdater fly = root.AddComponent<ProjectileUpdater>();
+			fly.LifeTime = 1f;
+			fly.Speed = 15f;
+			fly._autoDestruct = true;
+			return root;
+		}
+
+		// a pillar of fire of the wall: stands, burning what is in it twice a second
+		private static GameObject firePillar()
+		{
+			GameObject root = projectile("FX_FirePillar", 0.8f);
+			ProjectileUpdater burn = root.AddComponent<ProjectileUpdater>();
+			burn.LifeTime = 1.2f;
+			burn.Speed = 0f;
+			burn.bRepeatHitDetect = true;
+			burn._repeatHitDetectInterval = 0.5f;
+			return root;
+		}
+
+		// a wall of fire pillars in three directions ahead of its caster
+		private static GameObject fireWall()
+		{
+			GameObject root = new GameObject("FX_FireWall");
+			ProjectileWallGenerator wall = root.AddComponent<ProjectileWallGenerator>();
+			wall._singleProjectilePrefab = ((GameObject)Resources.Load("FX_FirePillar")).transform;
+			wall._perDirSpawnCount = 3;
+			wall._perSpawnDelay = 0.3f;
+			wall._perSpawnDist = 1.2f;
+			return root;
+		}
+
+		// a trap on the ground at the target: after a moment it hurts what is on it, again and again
+		private static GameObject groundTrap()
+		{
+			GameObject root = new GameObject("FX_GroundTrap");
+			RandomGroundTrapUpdater trap = root.AddComponent<RandomGroundTrapUpdater>();
+			trap._intialDelay = 0.5f;
+			trap._lifeTime = 2f;
+			trap._hitDetectSameTarget = true;
+			trap._hitDetectIntervalForSameTarget = 0.8f;
+			return root;
+		}
+
+		// a pool of poison at its caster's feet: poisons each one that comes into it
+		private static GameObject poisonPool()
+		{
+			GameObject root = new GameObject("FX_PoisonPool");
+			root.AddComponent<GroundStickyProjectileUpdater>()._affectRadii = 2f;
+			return root;
+		}
+
+		// DeathMatchResultMenuController: its texts and OK
+		private static GameObject deathMatchResult(string name)
+		{
+			GameObject root = new GameObject(name);
+			DeathMatchResultMenuController dialog = root.AddComponent<DeathMatchResultMenuController>();
+			dialog._textResult = child(root, "_textResult", new Vector3(0f, 100f, -0.1f)).AddComponent<SpriteText>();
+			dialog._textRedScore = child(root, "_textRedScore", new Vector3(-80f, 40f, -0.1f)).AddComponent<SpriteText>();
+			dialog._textBlueScore = child(root, "_textBlueScore", new Vector3(80f, 40f, -0.1f)).AddComponent<SpriteText>();
+			dialog._textBP = child(root, "_textBP", new Vector3(0f, -10f, -0.1f)).AddComponent<SpriteText>();
+			dialog._btnOK = button(root, "_btnOK", new Vector3(0f, -100f, -0.1f), dialog, "OnBtnOK");
+			return root;
+		}
+
+		// for the scene table
+		public static GameObject Child(GameObject parent, string name, Vector3 position)
+		{
+			return child(parent, name, position);
+		}
+
+		public static UIButton Button(GameObject parent, string name, Vector3 position, MonoBehaviour script, string method)
+		{
+			return button(parent, name, position, script, method);
+		}
+
+		public static Material Material(string name)
+		{
+			return material(name);
 		}
 
 		public static bool IsUI(string name)

@@ -63,6 +63,8 @@ namespace obritia.Game
             e_OK = 0,
             e_Gem = 1,
             e_System = 2,
+            SUCCESS = 0,
+            NOT_ENOUGH_GEM = 1,
         }
 
         private Error _errorCode = Error.e_OK;

@@ -205,6 +205,16 @@ public class SpriteText : MonoBehaviour
 		characterSize = size;
 	}
 
+	// the font (its definition and its material) the text is drawn with
+	public TextAsset font;
+
+	public void SetFont(TextAsset fontDef, Material fontMaterial)
+	{
+		font = fontDef;
+		if (null != renderer)
+			renderer.sharedMaterial = fontMaterial;
+	}
+
 	// the colour of the text
 	public Color color = Color.white;
 

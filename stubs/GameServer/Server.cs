@@ -1,7 +1,8 @@
 // Stand-in for the game's servers (login server, game server, shop server). Not a rebuilt server:
 // it listens on loopback, reads the client's packets (SEPNetClient's framing, the message classes,
 // MessageSerializer) and answers each request from the request and a small state in memory:
-// accounts, seen devices, rooms with their players, scores, paid rank rewards, tower keys.
+// accounts, seen devices, rooms with their players, scores, paid rank rewards, tower keys; the shop
+// server's part (ShopServer.cs) its own: money, characters and their items, save data, gifts, chat.
 // Tests start it in-process (Start with port 0 takes a free port).
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 
 namespace GameServer
 {
-	public class Server
+	public partial class Server
 	{
 		public const uint StartGem = 30;			// 새 계정의 젬
 		public const uint StartTowerKeys = 3;		// 새 계정의 탑 열쇠
@@ -42,6 +43,8 @@ namespace GameServer
 			public Account account;
 			public CharacterTotalInfo player;
 			public Room room;
+			public bool shop;				// 상점 서버 포트로 들어온 세션
+			public uint chatRoom;			// 상점: 들어가 있는 전체 채팅 방 (0: 채팅 끔)
 		}
 
 		private class Room
@@ -91,6 +94,7 @@ namespace GameServer
 			on<TowerResultReq>(ProtocolNumber.TowerResultReq, OnTowerResult);
 			on<ChatReq>(ProtocolNumber.ChatReq, OnChat);
 			on<KeepAliveReq>(ProtocolNumber.KeepAliveReq, delegate(Session se, KeepAliveReq r) { });
+			registerShop();
 		}
 
 		// port 0: a free port (read LoginPort, GamePort, ShopPort after)
@@ -135,7 +139,8 @@ namespace GameServer
 					while (l.Pending())
 					{
 						Socket so = l.AcceptSocket();
-						_sessions.Add(new Session { sock = new SEPNetClient(so), local = ((IPEndPoint)so.LocalEndPoint).Address });
+						_sessions.Add(new Session { sock = new SEPNetClient(so), local = ((IPEndPoint)so.LocalEndPoint).Address,
+							shop = ((IPEndPoint)so.LocalEndPoint).Port == ShopPort });
 					}
 				}
 				foreach (Session se in _sessions.ToArray())
@@ -147,6 +152,7 @@ namespace GameServer
 					if (!se.sock.IsConnected())
 					{
 						leaveRoom(se);
+						leaveShop(se);
 						_sessions.Remove(se);
 					}
 				}
@@ -157,7 +163,7 @@ namespace GameServer
 		private void handle(Session se, UInt16 type, MemoryStream s)
 		{
 			Action<Session, MemoryStream> handler;
-			if (!_handlers.TryGetValue(type, out handler))
+			if (!(se.shop ? _shopHandlers : _handlers).TryGetValue(type, out handler))
 			{
 				Log("not handled: " + (ProtocolNumber)type);
 				return;

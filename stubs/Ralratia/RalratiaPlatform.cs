@@ -1,7 +1,7 @@
-// Stand-in for the Ralratia platform (the publisher's SDK on the phone: account sign-in, live page).
-// The sign-in answers with the login id the host gives as a setting (the player's --login) and a
-// session key made from it, or "cancelled" when none is given; the live page is only recorded
-// (and printed) as shown.
+// Stand-in for the Ralratia platform (the publisher's SDK on the phone: account sign-in, live page,
+// banners). The sign-in answers with the login id the host gives as a setting (the player's --login)
+// and a session key made from it, or "cancelled" when none is given; the live page, the banners and
+// the live button are only recorded (and printed) as shown; a banner stays up until taken down.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -24,6 +24,7 @@ namespace Ralratia
 		private static string _loginId;
 		private static string _sessionKey;
 		private static readonly List<string> _shown = new List<string>();
+		private static readonly HashSet<string> _up = new HashSet<string>();
 
 		// a fresh start on the device: the id the user signs in with (null: the user cancels), no session yet
 		public static void Start(string loginId)
@@ -32,6 +33,7 @@ namespace Ralratia
 			_loginId = null;
 			_sessionKey = null;
 			_shown.Clear();
+			_up.Clear();
 		}
 
 		// the sign-in page; answers at once
@@ -66,6 +68,20 @@ namespace Ralratia
 		public static void ShowLivePage()
 		{
 			show("live page" + (_loginId != null ? " of " + _loginId : string.Empty));
+		}
+
+		// a banner or the live button put up or taken down
+		public static void ShowView(string view, bool isShow)
+		{
+			if (isShow && _up.Add(view))
+				show(view);
+			else if (!isShow)
+				_up.Remove(view);
+		}
+
+		public static bool IsViewShown(string view)
+		{
+			return _up.Contains(view);
 		}
 
 		// what was shown, in order

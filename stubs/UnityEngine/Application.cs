@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's runtime services (UnityEngine.Application, SystemLanguage, Time,
 // Input, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
-// draw nothing (TextAsset, Material with its texture offsets, Camera).
+// draw nothing (TextAsset, Material with its texture offsets, colours and numbers, Camera).
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -371,6 +371,10 @@ namespace UnityEngine
 				_textureOffsets[offset.Key] = offset.Value;
 			color = source.color;
 			mainTextureScale = source.mainTextureScale;
+			foreach (System.Collections.Generic.KeyValuePair<string, Color> c in source._colors)
+				_colors[c.Key] = c.Value;
+			foreach (System.Collections.Generic.KeyValuePair<string, float> f in source._floats)
+				_floats[f.Key] = f.Value;
 		}
 
 		internal Material(string name)
@@ -394,12 +398,56 @@ namespace UnityEngine
 			Vector2 offset;
 			return _textureOffsets.TryGetValue(propertyName, out offset) ? offset : Vector2.zero;
 		}
+
+		// the shader's colour and number properties, held ("_Color" is color)
+		private readonly System.Collections.Generic.Dictionary<string, Color> _colors = new System.Collections.Generic.Dictionary<string, Color>();
+		private readonly System.Collections.Generic.Dictionary<string, float> _floats = new System.Collections.Generic.Dictionary<string, float>();
+
+		public void SetColor(string propertyName, Color value)
+		{
+			if (propertyName == "_Color")
+				color = value;
+			else
+				_colors[propertyName] = value;
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			_floats[propertyName] = value;
+		}
 	}
 
+	// an orthographic camera looking along its forward: a point a pixel off the middle of the screen
+	// is a world unit off its axis (EZ GUI's UI camera); it draws nothing
 	public class Camera : Behaviour
 	{
 		protected Camera()
 		{
+		}
+
+		// the first active camera tagged MainCamera (Unity 3's name for Camera.main)
+		public static Camera mainCamera
+		{
+			get {
+				foreach (Object o in FindObjectsOfType(typeof(Camera))) {
+					Camera c = (Camera)o;
+					if (c.enabled && c.CompareTag("MainCamera"))
+						return c;
+				}
+				return null;
+			}
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 local = transform.InverseTransformPoint(position);
+			return new Vector3(local.x + 0.5f * Screen.width, local.y + 0.5f * Screen.height, local.z);
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Vector3 origin = transform.TransformPoint(new Vector3(position.x - 0.5f * Screen.width, position.y - 0.5f * Screen.height, 0f));
+			return new Ray(origin, transform.forward);
 		}
 	}
 }

@@ -130,6 +130,14 @@ namespace StandIn
 				&& t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
+		// as Unity makes a serialized class: by its parameterless constructor, or without one when it has none
+		internal static object NewInstance(Type t)
+		{
+			if (t.IsValueType || null != t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null))
+				return Activator.CreateInstance(t, true);
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+		}
+
 		private static object copyValue(object value, Dictionary<object, object> map, int depth)
 		{
 			if (value == null)
@@ -154,7 +162,7 @@ namespace StandIn
 			if (t.IsClass && t != typeof(string)) {
 				if (depth >= MAX_DEPTH)
 					return null;
-				object dst = Activator.CreateInstance(t, true);
+				object dst = NewInstance(t);
 				copyFields(value, dst, t, map, depth + 1, false);
 				return dst;
 			}

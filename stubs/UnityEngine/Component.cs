@@ -33,6 +33,18 @@ namespace UnityEngine
 			get { return GetComponent<Renderer>(); }
 		}
 
+		// the Animation on the object (Unity 4's shortcut)
+		public Animation animation
+		{
+			get { return GetComponent<Animation>(); }
+		}
+
+		// the Collider on the object (Unity 4's shortcut)
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
 		public string tag
 		{
 			get { return _gameObject.tag; }

@@ -245,6 +245,17 @@ namespace UnityEngine
 			return received;
 		}
 
+		// the active objects in the scene with that tag
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in Engine.LiveObjects()) {
+				if (go.activeInHierarchy && go.tag == tag)
+					found.Add(go);
+			}
+			return found.ToArray();
+		}
+
 		// an active object in the scene by name, or by path "parent/child"
 		public static GameObject Find(string name)
 		{

@@ -262,6 +262,15 @@ namespace UnityEngine
 			return Slerp(a, b, t);
 		}
 
+		// from toward to by at most maxDegreesDelta
+		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+		{
+			float angle = Angle(from, to);
+			if (angle == 0f)
+				return to;
+			return Slerp(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
+		}
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

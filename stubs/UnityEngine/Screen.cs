@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's screen (UnityEngine.Screen) and random numbers (UnityEngine.Random):
-// a phone screen's size in pixels; the seed of the random numbers, held.
+// a phone screen's size in pixels; random numbers from the seed (the same run again after a seed is set).
 namespace UnityEngine
 {
 	public sealed class Screen
@@ -27,10 +27,25 @@ namespace UnityEngine
 		{
 		}
 
+		private static System.Random _random = new System.Random(0);
+
+		// setting the seed starts the same numbers again
 		public static int seed
 		{
 			get { return _seed; }
-			set { _seed = value; }
+			set { _seed = value; _random = new System.Random(value); }
+		}
+
+		// min to max, both in
+		public static float Range(float min, float max)
+		{
+			return min + (float)_random.NextDouble() * (max - min);
+		}
+
+		// min in, max out
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : _random.Next(min, max);
 		}
 	}
 }

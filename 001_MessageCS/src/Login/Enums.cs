@@ -19,5 +19,6 @@ namespace obritia.Login
 		Apple = 2,
 		Facebook = 3,
 		Device = 4,
+		NONE = -1,
 	}
 }

@@ -43,7 +43,11 @@ namespace obritia.Shop
 			E_SYSTEM = 1,
 			E_PREV_LEVEL = 2,
 			E_NOT_ENOUGH_GEM = 3,
-			E_NOT_ENOUGH_BP = 4
+			E_NOT_ENOUGH_BP = 4,
+			NONE = 0,
+			NEED_PREV_SKILL = 2,
+			NOT_ENOUGH_GEM = 3,
+			NOT_ENOUGH_BP = 4
 		}
 		
 	}

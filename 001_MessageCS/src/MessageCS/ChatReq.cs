@@ -70,7 +70,9 @@ namespace obritia.Shop
 		public enum Category
 		{
 			e_Chat = 0,
-			e_System = 1
+			e_System = 1,
+			NORMAL = 0,
+			SYSTEM = 1
 		}
 		
 	}

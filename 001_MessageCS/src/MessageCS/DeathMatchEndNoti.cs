@@ -102,6 +102,7 @@ namespace obritia.Game
             E_TIMEOUT,
             // 적팀 없음
             E_NO_ENEMY,
+            e_TimeOut = E_TIMEOUT,
         }
 
         // 승리한 팀
@@ -115,6 +116,10 @@ namespace obritia.Game
             E_DRAW,
             // 무효게임
             E_NOGAME,
+            e_RedTeam = E_RED,
+            e_BlueTeam = E_BLUE,
+            e_Draw = E_DRAW,
+            e_NoGame = E_NOGAME,
         }
     }
     

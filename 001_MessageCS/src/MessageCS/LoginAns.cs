@@ -122,7 +122,25 @@ namespace obritia.Login
 			E_UNKNOWN = 8,
 			E_CHINA_ANDROID = 9,
 			E_FULL = 10,
-			E_ACCOUNT_REGISTERED_DEVICE = 11
+			E_ACCOUNT_REGISTERED_DEVICE = 11,
+			ERR_NONE = 0,
+			ForceLogin = 4,					// 중복 로그인
+			UnknownError = 8,
+			// the platform's errors: ErrorPopup shows each by its name (the string table key), so each has its own number
+			ERR_RESTORE_META = 13,
+			ERR_BAN = 14,
+			ERR_BAN_TEMPORARY = 15,
+			ERR_MEMBER_BEFORE_INVALID_USER = 16,
+			ERR_MEMBER_BEFORE_WHITE = 17,
+			ERR_MEMBER_BEFORE_BLACK = 18,
+			ERR_SV_BUSY = 19,
+			ERR_MISMATCH_VERSION = 20,
+			// the client's own (above 100): the login could not be done
+			CONNECTION_FAILED = 101,
+			ConnectFail = 101,
+			ClsLoginSendFailed = 102,
+			AckReceiveTimeout = 103,
+			RalratiaError = 104
 		}
 		
 	}

@@ -5,6 +5,12 @@ namespace obritia.Shop
 	[global::ProtoBuf.ProtoContract()]
 	public class OpGiftNoti
 	{
+		private readonly global::System.Collections.Generic.List<OpGiftNoti.GiftInfo> _gifts = new global::System.Collections.Generic.List<OpGiftNoti.GiftInfo>();
+		[global::ProtoBuf.ProtoMember(1, DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public global::System.Collections.Generic.List<OpGiftNoti.GiftInfo> gifts
+		{
+			get { return _gifts; }
+		}
 		[global::ProtoBuf.ProtoContract()]
 		public class GiftInfo
 		{

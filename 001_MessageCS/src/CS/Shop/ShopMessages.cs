@@ -311,6 +311,18 @@ namespace obritia.Shop
 			e_ConsumeOK = 9,
 			e_ConsumeFailed = 10,
 			e_VerifyRetry = 11,
+			s_notyet = 0,
+			s_purchasing = 1,
+			s_purchase_failed = 2,
+			s_purchase_canceled = 3,
+			s_verification_sending = 4,
+			s_verification_error = 5,
+			s_verification_done = 6,
+			s_verification_hacked = 7,
+			s_consuming = 8,
+			s_consume_done = 9,
+			s_consume_failed = 10,
+			s_verification_done_dummy = 12,		// 검증은 되었으나 받을 것이 없다 (이미 받음)
 		}
 
 		private State __state;

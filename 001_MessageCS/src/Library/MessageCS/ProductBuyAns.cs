@@ -49,7 +49,9 @@ namespace obritia.Shop {
 			
 			E_NOT_TODAY = 10,
 			
-			E_NOT_ENOUGH_PIECE = 11
+			E_NOT_ENOUGH_PIECE = 11,
+			
+			WaitIapAnswer = 9
 		}
 		private ProductBuyAns.Error _errorCode;
 		[ProtoMember(3, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

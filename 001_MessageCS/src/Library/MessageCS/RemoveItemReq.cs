@@ -30,7 +30,9 @@ namespace obritia.Shop {
 			
 			E_SELL = 0,
 			
-			E_BREAK = 1
+			E_BREAK = 1,
+			SELL = 0,
+			BREAK = 1
 		}
 		private RemoveItemReq.Type _type;
 		[ProtoMember(3, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -48,7 +48,10 @@ namespace obritia.Shop {
 			
 			E_FULL = 10,
 			
-			E_ACCOUNT_REGISTERED_DEVICE = 11
+			E_ACCOUNT_REGISTERED_DEVICE = 11,
+			OK = 0,
+			BLOCK_CHINA_IP = 9,
+			BAD_DATA = 12
 		}
 		private ShopLoginAns.Error _errorCode = ShopLoginAns.Error.E_OK;
 		[global::ProtoBuf.ProtoMember(3, IsRequired = false, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -34,6 +34,8 @@ namespace obritia.Login
       Ok = 0,
       Invalid = 1,
       AlreadyLogin = 2,
+      NOERROR = 0,
+      UNKNOWN_DEVICE = 1,
     }
   }
 }

@@ -463,6 +463,7 @@ namespace obritia.Game
       Rank1 = 1,
       Rank2 = 2,
       Rank3 = 3,
+      E = 0,
     }
   
     private uint _stageNo = default(uint);
@@ -641,6 +642,16 @@ namespace obritia.Game
       SaveError1 = 4,
       SaveError2 = 5,
       SaveError3 = 6,
+      None = 0,
+      SaveDataNotExists = 1,
+      LoadCharData = 2,
+      LoadCharDataAdd = 3,
+      SaveDataVersionMismatched = 4,
+      E_WRONG_VERSION = 4,
+      DecodeFail = 5,
+      E_CORRUPTED_DATA = 5,
+      SaveDataTimeStampNotToday = 6,
+      E_ALREADY_SAME_DAY_DATA = 6,
     }
   
     private LoadCharDataAns.Error _errorCode = default(LoadCharDataAns.Error);

@@ -18,9 +18,27 @@ namespace TorchItemDef
 			UNIQUE = LEGEND,
 		}
 
+		// 아이템 옵션: 무기의 속성 (TorchCharacterController.SetWeaponElementalOption)
+		public enum OptionName
+		{
+			None = 0,
+			Elemental_Fire,
+			Elemental_Ice,
+			Elemental_Poison,
+		}
+
+		// who may equip the item
+		public class Requirement
+		{
+			public CharClass classReq;
+		}
+
 		public ItemType id;
 		public Grade grade;
 		public string iconName;
+		public ItemCategory category;
+		public string name = string.Empty;			// the item's prefab name (TorchCharacterCustomizer)
+		public Requirement req = new Requirement();
 
 		// the name and description in each language of the table
 		public Dictionary<TorchStringTable.LangID, string> _displayNames = new Dictionary<TorchStringTable.LangID, string>();

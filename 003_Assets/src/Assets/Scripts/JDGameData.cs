@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using obritia.Game;
+using obritia.Shop;
 
 namespace PridaRix
 {
@@ -45,6 +46,7 @@ namespace PridaRix
 			Directory.CreateDirectory(Application.persistentDataPath);
 			using (FileStream stream = File.Create(_saveDataPath))
 				_serializer.Serialize(stream, saveData);
+			_dirty = false;
 		}
 
 		// the save data as it is (the characters, the selected one)
@@ -63,6 +65,180 @@ namespace PridaRix
 		{
 			JDSaveData_v1 saveData = getSaveData();
 			return saveData.chars.Find(c => c.charNo == saveData.curCharNo);
+		}
+
+		// LoadGameData 의 결과
+		public enum GameDataError
+		{
+			e_None,
+			e_NotExist,			// 저장 파일이 없다
+			e_Corrupted,		// 읽을 수 없다
+			e_OutOfMemory
+		}
+
+		private static bool _dirty = false;		// 쓰지 않은 바뀜이 있다 (Flush 가 쓴다)
+
+		// the character with that charNo; null when there is none
+		public static JDSaveData_v1.PerCharData GetCharData(uint charNo)
+		{
+			return getSaveData().chars.Find(c => c.charNo == charNo);
+		}
+
+		// selects the index-th character of the save data
+		public static void SelectChar(int index)
+		{
+			JDSaveData_v1 saveData = getSaveData();
+			if (index < 0 || index >= saveData.chars.Count)
+				return;
+			saveData.curCharNo = saveData.chars[index].charNo;
+			SetDirty();
+		}
+
+		// the selected character's class (TorchRaceContext.eRaceID), level, name, stage; 0 or empty when none is selected
+		public static uint GetSelCharClassType()
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			return null == charData ? 0 : charData.classType;
+		}
+
+		public static uint Level {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return null == charData ? 0 : charData.level; }
+		}
+
+		public static string Name {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return null == charData ? string.Empty : charData.name; }
+		}
+
+		public static uint Stage {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return null == charData ? 0 : charData.curStageNo; }
+		}
+
+		// 선택한 캐릭터에게 배울 스킬이 있다 (스킬 메뉴의 느낌표)
+		public static bool DirtySkill {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return null != charData && charData.dirtySkill; }
+			set {
+				JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+				if (null == charData || charData.dirtySkill == value)
+					return;
+				charData.dirtySkill = value;
+				SetDirty();
+			}
+		}
+
+		// the selected character's skill of that index; null when it has not learned it
+		public static JDSaveData_v1.PerSkillInfo GetSelCharSkill(uint skillIndex)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return null;
+			return charData.skills.Find(s => s.skillIndex == skillIndex);
+		}
+
+		// the selected character has the skill at that level (learned now when it had not got it)
+		public static void LearnSkill(uint skillIndex, uint skillLevel)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return;
+			JDSaveData_v1.PerSkillInfo skill = GetSelCharSkill(skillIndex);
+			if (null == skill) {
+				skill = new JDSaveData_v1.PerSkillInfo();
+				skill.skillIndex = skillIndex;
+				charData.skills.Add(skill);
+			}
+			skill.skillLevel = skillLevel;
+			SetDirty();
+		}
+
+		public static void DelSelCharSkill(uint skillIndex)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return;
+			if (charData.skills.RemoveAll(s => s.skillIndex == skillIndex) > 0)
+				SetDirty();
+		}
+
+		// the selected character's statistics (made at the first call); null when none is selected
+		public static Statistics GetStatistics()
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return null;
+			if (null == charData.statistics)
+				charData.statistics = new Statistics();
+			return charData.statistics;
+		}
+
+		// gem purchases made while the shop server was not reached (resurrect, skill); sent to it later, removed once it has them
+		public static List<PurchaseInfo> GetOfflinePurchaseRecords()
+		{
+			return getSaveData().purchases;
+		}
+
+		// the save data has changed since it was written
+		public static void SetDirty()
+		{
+			_dirty = true;
+		}
+
+		public static bool SaveFileExists()
+		{
+			return File.Exists(Path.Combine(Application.persistentDataPath, SAVE_DATA_FILE_NAME));
+		}
+
+		public static void DeleteSaveFile()
+		{
+			string path = Path.Combine(Application.persistentDataPath, SAVE_DATA_FILE_NAME);
+			if (File.Exists(path))
+				File.Delete(path);
+			_saveData = null;
+			_dirty = false;
+		}
+
+		// reads the save file; id is the id of the data's owner (the install)
+		public static GameDataError LoadGameData(ref string id)
+		{
+			string path = Path.Combine(Application.persistentDataPath, SAVE_DATA_FILE_NAME);
+			if (!File.Exists(path))
+				return GameDataError.e_NotExist;
+
+			JDSaveData_v1 saveData = null;
+			try {
+				using (FileStream stream = File.OpenRead(path))
+					saveData = _serializer.Deserialize(stream, null, typeof(JDSaveData_v1)) as JDSaveData_v1;
+			}
+			catch (OutOfMemoryException) {
+				return GameDataError.e_OutOfMemory;
+			}
+			catch (Exception e) {
+				TorchLogger.LogError("[JDGameData] cannot read " + path + ": " + e.Message);
+				return GameDataError.e_Corrupted;
+			}
+			if (null == saveData)
+				return GameDataError.e_Corrupted;
+
+			_saveData = saveData;
+			_saveDataPath = path;
+			_dirty = false;
+			id = GetInstallId();
+			return GameDataError.e_None;
+		}
+
+		// new save data (no characters), written at once
+		public static void ResetGameData()
+		{
+			_saveData = new JDSaveData_v1();
+			_saveData.ver = SAVE_DATA_VERSION;
+			_saveDataPath = Path.Combine(Application.persistentDataPath, SAVE_DATA_FILE_NAME);
+			Flush();
+		}
+
+		// how the load of the save data went (the id and token it was loaded for): logged when it failed
+		public static void SetGameDataError(GameDataError error, string id, string accessToken)
+		{
+			if (GameDataError.e_None != error)
+				TorchLogger.Log(string.Format("[JDGameData] save data: {0} (id {1}, token {2})", error, id, accessToken));
 		}
 
 		// read from the file under the data folder at the first call (again when the folder changes); a new one when there is none
@@ -89,6 +265,9 @@ namespace PridaRix
 		private static int _settingsServer = -1;
 		private static bool _settingsBgSound = true;
 		private static bool _settingsLoaded = false;
+		private static bool _settingsShowChat = true;
+		private static bool _accountBased = false;
+		private static bool _tutorialCompleted = false;
 
 		// TorchStringTable.LangID (0: not chosen yet)
 		public static int Settings_Lang {
@@ -106,6 +285,34 @@ namespace PridaRix
 		public static bool Settings_BgSound {
 			get { loadSettings(); return _settingsBgSound; }
 			set { loadSettings(); _settingsBgSound = value; }
+		}
+
+		// 채팅 보기 on/off
+		public static bool Settings_ShowChat {
+			get { loadSettings(); return _settingsShowChat; }
+			set { loadSettings(); _settingsShowChat = value; }
+		}
+
+		// 계정 (Ralratia id) 기반: 기기가 아니라 계정으로 로그인하고 데이터를 서버에 둔다; kept in the settings file
+		public static bool IsAccountBased()
+		{
+			loadSettings();
+			return _accountBased;
+		}
+
+		public static void SetAccountBased(bool accountBased)
+		{
+			loadSettings();
+			_accountBased = accountBased;
+			FlushSettings();
+		}
+
+		// 튜토리얼을 마쳤다 (불러온 데이터가 있으면 다시 하지 않는다); kept in the settings file
+		public static void SetTutorialCompleted()
+		{
+			loadSettings();
+			_tutorialCompleted = true;
+			FlushSettings();
 		}
 
 		// one per install: made at the first call and kept in the settings file
@@ -134,6 +341,9 @@ namespace PridaRix
 			lines.Add("lang=" + _settingsLang);
 			lines.Add("server=" + _settingsServer);
 			lines.Add("bgsound=" + (_settingsBgSound ? 1 : 0));
+			lines.Add("showchat=" + (_settingsShowChat ? 1 : 0));
+			lines.Add("accountbased=" + (_accountBased ? 1 : 0));
+			lines.Add("tutorial=" + (_tutorialCompleted ? 1 : 0));
 
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(getSettingsPath(), lines.ToArray());
@@ -141,9 +351,13 @@ namespace PridaRix
 
 		private static void loadSettings()
 		{
+			// 데이터 폴더가 바뀌었다 (다른 설치): 그 폴더의 설정을 읽는다
+			if (_settingsLoaded && getSettingsPath() != _settingsPath)
+				resetSettings();
 			if (_settingsLoaded)
 				return;
 			_settingsLoaded = true;
+			_settingsPath = getSettingsPath();
 
 			string path = getSettingsPath();
 			if (!File.Exists(path))
@@ -167,8 +381,31 @@ namespace PridaRix
 				case "bgsound":
 					_settingsBgSound = value != "0";
 					break;
+				case "showchat":
+					_settingsShowChat = value != "0";
+					break;
+				case "accountbased":
+					_accountBased = value == "1";
+					break;
+				case "tutorial":
+					_tutorialCompleted = value == "1";
+					break;
 				}
 			}
+		}
+
+		private static string _settingsPath = null;		// 읽은 설정 파일
+
+		private static void resetSettings()
+		{
+			_settingsLoaded = false;
+			_install_id = null;
+			_settingsLang = 0;
+			_settingsServer = -1;
+			_settingsBgSound = true;
+			_settingsShowChat = true;
+			_accountBased = false;
+			_tutorialCompleted = false;
 		}
 
 		private static string getSettingsPath()

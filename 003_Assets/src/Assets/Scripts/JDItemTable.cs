@@ -5,8 +5,8 @@ using TorchItemDef;
 
 namespace PridaRix
 {
-	// the item table: the data file Resources/ItemTable, tab separated, a row for each item type under a
-	// header row naming the columns (type, grade, icon, name_<language>, desc_<language>); '#' starts a comment
+	// the item table: the table ItemTable of the data file Resources/ItemTable (read by CSVTableReader), a row
+	// for each item type, its columns named type, grade, icon, name_<language>, desc_<language>
 	public class JDItemTable
 	{
 		private const string ITEM_TABLE = "ItemTable";
@@ -34,19 +34,13 @@ namespace PridaRix
 				return;
 			}
 
-			string[] header = null;
-			foreach (string line in asset.text.Split('\n')) {
-				string row = line.TrimEnd('\r');
-				if (row.Length == 0 || row.StartsWith("#"))
-					continue;
-				string[] cols = row.Split('\t');
-				if (null == header) {
-					header = cols;
-					continue;
-				}
-
+			CSVTableReader reader = new CSVTableReader(asset.text);
+			string[] header = reader.GetColumns(ITEM_TABLE);
+			foreach (string[] cols in reader.GetTable(ITEM_TABLE)) {
 				ItemData data = new ItemData();
 				for (int i = 0; i < header.Length && i < cols.Length; ++i) {
+					if (null == cols[i])
+						continue;
 					string col = header[i];
 					if (col == "type")
 						data.id = (ItemType)Enum.Parse(typeof(ItemType), cols[i]);

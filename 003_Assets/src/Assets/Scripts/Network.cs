@@ -64,6 +64,9 @@ namespace obritia.Game
 			}
 		}
 
+		// 네트워크 플레이에서 다른 사람의 캐릭터가 만들어지는 프리팹
+		private const string SIMULATED_PC_PREFAB = "PC_Simulated";
+
 		// 서버 주소: 플레이어의 설정 (--server HOST)
 		public static string ServerAddress = "127.0.0.1";
 		// JDGameData.Settings_Server 로 고르는 서버 목록
@@ -85,7 +88,6 @@ namespace obritia.Game
 		public delegate void OnTowerBuyKeyAns(TowerBuyKeyAns ans);
 		public delegate void OnTowerStartAns(TowerStartAns ans);
 		public delegate void OnChatReq(ChatReq req);
-		public delegate void OnDeathMatchKillNoti(DeathMatchKillNoti noti);
 		public delegate void OnBossRaidEndNoti(BossRaidEndNoti noti);
 
 		// 호출한 쪽이 콜백을 주지 않는 응답과 알림을 받는 곳.
@@ -101,7 +103,6 @@ namespace obritia.Game
 		public OnTowerBuyKeyAns			_onTowerBuyKeyAns = null;		// UnlimitedTowerMenuController.OnBuyKey_Ans
 		public OnTowerStartAns			_onTowerStartAns = null;		// UnlimitedTowerMenuController.OnTowerStartAns
 		public OnChatReq				_onChatReq = null;				// 방 채팅 (ChatController)
-		public OnDeathMatchKillNoti		_onDeathMatchKillNoti = null;	// DeathMatchContext.AddKillNotice
 		public OnBossRaidEndNoti		_onBossRaidEndNoti = null;		// BossRaidContext.End
 
 		public bool			_offlineMode = false;
@@ -165,6 +166,12 @@ namespace obritia.Game
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ChatReq, OnMessage_ChatReq);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BanPlayerNoti, OnMessage_BanPlayerNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchKillNoti, OnMessage_DeathMatchKillNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchInfoNoti, OnMessage_DeathMatchInfoNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchEndNoti, OnMessage_DeathMatchEndNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TimeSyncNoti, OnMessage_TimeSyncNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DamageNoti, OnMessage_DamageNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.MoveNoti, OnMessage_MoveNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.SyncPosNoti, OnMessage_SyncPosNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BossRaidEndNoti, OnMessage_BossRaidEndNoti);
 		}
 
@@ -481,7 +488,7 @@ namespace obritia.Game
 		public bool SendTowerBuyKeyReq()
 		{
 			TowerBuyKeyReq req = new TowerBuyKeyReq();
-			req.useGem = 0;		// JDConfig.TowerKeyPriceGem: JDConfig 이 들어오면 잇는다
+			req.useGem = JDConfig.TowerKeyPriceGem;
 			return send(ProtocolNumber.TowerBuyKeyReq, req);
 		}
 
@@ -691,8 +698,170 @@ namespace obritia.Game
 		private void OnMessage_DeathMatchKillNoti(MemoryStream s)
 		{
 			DeathMatchKillNoti noti = Deserialize<DeathMatchKillNoti>(s);
-			if (null != _onDeathMatchKillNoti)
-				_onDeathMatchKillNoti(noti);
+			DeathMatchContext context = DeathMatchContext.Instance;
+			if (null == context)
+				return;
+			context.AddKillNotice(noti);
+			if (JDConfig.Instance.IsPVP_JuggernautMode())
+				context.UpdateJuggernautScoreBoard(noti);
+		}
+
+		// 데스매치의 시작 (팀, 점수, 남은 시간)
+		private void OnMessage_DeathMatchInfoNoti(MemoryStream s)
+		{
+			DeathMatchInfoNoti noti = Deserialize<DeathMatchInfoNoti>(s);
+			if (null != DeathMatchContext.Instance)
+				DeathMatchContext.Instance.StartGame(noti);
+		}
+
+		private void OnMessage_DeathMatchEndNoti(MemoryStream s)
+		{
+			DeathMatchEndNoti noti = Deserialize<DeathMatchEndNoti>(s);
+			if (null != DeathMatchContext.Instance)
+				DeathMatchContext.Instance.EndGame(noti);
+		}
+
+		private void OnMessage_TimeSyncNoti(MemoryStream s)
+		{
+			TimeSyncNoti noti = Deserialize<TimeSyncNoti>(s);
+			if (null != DeathMatchContext.Instance)
+				DeathMatchContext.Instance.SyncTime(noti.restTime, noti.juggernautBountyUp);
+		}
+
+		//---------------------------------
+		// 스테이지 (네트워크 플레이): 방 사람들의 캐릭터, 타격과 이동
+
+		// 서버의 위치 (x, z: 1/100 단위) 를 스테이지의 위치로
+		public static Vector3 ToVector(Vector v)
+		{
+			if (null == v)
+				return Vector3.zero;
+			return new Vector3(v.x / 100.0f, 0.0f, v.z / 100.0f);
+		}
+
+		public static Vector ToServerVector(Vector3 v)
+		{
+			Vector result = new Vector();
+			result.x = Mathf.RoundToInt(v.x * 100.0f);
+			result.z = Mathf.RoundToInt(v.z * 100.0f);
+			return result;
+		}
+
+		// the room's players in the stage: the local PC takes the id, name and team the room gave it,
+		// every other player comes in as a simulated PC of its class (the prefab PC_Simulated) in front of it;
+		// then the server hears that the scene is loaded
+		public void SpawnLocalPC()
+		{
+			_offlineMode = false;
+			Transform pc = ObjectManager.Instance.GetLocalPC();
+			CharacterTotalInfo me = _roomContext.GetPlayer(_roomContext.objectId_);
+			if (null != pc && null != me) {
+				ObjectManager.Instance.ReplaceLocalPCObjectId(_roomContext.objectId_);
+				TorchPCLocalController local = pc.GetComponent<TorchPCLocalController>();
+				local._OwnerNetId = me.simpleInfo.name;
+				local.SetTeamID(teamOf(me));
+			}
+
+			GameObject prefab = Resources.Load(SIMULATED_PC_PREFAB) as GameObject;
+			int index = 0;
+			foreach (CharacterTotalInfo player in _roomContext.players_) {
+				if (player.instanceInfo.objectId == _roomContext.objectId_)
+					continue;
+				if (null == prefab) {
+					Debug.LogError("[Network] cannot load " + SIMULATED_PC_PREFAB);
+					break;
+				}
+				Vector3 pos = ((null != pc) ? pc.position : Vector3.zero) + new Vector3(2.0f * (index++), 0.0f, 2.0f);
+				GameObject go = Instantiate(prefab, pos, Quaternion.Euler(0.0f, 180.0f, 0.0f)) as GameObject;
+				go.name = "PC_" + player.simpleInfo.name;
+				TorchPCSimulatedController simulated = go.GetComponent<TorchPCSimulatedController>();
+				simulated.SetPlayer(player, teamOf(player));
+				ObjectManager.Instance.AddObject(go.transform, player.instanceInfo.objectId);
+			}
+
+			LoadSceneCompleteReq req = new LoadSceneCompleteReq();
+			req.objectId = _roomContext.objectId_;
+			send(ProtocolNumber.LoadSceneCompleteReq, req);
+		}
+
+		private static TorchCharacterController.TeamID teamOf(CharacterTotalInfo player)
+		{
+			if (!JDConfig.Instance.IsPVP())
+				return TorchCharacterController.TeamID.e_SingleTeam;
+			return player.redTeam ? TorchCharacterController.TeamID.e_RedTeam : TorchCharacterController.TeamID.e_BlueTeam;
+		}
+
+		// where an object is (after it was pushed, or at the end of an action)
+		public bool SendSyncPosRotReq(uint objectId, Vector3 pos, Quaternion rot, bool actionEnded)
+		{
+			SyncPosRotReq req = new SyncPosRotReq();
+			req.objectId = objectId;
+			req.pos = ToServerVector(pos);
+			req.rot_y = rot.eulerAngles.y;
+			req.actionEnded = actionEnded;
+			return send(ProtocolNumber.SyncPosRotReq, req);
+		}
+
+		// the local PC's hit on its targets, with the damage it reckoned; the server answers with DamageNoti
+		public bool SendHitReq(uint objectId, uint skillIndex, uint comboIndex, uint hitDetectIndex, Vector3 attackPos,
+							   List<TorchCharacterController> targets, int damage, bool critical)
+		{
+			HitReq req = new HitReq();
+			req.objectId = objectId;
+			req.skillIndex = skillIndex;
+			req.comboIndex = comboIndex;
+			req.hitDetectIndex = hitDetectIndex;
+			req.attackPos = ToServerVector(attackPos);
+			foreach (TorchCharacterController target in targets) {
+				HitReq.TargetInfo info = new HitReq.TargetInfo();
+				info.objectId = target.GetObjectId();
+				info.damage = damage;
+				info.critical = critical;
+				info.pos = ToServerVector(target.transform.position);
+				req.targets.Add(info);
+			}
+			return send(ProtocolNumber.HitReq, req, _roomContext.roomNo_);
+		}
+
+		// a hit the server reckoned: each target takes it (ProcessHit_Simulated)
+		private void OnMessage_DamageNoti(MemoryStream s)
+		{
+			DamageNoti noti = Deserialize<DamageNoti>(s);
+			Transform attacker = ObjectManager.Instance.FindObject(noti.objectId);
+			if (null == attacker) {
+				Debug.LogError("[Network] DamageNoti: no attacker " + noti.objectId);
+				return;
+			}
+			TorchPCSimulatedController simulated = attacker.GetComponent<TorchPCSimulatedController>();
+			if (null != simulated)
+				simulated.EndDamageSyncProjectile(noti.skillIndex, noti.comboIndex);
+
+			foreach (DamageNoti.TargetInfo target in noti.targets) {
+				Transform t = ObjectManager.Instance.FindObject(target.objectId);
+				TorchCharacterController controller = (null != t) ? t.GetComponent<TorchCharacterController>() : null;
+				if (null != controller)
+					controller.ProcessHit_Simulated(attacker, ToVector(noti.attackPos), noti.skillIndex, noti.comboIndex, noti.hitDetectIndex, target);
+			}
+		}
+
+		// another player runs to a point
+		private void OnMessage_MoveNoti(MemoryStream s)
+		{
+			MoveNoti noti = Deserialize<MoveNoti>(s);
+			Transform t = ObjectManager.Instance.FindObject(noti.objectId);
+			TorchCharacterController controller = (null != t) ? t.GetComponent<TorchCharacterController>() : null;
+			if (null != controller)
+				controller.MoveChar_Simulated(ToVector(noti.destPos));
+		}
+
+		// another player is put where it is
+		private void OnMessage_SyncPosNoti(MemoryStream s)
+		{
+			SyncPosNoti noti = Deserialize<SyncPosNoti>(s);
+			Transform t = ObjectManager.Instance.FindObject(noti.objectId);
+			TorchPCSimulatedController simulated = (null != t) ? t.GetComponent<TorchPCSimulatedController>() : null;
+			if (null != simulated)
+				simulated.SyncPosRot(ToVector(noti.pos), noti.rot_y);
 		}
 
 		private void OnMessage_BossRaidEndNoti(MemoryStream s)

@@ -12,6 +12,7 @@ public static class TorchLocalizedStringTable
 		table["no"] = "No";
 		table["close"] = "Close";
 		table["exit"] = "Exit";
+		table["q_exit_game"] = "Do you want to exit the game?";
 		table["retry"] = "Retry";
 		table["notice"] = "Notice";
 		table["error"] = "Error";
@@ -246,6 +247,7 @@ public static class TorchLocalizedStringTable
 		table["no"] = "아니오";
 		table["close"] = "닫기";
 		table["exit"] = "종료";
+		table["q_exit_game"] = "게임을 종료하시겠습니까?";
 		table["retry"] = "재시도";
 		table["notice"] = "알림";
 		table["error"] = "오류";
@@ -480,6 +482,7 @@ public static class TorchLocalizedStringTable
 		table["no"] = "いいえ";
 		table["close"] = "閉じる";
 		table["exit"] = "終了";
+		table["q_exit_game"] = "ゲームを終了しますか？";
 		table["retry"] = "リトライ";
 		table["notice"] = "お知らせ";
 		table["error"] = "エラー";
@@ -714,6 +717,7 @@ public static class TorchLocalizedStringTable
 		table["no"] = "否";
 		table["close"] = "關閉";
 		table["exit"] = "離開";
+		table["q_exit_game"] = "確定要離開遊戲嗎？";
 		table["retry"] = "重試";
 		table["notice"] = "通知";
 		table["error"] = "錯誤";

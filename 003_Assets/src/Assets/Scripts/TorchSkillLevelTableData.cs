@@ -5,8 +5,9 @@ using System.Reflection;
 using UnityEngine;
 
 // TorchSkillLevelTable's data: the data files Resources/SkillLevelTable (active skills, a race column
-// naming the class) and Resources/PassiveSkillLevelTable, tab separated, a row for each skill level
-// under a header row naming the fields of SkillLevelData / PassiveSkillLevelData; '#' starts a comment
+// naming the class) and Resources/PassiveSkillLevelTable, each holding the table of its name (read by
+// CSVTableReader), a row for each skill level, its columns named after the fields of SkillLevelData /
+// PassiveSkillLevelData
 public partial class TorchSkillLevelTable
 {
 	private const string SKILL_LEVEL_TABLE = "SkillLevelTable";
@@ -40,20 +41,14 @@ public partial class TorchSkillLevelTable
 			return rows;
 		}
 
-		string[] header = null;
-		foreach (string line in asset.text.Split('\n')) {
-			string row = line.TrimEnd('\r');
-			if (row.Length == 0 || row.StartsWith("#"))
-				continue;
-			string[] cols = row.Split('\t');
-			if (null == header) {
-				header = cols;
-				continue;
-			}
-
+		CSVTableReader reader = new CSVTableReader(asset.text);
+		string[] header = reader.GetColumns(name);
+		foreach (string[] cols in reader.GetTable(name)) {
 			T data = new T();
 			string key = null;
 			for (int i = 0; i < header.Length && i < cols.Length; ++i) {
+				if (null == cols[i])
+					continue;
 				if (header[i] == keyColumn) {
 					key = cols[i];
 					continue;

@@ -447,7 +447,7 @@ public class ShopClient : MonoBehaviour
 	{
 		ShopLoginReq req = new ShopLoginReq();
 		req.udid = JDGameData.GetUUID();
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		JDSaveData_v1.PerCharData charData = JDGameData.GetSelectedCharData();
 		if(charData != null)
 		{
@@ -511,7 +511,7 @@ public class ShopClient : MonoBehaviour
 	{
 		ProductListReq	req = new ProductListReq();
 		req.classType = JDGameData.GetSelCharClassType();
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		req.sync = createPurchaseSyncReq();
 		Serialize(req);
 		bool	success = sock.SendPacket((UInt16)ProtocolNumber.ProductListReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false);
@@ -683,15 +683,15 @@ public class ShopClient : MonoBehaviour
 			if (JDGameData.IsAccountBased())
 			{
 				_inited = false;
-				ErrorPopup.ShowLoginError(ans.errorCode, true);
+				ErrorPopup.ShowLoginError((LoginAns.Error)ans.errorCode, true);
 				sock.Close();
-				AccountManager.Instance.OnServerLoginFail(ans.errorCode);
+				AccountManager.Instance.OnServerLoginFail((LoginAns.Error)ans.errorCode);
 			}
 			else
 			{
 				if (ans.errorCode == ShopLoginAns.Error.BAD_DATA) {
 					JDGameData.DeleteSaveFile();
-					ErrorPopup.ShowLoginError(ans.errorCode, true);
+					ErrorPopup.ShowLoginError((LoginAns.Error)ans.errorCode, true);
 					sock.Close();		
 				}
 			}
@@ -1095,7 +1095,7 @@ public class ShopClient : MonoBehaviour
 		req.charName = charData.name;
 		req.chnlNo = _chatRoomId;
 		req.classType = charData.classType;
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		req.message = message;
 		req.category = isSystem ? obritia.Shop.ChatReq.Category.SYSTEM : obritia.Shop.ChatReq.Category.NORMAL;
 		Serialize(req);
@@ -1129,7 +1129,7 @@ public class ShopClient : MonoBehaviour
 		CheckOpGiftReq	req = new CheckOpGiftReq();
 		req.charNo = JDGameData.GetSelectedCharData().charNo;
 		req.classType = JDGameData.GetSelCharClassType();
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		req.level = JDGameData.Level;
 		req.stage = JDGameData.Stage;
 		Serialize(req);
@@ -1173,7 +1173,7 @@ public class ShopClient : MonoBehaviour
 		return sock.SendPacket((UInt16)ProtocolNumber.PurchaseVerificationReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false);
 	}
 
-	public bool		SendSaveDataReq(SaveDataMgmtDialog.OnSaveDataAns callback, ref bool tooLargeData, bool autoSave, 
+	public bool		SendSaveDataReq(SaveDataMgmtDialog.OnSaveDataAns callback, ref bool tooLargeData, bool autoSave = false, 
 									JDSaveData_v1.PerCharData curCharData = null, uint stageNo = 0, JDSaveData_v1.PerStageInfo.Rank rank = JDSaveData_v1.PerStageInfo.Rank.E)
 	{
 		if (!sock.IsConnected()) {
@@ -1362,7 +1362,7 @@ public class ShopClient : MonoBehaviour
 		
 		TorchLogger.Log("[DEBUG] SendGetNoticeReq");
 		GetNoticeReq	req = new GetNoticeReq();
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		req.type = locType;
 		Serialize(req);
 		
@@ -1396,7 +1396,7 @@ public class ShopClient : MonoBehaviour
 		CreateCharReq req = new CreateCharReq();
 		req.charName = charName;
 		req.classType = classType;
-		req.langId = TorchStringTable.GetLangId();
+		req.langId = (Lang)TorchStringTable.GetLangId();
 		req.slotNo = slotNo;
 		req.level = level;
 		req.exp = exp;
@@ -1434,7 +1434,7 @@ public class ShopClient : MonoBehaviour
         SaveDataMoveRegisterReq	req = new SaveDataMoveRegisterReq();
 		req.id = id;
 		req.sessionKey = sessionKey;
-		req.lang = TorchStringTable.GetLangId();
+		req.lang = (Lang)TorchStringTable.GetLangId();
 		Serialize(req);
 		
 		return sock.SendPacket((UInt16)ProtocolNumber.SaveDataMoveRegisterReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false);	

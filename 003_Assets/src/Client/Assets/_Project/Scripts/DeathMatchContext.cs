@@ -1,4 +1,5 @@
 using UnityEngine;
+using Network = obritia.Game.Network;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Network = obritia.Game.Network;
 
 
 public class ProjectileBase : MonoBehaviour

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+// the game's sounds: a one-shot sound at a point in the stage plays from an object of its own there
+// (SoundOneShot, with its AudioSource) that goes when the sound is over
+public class AudioManager
+{
+	private const float ONE_SHOT_LIFE_TIME = 2.0f;
+
+	private static AudioManager _instance = null;
+	public static AudioManager Instance
+	{
+		get {
+			if (null == _instance)
+				_instance = new AudioManager();
+			return _instance;
+		}
+	}
+
+	public void Play3DSound(AudioClip clip, Vector3 position, float volumeScale, float pitch, float delay)
+	{
+		if (null == clip)
+			return;
+
+		GameObject go = new GameObject("SoundOneShot");
+		go.transform.position = position;
+		AudioSource source = go.AddComponent<AudioSource>();
+		source.clip = clip;
+		source.Play();
+		Object.Destroy(go, delay + ONE_SHOT_LIFE_TIME);
+	}
+}

@@ -1,0 +1,182 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using obritia.Game;
+
+// another player's character in network play. the server's notices move it (MoveNoti: it runs to the
+// point; SyncPosNoti: it is put there) and hit it (DamageNoti: ProcessHit_Simulated); it shows its
+// hits and its death but reckons none: what its player does comes from the server
+public class TorchPCSimulatedController : TorchCharacterController
+{
+	public float _hitStateDuration = 0.4f;
+	public float _knockdownDuration = 1.2f;
+	public MeleeWeaponTrail _leftWeaponTrail;
+	public MeleeWeaponTrail _rightWeaponTrail;
+
+	[HideInInspector]
+	public TorchPCInfo _info = new TorchPCInfo();
+	[HideInInspector]
+	public TorchPCSkillTable.Skill[] _skillList = new TorchPCSkillTable.Skill[0];
+
+	private Vector3 _goalPos = Vector3.zero;
+	private List<ProjectileBase> _damageSyncProjectiles = new List<ProjectileBase>();
+	private int _hitStateSerial = 0;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		_isPC = true;
+		gameObject.layer = charPCLayer;
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+		if (null != _animContext.idleAnim)
+			animation.CrossFade(_animContext.idleAnim.name);
+	}
+
+	void OnDestroy()
+	{
+		ObjectManager.Instance.RemoveObject(GetObjectId());
+	}
+
+	// the room's player it plays (Network.SpawnLocalPC): its id, class, name, team, HP and skills
+	public void SetPlayer(CharacterTotalInfo player, TeamID teamId)
+	{
+		_info = TorchPCInfo.FromRoomPlayer(player);
+		SetObjectId(player.instanceInfo.objectId);
+		SetObjectType((TorchRaceContext.eRaceID)player.simpleInfo.objectType);
+		SetTeamID(teamId);
+		_OwnerNetId = player.simpleInfo.name;
+		InitStatus(player.instanceInfo.curHp, player.instanceInfo.curMp);
+
+		_skillList = TorchPCSkillTable.Instance.GetSkillList(_objectType);
+		for (int i = 1; i < _skillList.Length; ++i) {
+			if (null != _skillList[i])
+				_skillList[i]._levelData = TorchSkillLevelTable.GetSkillLevelData(_objectType, (uint)i, skillLevel(i));
+		}
+	}
+
+	private uint skillLevel(int skillIndex)
+	{
+		foreach (JDSaveData_v1.PerSkillInfo skill in _info.skills) {
+			if (skill.skillIndex == (uint)skillIndex)
+				return skill.skillLevel;
+		}
+		return 1;
+	}
+
+	//---------------------------------
+	// 이동
+	void Update()
+	{
+		if (eCharState.e_Move_Sync != _charState)
+			return;
+
+		Vector3 toGoal = _goalPos - transform.position;
+		toGoal.y = 0.0f;
+		float step = _animContext.runSpeed * _affect_SpeedModifier * _moveSpeedFactor * Time.deltaTime;
+		if (toGoal.magnitude <= step) {
+			transform.position = new Vector3(_goalPos.x, transform.position.y, _goalPos.z);
+			setIdle();
+			return;
+		}
+		transform.rotation = Quaternion.LookRotation(toGoal);
+		transform.position += step * toGoal.normalized;
+	}
+
+	// runs to the point the server says
+	public override void MoveChar_Simulated(Vector3 goalPos)
+	{
+		if (IsDeadReserved() || IsHitState())
+			return;
+		_goalPos = goalPos;
+		_charState = eCharState.e_Move_Sync;
+		if (null != _animContext.runAnim)
+			animation.CrossFade(_animContext.runAnim.name);
+	}
+
+	// put where the server says
+	public void SyncPosRot(Vector3 pos, float rotY)
+	{
+		transform.position = new Vector3(pos.x, transform.position.y, pos.z);
+		transform.rotation = Quaternion.Euler(0.0f, rotY, 0.0f);
+		if (eCharState.e_Move_Sync == _charState)
+			setIdle();
+	}
+
+	//---------------------------------
+	// 투사체: 서버의 DamageNoti 에 맞춰 맞는다
+	public void RegisterDamageSyncProjectile(ProjectileBase projectile)
+	{
+		_damageSyncProjectiles.RemoveAll(p => null == p);
+		_damageSyncProjectiles.Add(projectile);
+	}
+
+	// the server says the projectile of that skill and combo has hit: it goes
+	public void EndDamageSyncProjectile(uint skillIndex, uint comboIndex)
+	{
+		_damageSyncProjectiles.RemoveAll(p => null == p);
+		ProjectileBase projectile = _damageSyncProjectiles.Find(p => p.IsSameProjectile(skillIndex, comboIndex));
+		if (null == projectile)
+			return;
+		_damageSyncProjectiles.Remove(projectile);
+		Destroy(projectile.gameObject, 0.0f);
+	}
+
+	//---------------------------------
+	// 피격
+	public override void HitEffect(Transform attacker, int hitSkillIndex, HitStatusAttr attr, float pushRotation, bool applyLocalHitResponse, bool applyNetSyncResponse = false)
+	{
+		if (IsDeadReserved() || null == attr)
+			return;
+
+		if (attr.isGotoHitState || attr.isKnockdowned)
+			StartCoroutine(Process_HitState(attr.isKnockdowned ? eCharState.e_Hit_Knockdowned : eCharState.e_Hit_Standing,
+											attr.isKnockdowned ? _knockdownDuration : _hitStateDuration));
+		else
+			StartCoroutine(Process_HitReaction(false));
+
+		StartCoroutine(WaitForHitEffectEnd());
+		StartCoroutine(UpdateCharHitColor(attr));
+		if (null != attacker)
+			PlayHitSound(attacker, hitSkillIndex, 0);
+	}
+
+	IEnumerator Process_HitState(eCharState state, float duration)
+	{
+		int serial = ++_hitStateSerial;
+		_charState = state;
+		_hitStateLockDuration = duration;
+		AnimationClip clip = (eCharState.e_Hit_Knockdowned == state) ? _animContext.hit_knockdownAnim : _animContext.hit_standingAnim;
+		if (null != clip)
+			animation.CrossFade(clip.name, 0.05f);
+
+		while (_hitStateLockDuration > 0.0f) {
+			yield return null;
+			if (serial != _hitStateSerial || IsDeadReserved())
+				yield break;
+			_hitStateLockDuration -= Time.deltaTime;
+		}
+		setIdle();
+	}
+
+	public override void Kill(Transform attacker, Vector3 attackPos)
+	{
+		if (IsDeadReserved())
+			return;
+		base.Kill(attacker, attackPos);
+		StopAllCoroutines();
+		_charState = eCharState.e_Dead;
+		if (null != _animContext.dead_standingAnim)
+			animation.CrossFade(_animContext.dead_standingAnim.name);
+	}
+
+	private void setIdle()
+	{
+		_charState = eCharState.e_Idle;
+		if (null != _animContext.idleAnim)
+			animation.CrossFade(_animContext.idleAnim.name);
+	}
+}
