@@ -193,7 +193,12 @@ namespace TorchPlayer
 					}
 				}
 				if (show != null) {
-					show.Invoke(mb, Array.ConvertAll(show.GetParameters(), p => p.DefaultValue));
+					try {
+						show.Invoke(mb, Array.ConvertAll(show.GetParameters(), p => p.DefaultValue));
+					}
+					catch (TargetInvocationException e) {
+						UnityEngine.Debug.LogException(e.InnerException);	// as Unity: the script's exception is logged, the game goes on
+					}
 					break;
 				}
 			}

@@ -26,6 +26,9 @@ namespace TorchPlayer
 			add("UI_TitleMessage", titleMessage);
 			add("Dialog_RalratiaLive", ralratiaLive);
 			add("Dialog_ServerSelect", serverSelect);
+			add("Dialog_Chat", chat);
+			add("Menu_Main", mainMenu);
+			add("Dialog_SaveData", saveData);
 
 			// the battle's prefabs (not UI): what every stage uses, projectiles, another player's character
 			Engine.Prefabs["TorchGlobalPrefabs"] = () => { GameObject root = new GameObject("TorchGlobalPrefabs"); root.AddComponent<TorchGlobalPrefabs>(); return root; };
@@ -361,6 +364,56 @@ namespace TorchPlayer
 			dialog._rdoEurope = radio(root, "_rdoEurope", new Vector3(0f, -40f, -0.1f));
 			dialog._rdoKorea = radio(root, "_rdoKorea", new Vector3(0f, -80f, -0.1f));
 			dialog._btnOK = button(root, "_btnOK", new Vector3(0f, -130f, -0.1f), dialog, "OnBtnOK");
+			return root;
+		}
+
+		// ChatController and its log (MessageManager): the input, the channel title, the chat icon with its "new"
+		// mark, the recent message, a close button
+		private static GameObject chat()
+		{
+			GameObject root = new GameObject("Dialog_Chat");
+			ChatController dialog = root.AddComponent<ChatController>();
+			root.AddComponent<MessageManager>()._textLog = child(root, "_textLog", new Vector3(0f, 40f, -0.1f)).AddComponent<SpriteText>();
+			dialog._chatInput = child(root, "_chatInput", new Vector3(0f, -120f, -0.1f)).AddComponent<UITextField>();
+			dialog._btnChatting = button(root, "_btnChatting", new Vector3(-360f, -200f, -0.1f), null, null);
+			button(dialog._btnChatting.gameObject, "UI_NewAnim", new Vector3(20f, 20f, -0.1f), null, null);
+			dialog._btnRecentChatMessage = button(root, "_btnRecentChatMessage", new Vector3(0f, -200f, -0.1f), null, null);
+			dialog._btnRecentChatMessage.gameObject.AddComponent<RecentChatMessageController>();
+			button(root, "_btnClose", new Vector3(360f, 200f, -0.1f), dialog, "OnBtnClose");
+			return root;
+		}
+
+		// MainMenuController: the mode buttons (the tower, death match and boss raid ones with their event mark,
+		// the boss raid's lock), character, skill, homepage, save data and account buttons
+		private static GameObject mainMenu()
+		{
+			GameObject root = new GameObject("Menu_Main");
+			MainMenuController menu = root.AddComponent<MainMenuController>();
+			menu._singleBtn = button(root, "_singleBtn", new Vector3(200f, 120f, -0.1f), menu, "OnBtnSinglePlay");
+			menu._unlimitedTowerBtn = button(root, "_unlimitedTowerBtn", new Vector3(200f, 60f, -0.1f), menu, "OnBtnUnlimitedTowerPlay");
+			menu._deathMatchBtn = button(root, "_deathMatchBtn", new Vector3(200f, 0f, -0.1f), menu, "OnBtnDeathMatch");
+			menu._bossRaidBtn = button(root, "_bossRaidBtn", new Vector3(200f, -60f, -0.1f), menu, "OnBtnBossRaid");
+			foreach (UIButton mode in new UIButton[] { menu._unlimitedTowerBtn, menu._deathMatchBtn, menu._bossRaidBtn })
+				button(mode.gameObject, "img_event", new Vector3(60f, 20f, -0.1f), null, null);
+			button(menu._bossRaidBtn.gameObject, "img_lock", new Vector3(-60f, 0f, -0.1f), null, null);
+			menu._charBtn = button(root, "_charBtn", new Vector3(-200f, -120f, -0.1f), menu, "OnBtnChangeCharacter");
+			button(root, "_btnSkill", new Vector3(-100f, -200f, -0.1f), menu, "OnBtnSkill");
+			menu._homepage = button(root, "_homepage", new Vector3(-340f, 200f, -0.1f), menu, "OnBtnHomepage");
+			menu._saveDataBtn = button(root, "_saveDataBtn", new Vector3(-340f, 150f, -0.1f), menu, "OnBtnSaveData");
+			menu._accountBtn = button(root, "_accountBtn", new Vector3(-340f, 100f, -0.1f), menu, "OnBtnAccount");
+			return root;
+		}
+
+		// SaveDataMgmtDialog: its texts, save (backup) and load (restore) buttons, and an exit button
+		private static GameObject saveData()
+		{
+			GameObject root = new GameObject("Dialog_SaveData");
+			SaveDataMgmtDialog dialog = root.AddComponent<SaveDataMgmtDialog>();
+			dialog._textTitle = child(root, "_textTitle", new Vector3(0f, 120f, -0.1f)).AddComponent<SpriteText>();
+			dialog._textMessage = child(root, "_textMessage", new Vector3(0f, 60f, -0.1f)).AddComponent<SpriteText>();
+			dialog._btnSave = button(root, "_btnSave", new Vector3(-100f, -80f, -0.1f), dialog, "OnBtnSave");
+			dialog._btnLoad = button(root, "_btnLoad", new Vector3(100f, -80f, -0.1f), dialog, "OnBtnLoad");
+			button(root, "_btnExit", new Vector3(180f, 120f, -0.1f), dialog, "OnBtnExit");
 			return root;
 		}
 

@@ -61,8 +61,8 @@ namespace TorchPlayer
 			return 0;
 		}
 
-		// a fresh start: the data folder, the tables, the first scene, the language asked for
-		public static void Boot(Options options)
+		// a fresh start: the data folder, the tables, the first scene (another one for a test), the language asked for
+		public static void Boot(Options options, string firstScene = FIRST_SCENE)
 		{
 			Current = options;
 			Engine.Reset();
@@ -75,7 +75,7 @@ namespace TorchPlayer
 			SceneTable.Register();
 			PrefabTable.Register();
 
-			Engine.LoadLevelNow(FIRST_SCENE);
+			Engine.LoadLevelNow(firstScene);
 			Engine.Frame();
 			if (options.Lang != null)
 				TorchStringTable.SetLangId(Languages.Parse(options.Lang));

@@ -11,30 +11,80 @@ namespace TorchPlayer
 		public static void Register()
 		{
 			Engine.Scenes["Logo"] = buildLogo;
+			Engine.Scenes["JawDropper_Start"] = buildStart;
 			Engine.Scenes["Config"] = buildConfig;
-			Engine.Scenes["JawDropper_Menu"] = buildMenu;
+			Engine.Scenes[MenuManager.MENU_SCENE] = buildMenu;
 			Engine.Scenes[MenuManager.GAME_SCENE] = buildGame;
 		}
 
-		// the title scene; LogoSceneHandler comes here when it is in the build
+		// the title scene: LogoSceneHandler, its logos (the language BI, the privacy button, the loading bar, the
+		// version and "touch screen" on the game logo) and login button; the string table; the scene's own UI
+		// manager and camera (the main camera), which the handler lets go when the menu scene comes in under it
 		private static void buildLogo()
 		{
-			buildUI();
+			GameObject uiManager = new GameObject("UIManager");
+			GameObject uiCamera = PrefabTable.Child(uiManager, "UICamera", Vector3.zero);
+			uiCamera.tag = "MainCamera";
+			EZCameraSettings settings = new EZCameraSettings();
+			settings.camera = uiCamera.AddComponent<Camera>();
+			uiManager.AddComponent<UIManager>().uiCameras = new EZCameraSettings[] { settings };
 			new GameObject("TorchStringTable").AddComponent<TorchStringTable>();
+
+			GameObject title = new GameObject("LogoSceneHandler");
+			LogoSceneHandler handler = title.AddComponent<LogoSceneHandler>();
+			handler._uiManager = uiManager;
+			handler._uiCamera = uiCamera.transform;
+			handler._publisherLogo = PrefabTable.Button(title, "_publisherLogo", Vector3.zero, null, null);
+			handler._booleanLogo = PrefabTable.Button(title, "_booleanLogo", Vector3.zero, null, null);
+			handler._gameLogo = PrefabTable.Button(title, "_gameLogo", Vector3.zero, null, null);
+			GameObject gameLogo = handler._gameLogo.gameObject;
+			handler._langBI = PrefabTable.Button(gameLogo, "_langBI", new Vector3(0f, 120f, -0.1f), null, null);
+			handler._btnPrivacyPolicy = PrefabTable.Button(gameLogo, "_btnPrivacyPolicy", new Vector3(320f, -200f, -0.1f), handler, "OnBtnPrivacy");
+			handler._imgLoadingBg = PrefabTable.Button(gameLogo, "_imgLoadingBg", new Vector3(0f, -160f, -0.1f), null, null);
+			handler._imgLoading = PrefabTable.Button(gameLogo, "_imgLoading", new Vector3(0f, -160f, -0.2f), null, null);
+			handler._textVersion = PrefabTable.Child(gameLogo, "_textVersion", new Vector3(-340f, -220f, -0.1f)).AddComponent<SpriteText>();
+			handler._textTouchScreen = PrefabTable.Child(gameLogo, "_textTouchScreen", new Vector3(0f, -120f, -0.1f)).AddComponent<SpriteText>();
+			handler._btnLogin = PrefabTable.Button(title, "_btnLogin", new Vector3(320f, 200f, -0.1f), handler, "OnBtnLogin");
 		}
 
-		// the boot scene of the managers that stay (ConfigSceneHandler, BoosterManager); it goes on to the menu
+		// the menu scene the title loads under itself: the menu scene and the managers that stay from it on
+		// (the shop client with the product table the scene gives it, billing)
+		private static void buildStart()
+		{
+			buildMenu();
+			new GameObject("ShopClient").AddComponent<ShopClient>()._assetShopProductTable = (TextAsset)Resources.Load("ShopProductTable");
+			new GameObject("IAPManager").AddComponent<IAPManager>();
+		}
+
+		// the boot scene of the managers that stay (ConfigSceneHandler, BoosterManager, the string table); it goes on
+		// to the menu without the title
 		private static void buildConfig()
 		{
 			new GameObject("ConfigSceneHandler").AddComponent<ConfigSceneHandler>();
 			new GameObject("BoosterManager").AddComponent<BoosterManager>();
+			new GameObject("TorchStringTable").AddComponent<TorchStringTable>();
 		}
 
-		// the menu scene; under the UI camera the notice message (its text in control_text) and the exp booster
+		// the menu scene; under the UI camera the menu manager with its back button, chat button, gold/gem/BP texts
+		// and chat window (hidden until the menus show them), the notice message (its text in control_text) and
+		// the exp booster
 		private static void buildMenu()
 		{
 			buildUI();
 			Transform uiCamera = GameObject.Find("UICamera").transform;
+
+			GameObject menus = PrefabTable.Child(uiCamera.gameObject, "MenuManager", Vector3.forward * 5f);
+			MenuManager manager = menus.AddComponent<MenuManager>();
+			manager._btnMenuBack = PrefabTable.Button(menus, "_btnMenuBack", new Vector3(-360f, 200f, -0.1f), manager, "MenuBack");
+			manager._goldAndGemUI = PrefabTable.Child(menus, "_goldAndGemUI", new Vector3(0f, 220f, -0.1f));
+			manager._textGold = PrefabTable.Child(manager._goldAndGemUI, "_textGold", new Vector3(-100f, 0f, 0f)).AddComponent<SpriteText>();
+			manager._textGem = PrefabTable.Child(manager._goldAndGemUI, "_textGem", Vector3.zero).AddComponent<SpriteText>();
+			manager._textBP = PrefabTable.Child(manager._goldAndGemUI, "_textBP", new Vector3(100f, 0f, 0f)).AddComponent<SpriteText>();
+			manager._btnChat = PrefabTable.Button(menus, "_btnChat", new Vector3(-360f, -200f, -0.1f), null, null);
+			manager._chatDialog = (GameObject)Object.Instantiate(Resources.Load("Dialog_Chat"));
+			manager._chatDialog.transform.parent = uiCamera;
+			foreach (GameObject hidden in new GameObject[] { manager._btnMenuBack.gameObject, manager._goldAndGemUI, manager._btnChat.gameObject, manager._chatDialog })
+				hidden.SetActiveRecursively(false);
 
 			GameObject notice = new GameObject("NoticeMessage");
 			notice.transform.parent = uiCamera;

@@ -94,16 +94,15 @@ public class NetworkTests : IDisposable
 		listener.Stop();
 	}
 
-	LoginAns Login()
+	// the login server's answer goes to AccountManager (which turns the scene's back button on)
+	void Login()
 	{
 		Network net = Network.Instance;
-		LoginAns login = null;
-		net._onLoginAns = ans => login = ans;
+		new UnityEngine.GameObject("UIManager").AddComponent<UIManager>();
 		Assert.True(net.AsyncConnectLoginServer("127.0.0.1", (ushort)_server.LoginPort));
 		PlayerSession.RunUntil(() => net.GetSocket().IsConnected());
 		Assert.True(net.SendLoginToLoginServer("tester", "session-key", "device-1"));
-		PlayerSession.RunUntil(() => login != null);
-		return login;
+		PlayerSession.RunUntil(() => AccountManager.Instance.IsLogined());
 	}
 
 	[Fact]
@@ -118,9 +117,9 @@ public class NetworkTests : IDisposable
 		Assert.Equal(PridaRix.JDGameData.GetUUID(), check.cscode);
 
 		// login server -> the game server it names -> a room list
-		LoginAns login = Login();
-		Assert.Equal(LoginAns.Error.E_OK, login.errorCode);
-		Assert.Equal(login.usn, net._roomContext.usn_);
+		Login();
+		Assert.Equal("tester", AccountManager.Instance.Id);
+		Assert.NotEqual(0u, net._roomContext.usn_);
 		LoginAns gameLogin = null;
 		Assert.True(net.AsyncConnectGameServer(ServerType.e_DeathMatch, ans => gameLogin = ans));
 		PlayerSession.RunUntil(() => gameLogin != null);

@@ -18,16 +18,10 @@ public class NoticeBoosterTests : PlayerSession
 		boot("en", login);
 	}
 
+	// the player's next start, past the title to the menu scene
 	private string start(string commands)
 	{
-		return start("--lang en", commands);
-	}
-
-	// the boot scene, which goes on to the menu with the exp booster and the notice message
-	private void enterMenu()
-	{
-		run("scene Config");
-		Engine.Frame();
+		return start("--lang en", "scene JawDropper_Menu\n" + commands);
 	}
 
 	[Fact]
@@ -39,7 +33,6 @@ public class NoticeBoosterTests : PlayerSession
 		charData.charNo = 1;
 		JDGameData.GetSaveData().chars.Add(charData);
 		JDGameData.GetSaveData().curCharNo = 1;
-		enterMenu();
 		Assert.Contains("_imgExpBooster  UIButton  \"\"  DISABLED", run("screen"));
 
 		run("send BoosterManager StartUseExpBooster", "scene JawDropper_Menu");
@@ -61,7 +54,6 @@ public class NoticeBoosterTests : PlayerSession
 
 		// saved every 10 seconds: at the restart the rest time is the one saved at 60 seconds
 		boot();
-		enterMenu();
 		Assert.Contains("_imgExpBooster  UIButton  \"0:59:0", run("screen"));
 
 		Engine.Run(3600f);
@@ -74,7 +66,6 @@ public class NoticeBoosterTests : PlayerSession
 	public void NoticeMessageShowsItsTextAndHidesAfterItsDuration()
 	{
 		boot();
-		enterMenu();
 		Engine.Frame();
 		Assert.DoesNotContain("NoticeMessage", run("screen"));
 

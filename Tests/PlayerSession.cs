@@ -19,9 +19,10 @@ public abstract class PlayerSession : IDisposable
 			Directory.Delete(_data, true);
 	}
 
-	protected void boot(string lang = null, string login = null)
+	// the boot scene that goes on to the menu without the title; the title's own tests start at Program.FIRST_SCENE
+	protected void boot(string lang = null, string login = null, string scene = "Config")
 	{
-		Program.Boot(new Options { Data = _data, Lang = lang, Login = login });
+		Program.Boot(new Options { Data = _data, Lang = lang, Login = login }, scene);
 	}
 
 	protected string run(params string[] commands)

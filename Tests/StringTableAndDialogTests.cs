@@ -15,7 +15,7 @@ public class StringTableAndDialogTests : PlayerSession
 
 	private string start(string options)
 	{
-		return start(options, "open Dialog_SimpleModal\nscreen\n");
+		return start(options, "scene JawDropper_Menu\nopen Dialog_SimpleModal\nscreen\n");
 	}
 
 	private static string cancelText(Action<Dictionary<string, string>> build)

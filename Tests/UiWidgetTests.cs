@@ -31,7 +31,7 @@ public class UiWidgetTests : PlayerSession
 		PridaRix.JDGameData.BP = 300;
 		PridaRix.JDGameData.Flush();
 
-		string screen = start("", "open UI_GoldGemBP\nscreen\n");
+		string screen = start("", "scene JawDropper_Menu\nopen UI_GoldGemBP\nscreen\n");
 
 		Assert.Contains("_textGold  SpriteText  \"1500\"", screen);
 		Assert.Contains("_textGem  SpriteText  \"42\"", screen);

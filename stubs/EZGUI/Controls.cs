@@ -92,6 +92,29 @@ public class SpriteRoot : MonoBehaviour
 		renderer.sharedMaterial = mat;
 	}
 
+	// the image the sprite's material draws
+	public void SetTexture(Texture2D tex)
+	{
+		renderer.material.mainTexture = tex;
+	}
+
+	// the camera the sprite is sized for
+	public Camera RenderCamera { get; set; }
+
+	// how much of the sprite shows from its left and from its bottom (1: all of it)
+	public float truncateRight = 1f;
+	public float truncateTop = 1f;
+
+	public void TruncateRight(float pct)
+	{
+		truncateRight = Mathf.Clamp01(pct);
+	}
+
+	public void TruncateTop(float pct)
+	{
+		truncateTop = Mathf.Clamp01(pct);
+	}
+
 	// the colour the sprite is tinted with
 	public Color color = Color.white;
 
@@ -204,6 +227,9 @@ public class SpriteText : MonoBehaviour
 	{
 		characterSize = size;
 	}
+
+	// the camera the text is sized for
+	public Camera RenderCamera { get; set; }
 
 	// the font (its definition and its material) the text is drawn with
 	public TextAsset font;

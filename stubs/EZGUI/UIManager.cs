@@ -1,5 +1,6 @@
 // Stand-in for EZ GUI's UIManager (as the game's copy of the library has it): the UI cameras and
-// the stack of topmost controls; the back button (Escape) calls the topmost control's delegate.
+// the stack of topmost controls; the back button (Escape) calls the topmost control's delegate
+// (while topmost control is enabled).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,12 @@ public class UIManager : MonoBehaviour
 	public delegate void OnTopMostCtrlChanged(Transform topMostCtrl);
 
 	private static UIManager s_Instance = null;
+
+	// the aspect ratio the UI is laid out for (the game's copy of the library)
+	public static float _defaultAspectRatio = 800f / 480f;
+
+	// off: the back button goes to no topmost control
+	private bool _topMostEnabled = true;
 
 	public EZCameraSettings[] uiCameras = new EZCameraSettings[0];
 
@@ -46,9 +53,14 @@ public class UIManager : MonoBehaviour
 		_topMostCtrls.RemoveAll(p => p.Key == ctrl);
 	}
 
+	public void EnableTopMostControl(bool enable)
+	{
+		_topMostEnabled = enable;
+	}
+
 	void Update()
 	{
-		if (!Input.GetKeyDown(KeyCode.Escape))
+		if (!_topMostEnabled || !Input.GetKeyDown(KeyCode.Escape))
 			return;
 		_topMostCtrls.RemoveAll(p => p.Key == null);
 		if (_topMostCtrls.Count == 0)

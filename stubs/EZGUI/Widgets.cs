@@ -1,7 +1,9 @@
-// Stand-in for EZ GUI's radio button (UIRadioBtn) and plain sprite (SimpleSprite). A radio button
-// holds its text and value; a tap sets it (the others of its group go off), calls the value-changed
-// delegate when the value changes and scriptWithMethodToInvoke.methodToInvoke, as the library does.
-// Its group: the radio buttons with the same radioGroup under the same parent.
+// Stand-in for EZ GUI's radio button (UIRadioBtn), plain sprite (SimpleSprite), text field
+// (UITextField) and scroll list (UIScrollList). A radio button holds its text and value; a tap sets it
+// (the others of its group go off), calls the value-changed delegate when the value changes and
+// scriptWithMethodToInvoke.methodToInvoke, as the library does. Its group: the radio buttons with the
+// same radioGroup under the same parent. A text field holds the text typed into it; a commit (the
+// keyboard's done) calls its commit delegates. A scroll list holds nothing.
 using UnityEngine;
 
 public class SimpleSprite : SpriteRoot
@@ -85,4 +87,47 @@ public class UIRadioBtn : SpriteRoot, IUIObject
 				other.Value = false;
 		}
 	}
+}
+
+public delegate void EZKeyboardCommitDelegate(IKeyFocusable control);
+
+public class UITextField : SpriteRoot, IKeyFocusable
+{
+	[SerializeField]
+	private string _text = string.Empty;
+
+	private EZKeyboardCommitDelegate _commitDelegate;
+
+	public string Text
+	{
+		get { return _text; }
+		set { _text = value ?? string.Empty; }
+	}
+
+	public string Content
+	{
+		get { return _text; }
+	}
+
+	public string SetInputText(string inputText, ref int insertPt)
+	{
+		Text = inputText;
+		insertPt = _text.Length;
+		return _text;
+	}
+
+	public void AddCommitDelegate(EZKeyboardCommitDelegate del)
+	{
+		_commitDelegate += del;
+	}
+
+	public void Commit()
+	{
+		if (_commitDelegate != null)
+			_commitDelegate(this);
+	}
+}
+
+public class UIScrollList : MonoBehaviour
+{
 }

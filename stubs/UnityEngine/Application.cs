@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's runtime services (UnityEngine.Application, SystemLanguage, Time,
-// Input, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
+// Stand-in for the Unity engine's runtime services (UnityEngine.Application, SystemInfo, SystemLanguage,
+// Time, Input, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
 // draw nothing (TextAsset, Material with its texture offsets, colours and numbers, Camera).
 using System;
 using System.Diagnostics;
@@ -55,9 +55,35 @@ namespace UnityEngine
 			return new AsyncOperation(name);
 		}
 
+		// loads at the end of the frame without unloading the scene that is there; done once loaded
+		public static AsyncOperation LoadLevelAdditiveAsync(string name)
+		{
+			Engine.RequestLevel(name, true);
+			return new AsyncOperation(name);
+		}
+
+		// the phone's browser opens the page: printed
+		public static void OpenURL(string url)
+		{
+			Console.WriteLine("[OpenURL] " + url);
+		}
+
 		public static void Quit()
 		{
 			Engine.QuitRequested = true;
+		}
+	}
+
+	// the device: the machine it runs on
+	public sealed class SystemInfo
+	{
+		private SystemInfo()
+		{
+		}
+
+		public static string deviceModel
+		{
+			get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; }
 		}
 	}
 
@@ -73,6 +99,11 @@ namespace UnityEngine
 		public bool isDone
 		{
 			get { return !Engine.IsLevelPending(_level); }
+		}
+
+		public float progress
+		{
+			get { return isDone ? 1f : 0f; }
 		}
 
 		internal override bool keepWaiting
@@ -360,6 +391,7 @@ namespace UnityEngine
 
 		public Color color = Color.white;
 		public Vector2 mainTextureScale = Vector2.one;
+		public Texture2D mainTexture;
 
 		private readonly System.Collections.Generic.Dictionary<string, Vector2> _textureOffsets = new System.Collections.Generic.Dictionary<string, Vector2>();
 
@@ -371,6 +403,7 @@ namespace UnityEngine
 				_textureOffsets[offset.Key] = offset.Value;
 			color = source.color;
 			mainTextureScale = source.mainTextureScale;
+			mainTexture = source.mainTexture;
 			foreach (System.Collections.Generic.KeyValuePair<string, Color> c in source._colors)
 				_colors[c.Key] = c.Value;
 			foreach (System.Collections.Generic.KeyValuePair<string, float> f in source._floats)
@@ -417,6 +450,11 @@ namespace UnityEngine
 		}
 	}
 
+	// an image asset; it holds nothing to draw
+	public class Texture2D : Object
+	{
+	}
+
 	// an orthographic camera looking along its forward: a point a pixel off the middle of the screen
 	// is a world unit off its axis (EZ GUI's UI camera); it draws nothing
 	public class Camera : Behaviour
@@ -436,6 +474,12 @@ namespace UnityEngine
 				}
 				return null;
 			}
+		}
+
+		// width over height of the screen it draws to
+		public float aspect
+		{
+			get { return (float)Screen.width / Screen.height; }
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)

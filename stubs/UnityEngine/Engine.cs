@@ -36,6 +36,7 @@ namespace StandIn
 		private static int _batchDepth;
 		private static int _assetDepth;
 		private static string _pendingLevel;
+		private static bool _pendingAdditive;
 		internal static string _loadedLevelName = string.Empty;
 
 		public static IEnumerable<GameObject> LiveObjects()
@@ -66,7 +67,7 @@ namespace StandIn
 			if (_pendingLevel != null) {
 				string level = _pendingLevel;
 				_pendingLevel = null;
-				LoadLevelNow(level);
+				LoadLevelNow(level, _pendingAdditive);
 			}
 		}
 
@@ -94,8 +95,8 @@ namespace StandIn
 			Input.Press(key);
 		}
 
-		// unloads the scene (all but DontDestroyOnLoad) and builds the named one from its table
-		public static void LoadLevelNow(string name)
+		// unloads the scene (all but DontDestroyOnLoad; nothing when additive) and builds the named one from its table
+		public static void LoadLevelNow(string name, bool additive = false)
 		{
 			Action build;
 			if (!Scenes.TryGetValue(name, out build)) {
@@ -103,20 +104,21 @@ namespace StandIn
 				return;
 			}
 			foreach (GameObject go in _objects.ToArray()) {
-				if (!go._destroyed && ReferenceEquals(go.transform._parent, null) && !go._dontDestroyOnLoad)
+				if (!additive && !go._destroyed && ReferenceEquals(go.transform._parent, null) && !go._dontDestroyOnLoad)
 					destroyTree(go);
 			}
 			_loadedLevelName = name;
 			buildBatch(() => { build(); return null; });
 		}
 
-		internal static void RequestLevel(string name)
+		internal static void RequestLevel(string name, bool additive = false)
 		{
 			if (!Scenes.ContainsKey(name)) {
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
 			_pendingLevel = name;
+			_pendingAdditive = additive;
 		}
 
 		internal static bool IsLevelPending(string name)

@@ -212,6 +212,12 @@ namespace UnityEngine
 			_localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
 		}
 
+		// around axis (in local space) by angle radians
+		public void RotateAroundLocal(Vector3 axis, float angle)
+		{
+			Rotate(axis, angle * Mathf.Rad2Deg);
+		}
+
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 dir = worldPosition - position;

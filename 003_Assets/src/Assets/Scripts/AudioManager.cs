@@ -28,4 +28,11 @@ public class AudioManager
 		source.Play();
 		Object.Destroy(go, delay + ONE_SHOT_LIFE_TIME);
 	}
+
+	// every sound that plays stops (the game goes away)
+	public void Pause()
+	{
+		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
+			source.Stop();
+	}
 }

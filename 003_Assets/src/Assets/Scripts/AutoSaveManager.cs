@@ -56,11 +56,9 @@ public class AutoSaveManager : MonoBehaviour
 	// When it cannot be sent, the change stays to be sent next time.
 	public void Show(bool showMark = true, uint stageNo = 0, JDSaveData_v1.PerStageInfo.Rank rank = JDSaveData_v1.PerStageInfo.Rank.E)
 	{
-		// ShopClient.SendSaveDataReq(callback, ref tooLargeData, autoSave, curCharData, stageNo, rank): ShopClient comes into the build with the client core
-		object[] args = new object[] { null, false, true, null, stageNo, rank };
-		object sent = UnityUtil.CallScript("ShopClient", "SendSaveDataReq", args);
-		if (!(sent is bool) || !(bool)sent) {
-			TorchLogger.Log("[AutoSave] not sent" + ((bool)args[1] ? " (too large)" : string.Empty));
+		bool tooLargeData = false;
+		if (null == ShopClient.Instance || !ShopClient.Instance.SendSaveDataReq(null, ref tooLargeData, true, null, stageNo, rank)) {
+			TorchLogger.Log("[AutoSave] not sent" + (tooLargeData ? " (too large)" : string.Empty));
 			_dirty = true;
 			return;
 		}

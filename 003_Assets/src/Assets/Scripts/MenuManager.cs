@@ -323,10 +323,9 @@ public class MenuManager : MonoBehaviour
 		}
 	}
 
-	// ObjectManager.Instance.GetLocalPC(): ObjectManager comes into the build with the battle code
 	private static Transform localPC()
 	{
-		return UnityUtil.CallScript("ObjectManager", "GetLocalPC") as Transform;
+		return ObjectManager.Instance.GetLocalPC();
 	}
 
 	//---------------------------------
@@ -379,9 +378,7 @@ public class MenuManager : MonoBehaviour
 	{
 		string jsonData = "{\"udid\":\"" + JDGameData.GetUUID() + "\"}";
 		for (int i = 0; i < CPI_REQUEST_TRIES; ++i) {
-			// ShopClient.Instance.SendCheckGiftReq(jsonData): ShopClient comes into the build with the client core
-			object sent = UnityUtil.CallScript("ShopClient", "SendCheckGiftReq", jsonData);
-			if (sent is bool && (bool)sent)
+			if (null != ShopClient.Instance && ShopClient.Instance.SendCheckGiftReq(jsonData))
 				yield break;
 			yield return new WaitForSeconds(1.0f);
 		}

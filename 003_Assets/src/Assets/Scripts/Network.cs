@@ -87,12 +87,10 @@ namespace obritia.Game
 		public delegate void OnTowerInfoAns(TowerInfoAns ans);
 		public delegate void OnTowerBuyKeyAns(TowerBuyKeyAns ans);
 		public delegate void OnTowerStartAns(TowerStartAns ans);
-		public delegate void OnChatReq(ChatReq req);
 		public delegate void OnBossRaidEndNoti(BossRaidEndNoti noti);
 
 		// 호출한 쪽이 콜백을 주지 않는 응답과 알림을 받는 곳.
 		// 받는 스크립트가 빌드에 들어올 때 그 스크립트의 함수를 여기에 잇는다.
-		public OnLoginAns				_onLoginAns = null;				// AccountManager.OnServerLoginOK / OnServerLoginFail
 		public OnEnterRoomAns			_onEnterRoomAns = null;			// 성공: 로비 메뉴로, 실패: RoomListMenuController.OnEnterRoomFailed
 		public OnRoomPlayersChanged		_onRoomPlayersChanged = null;	// NetworkLobbyMenuController.RefreshPlayerList
 		public OnReadyGame				_onReadyGame = null;			// NetworkLobbyMenuController.SetReady
@@ -102,7 +100,6 @@ namespace obritia.Game
 		public OnTowerInfoAns			_onTowerInfoAns = null;			// UnlimitedTowerMenuController.Init
 		public OnTowerBuyKeyAns			_onTowerBuyKeyAns = null;		// UnlimitedTowerMenuController.OnBuyKey_Ans
 		public OnTowerStartAns			_onTowerStartAns = null;		// UnlimitedTowerMenuController.OnTowerStartAns
-		public OnChatReq				_onChatReq = null;				// 방 채팅 (ChatController)
 		public OnBossRaidEndNoti		_onBossRaidEndNoti = null;		// BossRaidContext.End
 
 		public bool			_offlineMode = false;
@@ -546,8 +543,10 @@ namespace obritia.Game
 			_loginCallback = null;
 			if (null != callback)
 				callback(ans);
-			else if (null != _onLoginAns)
-				_onLoginAns(ans);
+			else if (ans.errorCode == LoginAns.Error.E_OK)
+				AccountManager.Instance.OnServerLoginOK(ans.id, ans.accessToken, ans.userName);
+			else
+				AccountManager.Instance.OnServerLoginFail(ans.errorCode);
 		}
 
 		private void OnMessage_RoomListAns(MemoryStream s)
@@ -683,8 +682,8 @@ namespace obritia.Game
 		private void OnMessage_ChatReq(MemoryStream s)
 		{
 			ChatReq req = Deserialize<ChatReq>(s);
-			if (null != _onChatReq)
-				_onChatReq(req);
+			if (null != ChatController.Instance)
+				ChatController.Instance.AddMessage(req.charName, req.message, req.category == ChatReq.Category.SYSTEM);
 		}
 
 		// 방에서 쫓겨났다

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -14,6 +15,9 @@ using System.Net.Sockets;
 public class SEPNetClient
 {
 	public const int HeaderSize = 8;
+
+	// 코드가 부르는 포트 (로그인 9997, 상점 9995) -> 서버가 실제로 듣는 포트 (빈 포트에 띄운 서버 stand-in)
+	public static readonly Dictionary<UInt16, UInt16> PortMap = new Dictionary<UInt16, UInt16>();
 
 	public delegate void OnConnected(SocketError errorCode);
 	public delegate void OnClosed();
@@ -59,7 +63,8 @@ public class SEPNetClient
 				throw new SocketException((int)SocketError.HostNotFound);
 			addr = addrs[0];
 		}
-		ep = new IPEndPoint(addr, port);
+		UInt16 mapped;
+		ep = new IPEndPoint(addr, PortMap.TryGetValue(port, out mapped) ? mapped : port);
 		Socket s = new Socket(addr.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 		s.NoDelay = true;
 		return s;

@@ -10,10 +10,8 @@ using System.Collections.Generic;
 // hit, it takes the damage less its defense and resistance, shows its HP, and goes into the hit state the
 // hit asks for (standing, knocked down, in the air, stunned) and is pushed back, unless its resist priority
 // holds against the attacker's (CalcResist); at 0 HP it dies and leaves the stage.
-public class TorchMobAIController : TorchCharacterController
+public class TorchMobAIController : TorchCharacterControllerBase
 {
-	public const float CRITICAL_DAMAGE_RATE = 2.0f;
-
 	public enum AIAttackType
 	{
 		Melee,
@@ -65,7 +63,6 @@ public class TorchMobAIController : TorchCharacterController
 	public AttackContext[] _attackContexts = new AttackContext[0];
 
 	private Dictionary<uint, float> _nextAttackTimes = new Dictionary<uint, float>();
-	private int _hitStateSerial = 0;
 
 	public AttackContext GetAttackContextBySkillIndex(uint skillIndex)
 	{
@@ -84,13 +81,6 @@ public class TorchMobAIController : TorchCharacterController
 		gameObject.layer = charMobLayer;
 		_objectId = (int)ObjectManager.Instance.AddObject(transform, (uint)_objectId);
 		InitStatus(0, 0);
-	}
-
-	protected override void Start()
-	{
-		base.Start();
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
 	}
 
 	void OnDestroy()
@@ -177,13 +167,11 @@ public class TorchMobAIController : TorchCharacterController
 		return null;
 	}
 
-	private void setIdle()
+	protected override void setIdle()
 	{
 		if (eCharState.e_Idle == _charState)
 			return;
-		_charState = eCharState.e_Idle;
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
+		base.setIdle();
 	}
 
 	IEnumerator Process_Attack(AttackContext atk)
@@ -253,20 +241,8 @@ public class TorchMobAIController : TorchCharacterController
 	{
 		if (!base.ProcessHit_Local(attacker, skillIndex, comboIndex, hitDetectIndex, damage, applyAttr, isProjectile, isCritical, skillStartPos, skillStartRotY))
 			return false;
-		if (!Network.Instance._offlineMode)
-			return true;		// 네트워크 플레이에서는 서버의 DamageNoti 가 나머지를 한다
-
-		if (_currHP < 0.01f) {
-			Kill(attacker, (null != attacker) ? attacker.position : skillStartPos);
-			return true;
-		}
-
-		if (null != applyAttr && ElementalType.Elemental_None != applyAttr._elementalType && applyAttr._isStartElemental) {
-			_elementalAttackerContext.damage = (int)applyAttr._elementalContext._elementalAffectVal;
-			_elementalAttackerContext.attr = applyAttr;
-			SetElementalAttr(attacker, applyAttr);
-		}
-		HitEffect(attacker, (int)skillIndex, applyAttr, skillStartRotY, true);
+		if (Network.Instance._offlineMode)		// 네트워크 플레이에서는 서버의 DamageNoti 가 나머지를 한다
+			processHit_Offline(attacker, skillIndex, applyAttr, skillStartPos, skillStartRotY);
 		return true;
 	}
 
@@ -330,49 +306,13 @@ public class TorchMobAIController : TorchCharacterController
 			StartCoroutine(Process_HitReaction(false));
 		}
 
-		if (isPushBack) {
-			uint attackerId = 0;
-			TorchCharacterController attackerController = (null != attacker) ? attacker.GetComponent<TorchCharacterController>() : null;
-			if (null != attackerController)
-				attackerId = attackerController.GetObjectId();
-			_pushBackList[attackerId] = new PushBackContext(attackerId, pushRotation, attr.pushBackDist, attr.pushBackDuration, transform);
-			if (!_isPushedByHit)
-				StartCoroutine(Process_PushByHit(attacker));
-		}
+		if (isPushBack)
+			pushBack(attacker, pushRotation, attr.pushBackDist, attr.pushBackDuration);
 
 		StartCoroutine(WaitForHitEffectEnd());
 		StartCoroutine(UpdateCharHitColor(attr));
 		if (null != attacker)
 			PlayHitSound(attacker, hitSkillIndex, 0);
-	}
-
-	IEnumerator Process_HitState(eCharState state, float duration)
-	{
-		int serial = ++_hitStateSerial;
-		_charState = state;
-		_hitStateLockDuration = duration;
-		AnimationClip clip = hitAnim(state);
-		if (null != clip)
-			animation.CrossFade(clip.name, 0.05f);
-
-		while (_hitStateLockDuration > 0.0f) {
-			yield return null;
-			if (serial != _hitStateSerial || IsDeadReserved())
-				yield break;
-			_hitStateLockDuration -= Time.deltaTime;
-		}
-		setIdle();
-	}
-
-	private AnimationClip hitAnim(eCharState state)
-	{
-		switch (state) {
-		case eCharState.e_Stunned: return _animContext.stunAnim;
-		case eCharState.e_Hit_Flying: return _animContext.hit_flyingAnim;
-		case eCharState.e_Hit_Air: return _animContext.hit_airAnim;
-		case eCharState.e_Hit_Knockdowned: return _animContext.hit_knockdownAnim;
-		default: return _animContext.hit_standingAnim;
-		}
 	}
 
 	//---------------------------------
@@ -382,11 +322,7 @@ public class TorchMobAIController : TorchCharacterController
 		if (IsDeadReserved())
 			return;
 		base.Kill(attacker, attackPos);
-		StopAllCoroutines();
-		_charState = eCharState.e_Dead;
 		_hitStateLockDuration = -1.0f;
-		if (null != _animContext.dead_standingAnim)
-			animation.CrossFade(_animContext.dead_standingAnim.name);
 		if (null != collider)
 			collider.enabled = false;
 		if (null != _uiController)

@@ -9,9 +9,8 @@ using obritia.Game;
 // (TorchSkillLevelTable): a melee hit lands on the targets in its reach and angle, a projectile skill fires
 // its projectiles; the damage is the skill's DamageRate100 percent of the attack power. offline the hit is
 // reckoned here (the target takes it in ProcessHit_Local), in network play it goes to the server (HitReq).
-public class TorchPCLocalController : TorchCharacterController
+public class TorchPCLocalController : TorchCharacterControllerBase
 {
-	public const float CRITICAL_DAMAGE_RATE = 2.0f;
 	private const int BASIC_ATTACK_DAMAGE_RATE = 100;	// 기본 공격: 공격력 그대로
 	private const int SKILL_SLOT_COUNT = 4;
 	private const float PUSH_SYNC_INTERVAL = 0.1f;
@@ -50,7 +49,6 @@ public class TorchPCLocalController : TorchCharacterController
 	private int _rageCount = 0;
 	private bool _isRageMode = false;
 	private bool _isBlocking = false;
-	private int _hitStateSerial = 0;
 
 	protected override void Awake()
 	{
@@ -75,38 +73,39 @@ public class TorchPCLocalController : TorchCharacterController
 		buildSkillList();
 	}
 
-	protected override void Start()
-	{
-		base.Start();
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
-	}
-
 	void OnDestroy()
 	{
 		if (ObjectManager.Instance.GetLocalPC() == transform)
 			ObjectManager.Instance.RemoveObject(GetObjectId());
 	}
 
-	// the class's skills at the levels the character has (level 1 for the ones it has not learned),
-	// the skills after the basic attack in the slots
+	// the class's skills at the character's levels, the skills after the basic attack in the slots
 	private void buildSkillList()
 	{
-		_skillList = TorchPCSkillTable.Instance.GetSkillList(_objectType);
+		_skillList = GetSkillList(_objectType, _info);
 		List<int> slots = new List<int>();
-		for (int i = 1; i < _skillList.Length; ++i) {
-			if (null == _skillList[i])
-				continue;
-			_skillList[i]._levelData = TorchSkillLevelTable.GetSkillLevelData(_objectType, (uint)i, skillLevel(i));
-			if (slots.Count < SKILL_SLOT_COUNT)
+		for (int i = 1; i < _skillList.Length && slots.Count < SKILL_SLOT_COUNT; ++i) {
+			if (null != _skillList[i])
 				slots.Add(i);
 		}
 		_skillSlots = slots.ToArray();
 	}
 
-	private uint skillLevel(int skillIndex)
+	// the class's skills at the levels the player character of info has (level 1 for the ones it has not
+	// learned); the simulated PCs' too
+	public static TorchPCSkillTable.Skill[] GetSkillList(TorchRaceContext.eRaceID classType, TorchPCInfo info)
 	{
-		foreach (JDSaveData_v1.PerSkillInfo skill in _info.skills) {
+		TorchPCSkillTable.Skill[] skillList = TorchPCSkillTable.Instance.GetSkillList(classType);
+		for (int i = 1; i < skillList.Length; ++i) {
+			if (null != skillList[i])
+				skillList[i]._levelData = TorchSkillLevelTable.GetSkillLevelData(classType, (uint)i, skillLevel(info, i));
+		}
+		return skillList;
+	}
+
+	private static uint skillLevel(TorchPCInfo info, int skillIndex)
+	{
+		foreach (JDSaveData_v1.PerSkillInfo skill in info.skills) {
 			if (skill.skillIndex == (uint)skillIndex)
 				return skill.skillLevel;
 		}
@@ -410,20 +409,8 @@ public class TorchPCLocalController : TorchCharacterController
 	{
 		if (!base.ProcessHit_Local(attacker, skillIndex, comboIndex, hitDetectIndex, damage, applyAttr, isProjectile, isCritical, skillStartPos, skillStartRotY))
 			return false;
-		if (!Network.Instance._offlineMode)
-			return true;
-
-		if (_currHP < 0.01f) {
-			Kill(attacker, (null != attacker) ? attacker.position : skillStartPos);
-			return true;
-		}
-
-		if (null != applyAttr && ElementalType.Elemental_None != applyAttr._elementalType && applyAttr._isStartElemental) {
-			_elementalAttackerContext.damage = (int)applyAttr._elementalContext._elementalAffectVal;
-			_elementalAttackerContext.attr = applyAttr;
-			SetElementalAttr(attacker, applyAttr);
-		}
-		HitEffect(attacker, (int)skillIndex, applyAttr, skillStartRotY, true);
+		if (Network.Instance._offlineMode)
+			processHit_Offline(attacker, skillIndex, applyAttr, skillStartPos, skillStartRotY);
 		return true;
 	}
 
@@ -465,44 +452,18 @@ public class TorchPCLocalController : TorchCharacterController
 		if (isGotoHitState) {
 			float duration = attr.isStunned ? attr.stunDuration : (attr.isKnockdowned ? _knockdownDuration : _hitStateDuration);
 			eCharState state = attr.isStunned ? eCharState.e_Stunned : (attr.isKnockdowned ? eCharState.e_Hit_Knockdowned : eCharState.e_Hit_Standing);
+			_currSkillIndex = -1;
 			StartCoroutine(Process_HitState(state, duration));
 		}
 		else {
 			StartCoroutine(Process_HitReaction(_isBlocking));
 		}
 
-		if (isPushBack) {
-			uint attackerId = 0;
-			TorchCharacterController attackerController = (null != attacker) ? attacker.GetComponent<TorchCharacterController>() : null;
-			if (null != attackerController)
-				attackerId = attackerController.GetObjectId();
-			_pushBackList[attackerId] = new PushBackContext(attackerId, pushRotation, attr.pushBackDist * (_isBlocking ? 0.5f : 1.0f), attr.pushBackDuration, transform);
-			if (!_isPushedByHit)
-				StartCoroutine(Process_PushByHit(attacker));
-		}
+		if (isPushBack)
+			pushBack(attacker, pushRotation, attr.pushBackDist * (_isBlocking ? 0.5f : 1.0f), attr.pushBackDuration);
 
 		StartCoroutine(WaitForHitEffectEnd());
 		StartCoroutine(UpdateCharHitColor(attr));
-	}
-
-	IEnumerator Process_HitState(eCharState state, float duration)
-	{
-		int serial = ++_hitStateSerial;
-		_charState = state;
-		_currSkillIndex = -1;
-		_hitStateLockDuration = duration;
-		AnimationClip clip = (eCharState.e_Hit_Knockdowned == state) ? _animContext.hit_knockdownAnim
-			: (eCharState.e_Stunned == state) ? _animContext.stunAnim : _animContext.hit_standingAnim;
-		if (null != clip)
-			animation.CrossFade(clip.name, 0.05f);
-
-		while (_hitStateLockDuration > 0.0f) {
-			yield return null;
-			if (serial != _hitStateSerial || IsDeadReserved())
-				yield break;
-			_hitStateLockDuration -= Time.deltaTime;
-		}
-		setIdle();
 	}
 
 	// in network play the PC sends where it is pushed to, a few times a second
@@ -514,13 +475,6 @@ public class TorchPCLocalController : TorchCharacterController
 		Network.Instance.SendSyncPosRotReq(GetObjectId(), transform.position, transform.rotation, false);
 	}
 
-	private void setIdle()
-	{
-		_charState = eCharState.e_Idle;
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
-	}
-
 	//---------------------------------
 	// 죽음, 부활
 	public override void Kill(Transform attacker, Vector3 attackPos)
@@ -528,12 +482,8 @@ public class TorchPCLocalController : TorchCharacterController
 		if (IsDeadReserved())
 			return;
 		base.Kill(attacker, attackPos);
-		StopAllCoroutines();
-		_charState = eCharState.e_Dead;
 		_hitStateLockDuration = -1.0f;
 		_isBlocking = false;
-		if (null != _animContext.dead_standingAnim)
-			animation.CrossFade(_animContext.dead_standingAnim.name);
 
 		// 대전에서는 잠시 뒤 서버가 부활시킨다: 그때까지 남은 시간을 보인다
 		if (JDConfig.Instance.IsPVP())

@@ -6,7 +6,7 @@ using obritia.Game;
 // another player's character in network play. the server's notices move it (MoveNoti: it runs to the
 // point; SyncPosNoti: it is put there) and hit it (DamageNoti: ProcessHit_Simulated); it shows its
 // hits and its death but reckons none: what its player does comes from the server
-public class TorchPCSimulatedController : TorchCharacterController
+public class TorchPCSimulatedController : TorchCharacterControllerBase
 {
 	public float _hitStateDuration = 0.4f;
 	public float _knockdownDuration = 1.2f;
@@ -20,20 +20,12 @@ public class TorchPCSimulatedController : TorchCharacterController
 
 	private Vector3 _goalPos = Vector3.zero;
 	private List<ProjectileBase> _damageSyncProjectiles = new List<ProjectileBase>();
-	private int _hitStateSerial = 0;
 
 	protected override void Awake()
 	{
 		base.Awake();
 		_isPC = true;
 		gameObject.layer = charPCLayer;
-	}
-
-	protected override void Start()
-	{
-		base.Start();
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
 	}
 
 	void OnDestroy()
@@ -51,20 +43,7 @@ public class TorchPCSimulatedController : TorchCharacterController
 		_OwnerNetId = player.simpleInfo.name;
 		InitStatus(player.instanceInfo.curHp, player.instanceInfo.curMp);
 
-		_skillList = TorchPCSkillTable.Instance.GetSkillList(_objectType);
-		for (int i = 1; i < _skillList.Length; ++i) {
-			if (null != _skillList[i])
-				_skillList[i]._levelData = TorchSkillLevelTable.GetSkillLevelData(_objectType, (uint)i, skillLevel(i));
-		}
-	}
-
-	private uint skillLevel(int skillIndex)
-	{
-		foreach (JDSaveData_v1.PerSkillInfo skill in _info.skills) {
-			if (skill.skillIndex == (uint)skillIndex)
-				return skill.skillLevel;
-		}
-		return 1;
+		_skillList = TorchPCLocalController.GetSkillList(_objectType, _info);
 	}
 
 	//---------------------------------
@@ -142,41 +121,5 @@ public class TorchPCSimulatedController : TorchCharacterController
 		StartCoroutine(UpdateCharHitColor(attr));
 		if (null != attacker)
 			PlayHitSound(attacker, hitSkillIndex, 0);
-	}
-
-	IEnumerator Process_HitState(eCharState state, float duration)
-	{
-		int serial = ++_hitStateSerial;
-		_charState = state;
-		_hitStateLockDuration = duration;
-		AnimationClip clip = (eCharState.e_Hit_Knockdowned == state) ? _animContext.hit_knockdownAnim : _animContext.hit_standingAnim;
-		if (null != clip)
-			animation.CrossFade(clip.name, 0.05f);
-
-		while (_hitStateLockDuration > 0.0f) {
-			yield return null;
-			if (serial != _hitStateSerial || IsDeadReserved())
-				yield break;
-			_hitStateLockDuration -= Time.deltaTime;
-		}
-		setIdle();
-	}
-
-	public override void Kill(Transform attacker, Vector3 attackPos)
-	{
-		if (IsDeadReserved())
-			return;
-		base.Kill(attacker, attackPos);
-		StopAllCoroutines();
-		_charState = eCharState.e_Dead;
-		if (null != _animContext.dead_standingAnim)
-			animation.CrossFade(_animContext.dead_standingAnim.name);
-	}
-
-	private void setIdle()
-	{
-		_charState = eCharState.e_Idle;
-		if (null != _animContext.idleAnim)
-			animation.CrossFade(_animContext.idleAnim.name);
 	}
 }

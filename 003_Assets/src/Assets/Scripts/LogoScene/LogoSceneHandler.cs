@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using PridaRix;
 using obritia.Login;
+using Network = obritia.Game.Network;
 
 public class LogoSceneHandler : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Network = obritia.Game.Network;
 
 public class ChatController : MonoBehaviour 
 {
