@@ -16,6 +16,7 @@ namespace TorchPlayer
 		public string Login;
 		public string Lang;
 		public string Data;
+		public int PortBase;
 
 		public static Options Parse(string[] args)
 		{
@@ -29,6 +30,7 @@ namespace TorchPlayer
 				case "--login": options.Login = value; break;
 				case "--lang": options.Lang = value; break;
 				case "--data": options.Data = value; break;
+				case "--port-base": options.PortBase = int.Parse(value); break;
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
 				}
 			}
@@ -53,7 +55,7 @@ namespace TorchPlayer
 			}
 			catch (ArgumentException e) {
 				Console.Error.WriteLine(e.Message);
-				Console.Error.WriteLine("usage: Player [--server HOST] [--login ID] [--lang en|ko|ja|zh-tw] [--data DIR]");
+				Console.Error.WriteLine("usage: Player [--server HOST] [--login ID] [--lang en|ko|ja|zh-tw] [--data DIR] [--port-base N]");
 				return 2;
 			}
 			Boot(options);
@@ -71,6 +73,12 @@ namespace TorchPlayer
 			Directory.CreateDirectory(Engine.DataPath);
 			Ralratia.RalratiaPlatform.Start(options.Login);
 			obritia.Game.Network.ServerAddress = options.Server;
+			// the server stand-in's --port-base: the ports the code names go where it listens
+			if (options.PortBase != 0) {
+				SEPNetClient.PortMap[9997] = (ushort)(options.PortBase + 7);
+				SEPNetClient.PortMap[9996] = (ushort)(options.PortBase + 6);
+				SEPNetClient.PortMap[9995] = (ushort)(options.PortBase + 5);
+			}
 			Engine.Built = Placeholders.Fill;
 			SceneTable.Register();
 			PrefabTable.Register();
