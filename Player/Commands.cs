@@ -1,5 +1,5 @@
 // The player's commands, one a line: what a touch, a key or the phone would do, then a frame.
-//   tap NAME                 a touch on the active button whose GameObject is NAME
+//   tap NAME                 a touch on the active button whose GameObject is NAME (PARENT/NAME: the one under PARENT)
 //   send OBJECT METHOD [ARG] SendMessage to the named active object
 //   key NAME                 a key press (Escape is the phone's back button)
 //   type NAME TEXT           text into the named text field, then commit
@@ -73,15 +73,29 @@ namespace TorchPlayer
 			return !Engine.QuitRequested;
 		}
 
-		// the front-most (last made) active object of that name
+		// the front-most (last made) active object of that name; "A/B" names a B under an A
 		private static GameObject findActive(string name, Predicate<GameObject> has)
 		{
 			GameObject found = null;
 			foreach (GameObject go in Engine.LiveObjects()) {
-				if (go.name == name && go.activeInHierarchy && has(go))
+				if (named(go, name) && go.activeInHierarchy && has(go))
 					found = go;
 			}
 			return found;
+		}
+
+		private static bool named(GameObject go, string path)
+		{
+			int slash = path.LastIndexOf('/');
+			if (slash < 0)
+				return go.name == path;
+			if (go.name != path.Substring(slash + 1))
+				return false;
+			for (Transform up = go.transform.parent; up != null; up = up.parent) {
+				if (named(up.gameObject, path.Substring(0, slash)))
+					return true;
+			}
+			return false;
 		}
 
 		private void tap(string name)

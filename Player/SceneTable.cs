@@ -48,12 +48,13 @@ namespace TorchPlayer
 		}
 
 		// the menu scene the title loads under itself: the menu scene and the managers that stay from it on
-		// (the shop client with the product table the scene gives it, billing)
+		// (the shop client with the product table the scene gives it, billing, the boosters)
 		private static void buildStart()
 		{
 			buildMenu();
 			new GameObject("ShopClient").AddComponent<ShopClient>()._assetShopProductTable = (TextAsset)Resources.Load("ShopProductTable");
 			new GameObject("IAPManager").AddComponent<IAPManager>();
+			new GameObject("BoosterManager").AddComponent<BoosterManager>();	// the menus' exp booster widget asks it
 		}
 
 		// the boot scene of the managers that stay (ConfigSceneHandler, BoosterManager, the string table); it goes on
@@ -75,16 +76,37 @@ namespace TorchPlayer
 
 			GameObject menus = PrefabTable.Child(uiCamera.gameObject, "MenuManager", Vector3.forward * 5f);
 			MenuManager manager = menus.AddComponent<MenuManager>();
+			// the selected character, before the menus' 3D background (the lobby takes it into its room), and the camera on it
+			GameObject camera = new GameObject("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<IsometricCameraController>();
+			PrefabTable.LocalPC(Vector3.zero);
 			manager._btnMenuBack = PrefabTable.Button(menus, "_btnMenuBack", new Vector3(-360f, 200f, -0.1f), manager, "MenuBack");
 			manager._goldAndGemUI = PrefabTable.Child(menus, "_goldAndGemUI", new Vector3(0f, 220f, -0.1f));
 			manager._textGold = PrefabTable.Child(manager._goldAndGemUI, "_textGold", new Vector3(-100f, 0f, 0f)).AddComponent<SpriteText>();
 			manager._textGem = PrefabTable.Child(manager._goldAndGemUI, "_textGem", Vector3.zero).AddComponent<SpriteText>();
 			manager._textBP = PrefabTable.Child(manager._goldAndGemUI, "_textBP", new Vector3(100f, 0f, 0f)).AddComponent<SpriteText>();
+			GoldGemBPController goldGemBP = manager._goldAndGemUI.AddComponent<GoldGemBPController>();	// the bar is the gold/gem/BP widget too
+			goldGemBP._textGold = manager._textGold;
+			goldGemBP._textGem = manager._textGem;
+			goldGemBP._textBP = manager._textBP;
 			manager._btnChat = PrefabTable.Button(menus, "_btnChat", new Vector3(-360f, -200f, -0.1f), null, null);
 			manager._chatDialog = (GameObject)Object.Instantiate(Resources.Load("Dialog_Chat"));
 			manager._chatDialog.transform.parent = uiCamera;
 			foreach (GameObject hidden in new GameObject[] { manager._btnMenuBack.gameObject, manager._goldAndGemUI, manager._btnChat.gameObject, manager._chatDialog })
 				hidden.SetActiveRecursively(false);
+
+			// the chat button (the chat window's chat icon, with its "new" mark) opens the window; the recent message shows
+			// under it while the window is closed, and opens it too
+			ChatController chat = manager._chatDialog.GetComponent<ChatController>();
+			chat._btnChatting = manager._btnChat;
+			PrefabTable.Button(manager._btnChat.gameObject, "UI_NewAnim", new Vector3(20f, 20f, -0.1f), null, null).gameObject.SetActiveRecursively(false);
+			chat._btnRecentChatMessage.transform.parent = menus.transform;
+			foreach (UIButton opens in new UIButton[] { manager._btnChat, chat._btnRecentChatMessage }) {
+				opens.scriptWithMethodToInvoke = manager;
+				opens.methodToInvoke = "OnBtnChat";
+			}
 
 			GameObject notice = new GameObject("NoticeMessage");
 			notice.transform.parent = uiCamera;
@@ -99,21 +121,12 @@ namespace TorchPlayer
 			expBooster.AddComponent<ExpBoosterUI>();
 		}
 
-		// the game scene: the stage of JDConfig's mode (the level scene handler, a later issue, will open
-		// its level instead): a death match arena for a death match, else a stage of monsters
+		// the level scene (the game scene, ProtoLevelSceneHandler): the stage's camera and floor, the local PC (its
+		// death fails the stage) with the attack and skill buttons, a barrel, the background music, the game result,
+		// a death match's score board; then the level scene handler, and the levels under LevelRoot (LevelTable),
+		// of which the handler enables JDConfig's: it places the PC at its starting point, and its triggers spawn
+		// the mobs (in network play the room's players come in)
 		private static void buildGame()
-		{
-			if (JDConfig.Instance.IsPVP())
-				buildDeathMatch();
-			else
-				buildStage();
-		}
-
-		// a stage: the local PC (a sorceress without a selected character) at the start, a goblin in front
-		// of it, the orc that comes when the goblin dies and whose death clears the stage, a barrel; the time
-		// limit (its trigger ends the stage failed, as the PC's death does), the game result; the attack and
-		// skill buttons
-		private static void buildStage()
 		{
 			buildUI();
 			buildArena();
@@ -122,17 +135,6 @@ namespace TorchPlayer
 			TorchDeadTrigger pcDead = pc.gameObject.AddComponent<TorchDeadTrigger>();
 			pcDead._char = pc;
 			pcDead._gameEnd = TorchTrigger.GameEndAction.e_Fail;
-
-			// the goblin first; when it dies the orc comes
-			TorchMobAIController goblin = PrefabTable.Mob("Goblin", new Vector3(0f, 0f, 2.2f), 100f, 10, 2f, 0.1f, 0, false);
-			TorchMobAIController orc = PrefabTable.Mob("Orc", new Vector3(2f, 0f, 5f), 300f, 20, 5f, 0.2f, 2, true);
-			TorchDeadTrigger goblinDead = goblin.gameObject.AddComponent<TorchDeadTrigger>();
-			goblinDead._char = goblin;
-			goblinDead._activateObjs = new GameObject[] { orc.gameObject };
-			TorchDeadTrigger orcDead = orc.gameObject.AddComponent<TorchDeadTrigger>();
-			orcDead._char = orc;
-			orcDead._gameEnd = TorchTrigger.GameEndAction.e_Success;
-			orc.gameObject.SetActiveRecursively(false);
 
 			GameObject barrel = new GameObject("Barrel");
 			barrel.transform.position = new Vector3(-5f, 0f, 1f);
@@ -144,23 +146,22 @@ namespace TorchPlayer
 			breakable._resistPriority = new TorchCharacterController.ResistPriority(9, 9);
 			breakable._hitStatusAttr = PrefabTable.Hit(true, false, 1f);
 
-			TorchTimeTrigger timeLimit = new GameObject("TimeLimit").AddComponent<TorchTimeTrigger>();
-			timeLimit._expireTime = 60f;
-			timeLimit._showTimer = true;
-			timeLimit._gameEnd = TorchTrigger.GameEndAction.e_Fail;
+			GameObject music = new GameObject("BGM");
+			music.AddComponent<AudioSource>();
+			music.AddComponent<TorchAudioAutoPlayer>();
 
 			new GameObject("GameResult").AddComponent<TorchGameResult>();
-			new GameObject("StageStart").AddComponent<StageStart>();
+			if (JDConfig.Instance.IsPVP())
+				buildDeathMatch();
+
+			new GameObject("ProtoLevelSceneHandler").AddComponent<ProtoLevelSceneHandler>();
+			LevelTable.Build();
 		}
 
-		// a death match arena: the local PC (the room's other players come in when the stage starts), the
-		// score board (red, blue, goal; the juggernaut's goal, leaderboard and score), the three kill notices
+		// a death match's score board (red, blue, goal; the juggernaut's goal, leaderboard and score), the three
+		// kill notices
 		private static void buildDeathMatch()
 		{
-			buildUI();
-			buildArena();
-			buildBattleUI(PrefabTable.LocalPC(Vector3.zero));
-
 			Transform uiCamera = GameObject.Find("UICamera").transform;
 			GameObject board = PrefabTable.Child(uiCamera.gameObject, "UI_DeathMatch", new Vector3(0f, 200f, 5f));
 			DeathMatchContext context = board.AddComponent<DeathMatchContext>();
@@ -190,8 +191,6 @@ namespace TorchPlayer
 				line.target = PrefabTable.Child(row, "target", Vector3.zero).AddComponent<SpriteText>();
 				context._textNotices[i] = line;
 			}
-
-			new GameObject("StageStart").AddComponent<StageStart>();
 		}
 
 		// the camera that looks at the stage, and its floor
@@ -227,7 +226,11 @@ namespace TorchPlayer
 			result._textTitle = PrefabTable.Child(resultMenu, "_textTitle", new Vector3(0f, 80f, -0.1f)).AddComponent<SpriteText>();
 			result._textTime = PrefabTable.Child(resultMenu, "_textTime", new Vector3(0f, 30f, -0.1f)).AddComponent<SpriteText>();
 			result._textScore = PrefabTable.Child(resultMenu, "_textScore", new Vector3(0f, 0f, -0.1f)).AddComponent<SpriteText>();
-			result._btnOK = PrefabTable.Button(resultMenu, "_btnOK", new Vector3(0f, -80f, -0.1f), result, "OnBtnOK");
+			result._textGold = PrefabTable.Child(resultMenu, "_textGold", new Vector3(-80f, -30f, -0.1f)).AddComponent<SpriteText>();
+			result._textExp = PrefabTable.Child(resultMenu, "_textExp", new Vector3(80f, -30f, -0.1f)).AddComponent<SpriteText>();
+			result._textItems = PrefabTable.Child(resultMenu, "_textItems", new Vector3(0f, -50f, -0.1f)).AddComponent<SpriteText>();
+			result._btnOK = PrefabTable.Button(resultMenu, "_btnOK", new Vector3(-80f, -80f, -0.1f), result, "OnBtnOK");
+			result._btnRetry = PrefabTable.Button(resultMenu, "_btnRetry", new Vector3(80f, -80f, -0.1f), result, "OnBtnRetry");
 			root._gameResultMenu = result;
 
 			PrefabTable.Button(uiCamera, "_btnAttack", new Vector3(320f, -180f, 5f), pc, "OnBtnAttack");

@@ -20,20 +20,25 @@ public class BattleTests : PlayerSession
 	public BattleTests()
 	{
 		JDConfig.Instance._roomType = RoomType.Normal;
+		JDConfig.Instance._levelIndex = 1;
+		JDConfig.Instance._isNetworkPlay = false;
 		boot("en");
 	}
 
 	public override void Dispose()
 	{
 		JDConfig.Instance._roomType = RoomType.Normal;
+		JDConfig.Instance._levelIndex = 0;
+		JDConfig.Instance._isNetworkPlay = false;
 		obritia.Game.Network.Instance.GracefulClose();
 		base.Dispose();
 	}
 
-	// the stage, no critical hits; the monsters stand still unless told to look around
+	// the stage (level 1 of the level scene), no critical hits; the monsters stand still unless told to look around
 	private TorchPCLocalController enterStage(bool monstersLook = false)
 	{
 		run("scene " + MenuManager.GAME_SCENE);
+		Engine.Frame();		// the level's first trigger spawns the goblin
 		TorchPCLocalController pc = opened<TorchPCLocalController>();
 		pc._criticalProb = 0f;
 		if (!monstersLook)
@@ -47,12 +52,11 @@ public class BattleTests : PlayerSession
 		return GameObject.Find(name).GetComponent<TorchMobAIController>();
 	}
 
-	// the orc, come early (where it would stand still)
+	// the orc, come early: its spawn area (the level's second trigger) shown, the orc put where it would stand still
 	private static TorchMobAIController orc(Vector3 position)
 	{
-		GameObject go = Engine.LiveObjects().First(o => o.name == "Orc");
-		go.SetActiveRecursively(true);
-		TorchMobAIController orc = go.GetComponent<TorchMobAIController>();
+		Engine.LiveObjects().First(o => o.name == "SpawnArea_0_1" && o.transform.parent.name == "1").SetActiveRecursively(true);
+		TorchMobAIController orc = GameObject.Find("Orc").GetComponent<TorchMobAIController>();
 		orc._sightRange = 0f;
 		orc.transform.position = position;
 		return orc;
@@ -110,7 +114,7 @@ public class BattleTests : PlayerSession
 		Engine.Run(2.1f);
 		Assert.True(goblin == null);
 
-		// its dead trigger brought the orc
+		// its death cleared the first trigger: the second one brought the orc
 		Assert.NotNull(GameObject.Find("Orc"));
 	}
 
@@ -252,8 +256,10 @@ public class BattleTests : PlayerSession
 		SEPNetClient server = new SEPNetClient(listener.AcceptSocket());
 		RunUntil(() => net.GetSocket().IsConnected());
 
-		// the room: me (blue) and a rival (red), the juggernaut mode
+		// the room: me (blue) and a rival (red), the juggernaut mode in the death match arena
 		JDConfig.Instance._roomType = RoomType.DeathMatch_Juggernaut;
+		JDConfig.Instance._levelIndex = 301;
+		JDConfig.Instance._isNetworkPlay = true;
 		Assert.True(net.SendEnterRoomReq(0, false, RoomType.DeathMatch_Juggernaut, 4, 5, 20, false, 1, false));
 		recv<EnterRoomReq>(server, ProtocolNumber.EnterRoomReq);
 		EnterRoomAns ans = new EnterRoomAns { roomNo = 1, hostObjectId = 7, type = RoomType.DeathMatch_Juggernaut };

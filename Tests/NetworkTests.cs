@@ -133,7 +133,7 @@ public class NetworkTests : IDisposable
 		Assert.Equal(EnterRoomAns.Error.E_OK, enter.errorCode);
 		Assert.NotEqual(0u, net._roomContext.roomNo_);
 		Assert.Equal(net._roomContext.hostObjectId_, net._roomContext.objectId_);
-		Assert.Single(net._roomContext.players_);
+		Assert.Single(net._roomContext.players_, p => p.simpleInfo.usn == net._roomContext.usn_);	// and the server's players (the other side)
 		RoomListAns rooms = null;
 		Assert.True(net.SendGetRoomList(RoomType.DeathMatch, ans => rooms = ans));
 		PlayerSession.RunUntil(() => rooms != null);

@@ -153,6 +153,21 @@ public class UIButton : SpriteRoot, IUIObject
 		set { _text = value ?? string.Empty; }
 	}
 
+	// the text object that draws the button's text (its child control_text, made when it has none)
+	public SpriteText spriteText
+	{
+		get {
+			SpriteText text = GetComponentInChildren<SpriteText>();
+			if (text == null) {
+				GameObject go = new GameObject("control_text");
+				go.transform.parent = transform;
+				go.transform.localPosition = Vector3.zero;
+				text = go.AddComponent<SpriteText>();
+			}
+			return text;
+		}
+	}
+
 	public CONTROL_STATE controlState
 	{
 		get { return _controlState; }

@@ -45,6 +45,7 @@ namespace GameServer
 			public Room room;
 			public bool shop;				// 상점 서버 포트로 들어온 세션
 			public uint chatRoom;			// 상점: 들어가 있는 전체 채팅 방 (0: 채팅 끔)
+			public DateTime lastRecv = DateTime.Now;	// 마지막으로 받은 때 (상점: 오래 조용하면 끊는다)
 		}
 
 		private class Room
@@ -58,6 +59,7 @@ namespace GameServer
 
 		public Action<string> Log = delegate(string s) { };
 		public int LoginPort, GamePort, ShopPort;
+		public double ShopIdleSeconds = 30;		// a shop session that sends nothing (not even KeepAliveReq) this long is closed
 
 		private List<TcpListener> _listeners = new List<TcpListener>();
 		private List<Session> _sessions = new List<Session>();
@@ -94,7 +96,10 @@ namespace GameServer
 			on<TowerResultReq>(ProtocolNumber.TowerResultReq, OnTowerResult);
 			on<ChatReq>(ProtocolNumber.ChatReq, OnChat);
 			on<KeepAliveReq>(ProtocolNumber.KeepAliveReq, delegate(Session se, KeepAliveReq r) { });
+			on<HitReq>(ProtocolNumber.HitReq, OnRoomHit);	// 데스매치, 아니면 보스 레이드 (OnHit)
 			registerShop();
+			registerBossRaid();
+			registerDeathMatch();
 		}
 
 		// port 0: a free port (read LoginPort, GamePort, ShopPort after)
@@ -148,7 +153,12 @@ namespace GameServer
 					UInt16 type = 0;
 					MemoryStream s;
 					while ((s = se.sock.RecvPacket(ref type)) != null)
+					{
+						se.lastRecv = DateTime.Now;
 						handle(se, type, s);
+					}
+					if (se.shop && (DateTime.Now - se.lastRecv).TotalSeconds > ShopIdleSeconds)
+						se.sock.Close();
 					if (!se.sock.IsConnected())
 					{
 						leaveRoom(se);
@@ -156,6 +166,8 @@ namespace GameServer
 						_sessions.Remove(se);
 					}
 				}
+				tickBossRaids();
+				tickDeathMatches();
 				Thread.Sleep(2);
 			}
 		}
@@ -189,6 +201,8 @@ namespace GameServer
 
 		private void send(Session se, ProtocolNumber id, object msg)
 		{
+			if (se.sock == null)
+				return;		// 서버가 하는 사람 (데스매치)
 			MemoryStream s = new MemoryStream();
 			_serializer.Serialize(s, msg);
 			se.sock.SendPacket((UInt16)id, 0, s.GetBuffer(), (UInt16)s.Length);
@@ -284,6 +298,7 @@ namespace GameServer
 				ans = new LoginAns { errorCode = LoginAns.Error.E_PW };
 			else
 				ans = loginAns(se, a, null);
+			deathMatchLogin(se, r, ans);
 			send(se, ProtocolNumber.LoginAns, ans);
 		}
 
@@ -316,12 +331,17 @@ namespace GameServer
 				send(se, ProtocolNumber.EnterRoomAns, new EnterRoomAns { errorCode = EnterRoomAns.Error.E_CANNOT_FIND_CHAR, roomNo = r.roomNo, fastEnter = r.fastEnter });
 				return;
 			}
+			if (r.type == RoomType.BossRaid && !bossRaidCanEnter(se, r))
+				return;
+			if (deathMatchRefused(se, r))
+				return;
 			// 방 번호가 있으면 그 방, 빠른 입장이면 자리가 있는 방 (없으면 새 방), 아니면 새 방
 			Room room = null;
 			if (r.roomNo != 0)
 				_rooms.TryGetValue(r.roomNo, out room);
 			else if (r.fastEnter)
-				room = _rooms.Values.FirstOrDefault(x => x.item.roomType == r.type && !x.req.friendlyMatch && x.members.Count < x.item.maxUser);
+				room = _rooms.Values.FirstOrDefault(x => x.item.roomType == r.type && !x.req.friendlyMatch && x.members.Count < x.item.maxUser
+					&& (r.type != RoomType.BossRaid || x.item.levelIndex == r.mapLevelIndex));
 			if (room == null && r.roomNo == 0)
 			{
 				room = new Room { req = r, cat = category(r.player.simpleInfo.level) };
@@ -371,9 +391,11 @@ namespace GameServer
 				ans.players.Add(m.player);
 				ans.deathMatchRecs.Add(new DeathMatchRecord { objectId = objectId(m), roomCat = room.cat });
 			}
+			bossRaidJoin(se, room, ans);
+			deathMatchJoin(se, room, ans);
 			send(se, ProtocolNumber.EnterRoomAns, ans);
 			sendRoom(room, ProtocolNumber.EnterRoomNoti, new EnterRoomNoti { usn = p.simpleInfo.usn, player = p,
-				deathMatchRec = new DeathMatchRecord { objectId = objectId(se), roomCat = room.cat } }, se);
+				deathMatchRec = new DeathMatchRecord { objectId = objectId(se), roomCat = room.cat }, bossRaidRec = bossRaidRecord(se) }, se);
 		}
 
 		private void OnReadyGame(Session se, ReadyGameReq r)
@@ -411,6 +433,8 @@ namespace GameServer
 				return;
 			}
 			room.item.state = RoomState.RS_Play;
+			bossRaidStart(room);
+			deathMatchStart(room);
 			sendRoom(room, ProtocolNumber.StartGameNoti, new StartGameNoti { objectId = r.objectId, success = true }, null);
 		}
 
@@ -420,6 +444,8 @@ namespace GameServer
 			if (room == null)
 				return;
 			room.members.Remove(se);
+			bossRaidLeave(se, room);
+			deathMatchLeave(se, room);
 			se.room = null;
 			room.item.curUser = (uint)room.members.Count;
 			if (room.members.Count == 0)
@@ -437,8 +463,11 @@ namespace GameServer
 
 		private void OnDeathMatchInfo(Session se, DeathMatchInfoReq r)
 		{
-			send(se, ProtocolNumber.DeathMatchInfoAns, new DeathMatchInfoAns { errorCode = DeathMatchInfoAns.Error.E_OK,
-				myRoomCat = category(r.level), specialEndRank = RewardRanks });
+			DeathMatchInfoAns ans = new DeathMatchInfoAns { errorCode = DeathMatchInfoAns.Error.E_OK,
+				myRoomCat = category(r.level), specialEndRank = RewardRanks };
+			deathMatchRewards(ans);
+			_langs[account(se)] = r.langId;
+			send(se, ProtocolNumber.DeathMatchInfoAns, ans);
 		}
 
 		private void OnChat(Session se, ChatReq r)
@@ -461,10 +490,10 @@ namespace GameServer
 			return table;
 		}
 
-		// 순위표의 이름: usn+캐릭터 이름+클래스
+		// 순위표의 이름: usn+캐릭터 이름+언어+클래스 (순위표를 보이는 메뉴들이 나눠 읽는다)
 		private string rankName(Session se, string charName, uint classType)
 		{
-			return account(se).usn + "+" + charName + "+" + classType;
+			return account(se).usn + "+" + charName + "+" + (int)langOf(se) + "+" + classType;
 		}
 
 		private RankInfo rankInfo(Dictionary<string, ulong> table, string name)
@@ -478,7 +507,7 @@ namespace GameServer
 		private RankRewardAns.Error rewardState(uint rankTable, string name)
 		{
 			RankInfo info = rankInfo(scores(rankTable, null), name);
-			if (!info.exist || info.rank > RewardRanks)
+			if (!info.exist || (info.rank > RewardRanks && rankTable != BossRaidRankTable && rankTable != TowerRankTable))	// 보스 레이드와 탑은 순위마다 보상이 있다
 				return RankRewardAns.Error.E_NO_REWARD;
 			if (_paidRewards.Contains(rankTable + ":" + name))
 				return RankRewardAns.Error.E_ALREADY_PAYED;
@@ -495,6 +524,7 @@ namespace GameServer
 
 		private void OnRankRange(Session se, RankRangeReq r)
 		{
+			_langs[account(se)] = r.langId;
 			Dictionary<string, ulong> table = scores(r.rankTable, null);
 			RankRangeAns ans = new RankRangeAns { rankTable = r.rankTable, success = true, reqMyRank = r.reqMyRank, totalCount = (uint)table.Count };
 			uint rank = 0;
@@ -506,7 +536,16 @@ namespace GameServer
 			string me = rankName(se, r.charName, r.classType);
 			if (r.reqMyRank)
 				ans.myRank = rankInfo(table, me);
+			deathMatchRankRange(r, ans);
 			ans.rewardExist = rewardState(r.rankTable, me) == RankRewardAns.Error.E_OK;
+			if (ans.rewardExist && r.rankTable == BossRaidRankTable)
+				ans.reward = bossRaidRankReward(table, me);
+			if (ans.rewardExist && r.rankTable == DeathMatchRankTable)
+				ans.reward = deathMatchRankReward(table, me);
+			if (ans.rewardExist && r.rankTable == TowerRankTable)
+				ans.reward = towerRankReward(table, me);
+			if (r.rankTable == TowerRankTable)
+				ans.restSeconds = towerRestSeconds();
 			send(se, ProtocolNumber.RankRangeAns, ans);
 		}
 
@@ -517,6 +556,10 @@ namespace GameServer
 			RankRewardAns.Error error = rewardState(r.rankTable, me);
 			if (error == RankRewardAns.Error.E_OK)
 				_paidRewards.Add(r.rankTable + ":" + me);
+			if (error == RankRewardAns.Error.E_OK && r.rankTable == TowerRankTable)
+				payTowerRankReward(se, me);
+			if (error == RankRewardAns.Error.E_OK && r.rankTable == BossRaidRankTable)
+				payBossRaidRankReward(se, r, me);
 			send(se, ProtocolNumber.RankRewardAns, new RankRewardAns { errorCode = error });
 		}
 
@@ -524,7 +567,10 @@ namespace GameServer
 		// 무한의 탑
 		private void OnTowerInfo(Session se, TowerInfoReq r)
 		{
-			send(se, ProtocolNumber.TowerInfoAns, new TowerInfoAns { errorCode = TowerInfoAns.Error.E_SUCCESS, keyCount = account(se).towerKeys });
+			_langs[account(se)] = r.langId;
+			TowerInfoAns ans = new TowerInfoAns { errorCode = TowerInfoAns.Error.E_SUCCESS, keyCount = account(se).towerKeys };
+			towerRewards(ans);
+			send(se, ProtocolNumber.TowerInfoAns, ans);
 		}
 
 		private void OnTowerBuyKey(Session se, TowerBuyKeyReq r)
@@ -542,13 +588,19 @@ namespace GameServer
 
 		private void OnTowerStart(Session se, TowerStartReq r)
 		{
+			// 처음 층, 또는 최고 기록 다음 층까지에서 시작할 수 있다 (엘리베이터는 열쇠가 더 든다)
 			Account a = account(se);
+			_langs[a] = r.langId;
+			uint keys = towerStartKeys(se, r);
 			TowerStartAns ans = new TowerStartAns { errorCode = TowerStartAns.Error.E_NOT_ENOUGH_KEY, startLevel = r.startLevel };
-			if (a.towerKeys > 0)
+			if (keys == 0)
+				ans.errorCode = TowerStartAns.Error.REQUEST_DENY;
+			else if (a.towerKeys >= keys)
 			{
-				a.towerKeys--;
+				a.towerKeys -= keys;
 				ans.errorCode = TowerStartAns.Error.E_OK;
 				ans.keyNo = ++a.towerKeyNo;
+				_towerRuns.Add(towerRun(se, ans.keyNo));
 			}
 			ans.keyCount = a.towerKeys;
 			send(se, ProtocolNumber.TowerStartAns, ans);
@@ -556,12 +608,14 @@ namespace GameServer
 
 		private void OnTowerResult(Session se, TowerResultReq r)
 		{
-			// 탑 순위표에 최고 기록을 남긴다
+			// 탑 순위표에 최고 기록을 남긴다: 시작한 판의 결과 한 번, 한 층이라도 올랐으면
+			_langs[account(se)] = r.langId;
 			Dictionary<string, ulong> table = scores(TowerRankTable, null);
 			string me = rankName(se, r.charName, r.classType);
 			ulong point;
 			table.TryGetValue(me, out point);
-			table[me] = Math.Max(point, r.point);
+			if (_towerRuns.Remove(towerRun(se, r.keyNo)) && r.point >= TowerFloorPoint)
+				table[me] = Math.Max(point, r.point);
 			send(se, ProtocolNumber.TowerResultAns, new TowerResultAns());
 		}
 	}

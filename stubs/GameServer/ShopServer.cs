@@ -3,7 +3,12 @@
 // their items and skills, the save data, the received gifts, the in-app purchase transactions, the
 // chat room. Buying takes the price (gold, gem or BP) or refuses when it is short; what is bought goes
 // to the character (gold, gem and BP items to the money). Products come from the product table the
-// client ships (Resources/ShopProductTable.txt), skill prices from its skill level tables.
+// client ships (Resources/ShopProductTable.txt), skill prices from its skill level tables. Items are
+// enchanted, composed, sold, broken into pieces and random boxes opened by the client's item table and
+// enchant table (Resources/ItemTable.txt, ItemEnchantTable.txt); a CPI gift is paid once to a device.
+// A backup restores once a day, not to a client of an older data version, nor when a character is of no
+// class; a device's data moves to an account whose name has the right length, signed in with the
+// platform's session key, with no item or skill its characters could not have got.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +36,8 @@ namespace GameServer
 		public readonly List<OpGiftNoti.GiftInfo> Gifts = new List<OpGiftNoti.GiftInfo>();
 		// the notices by place (ShopLoginAns shows the main ones)
 		public readonly Dictionary<NoticeType, List<string>> Notices = new Dictionary<NoticeType, List<string>>();
+		// the gem of a CPI campaign (an install from an ad) by device, paid once (CheckGiftReq)
+		public readonly Dictionary<string, uint> CpiGifts = new Dictionary<string, uint>();
 
 		private class ShopAccount
 		{
@@ -41,6 +48,8 @@ namespace GameServer
 			public CharSyncData save;		// 마지막 저장 (돈과 캐릭터는 위의 것)
 			public string saveId;			// 저장한 설치의 id
 			public string saveDate;
+			public uint saveDataVer;		// 저장한 클라이언트의 데이터 버전
+			public DateTime restoredDay;	// 저장 데이터로 마지막 복구한 날 (복구는 하루 한 번)
 			public HashSet<uint> receivedGifts = new HashSet<uint>();
 			public Dictionary<ulong, uint> iapTransactions = new Dictionary<ulong, uint>();	// trid -> product code
 			public Session session;			// 로그인한 상점 세션
@@ -48,7 +57,7 @@ namespace GameServer
 
 		private class Product
 		{
-			public uint code, classType, bpPrice, gemPrice, goldPrice, dollarPrice;
+			public uint code, classType, bpPrice, gemPrice, goldPrice, dollarPrice, piecePrice;
 			public string iapId = string.Empty, iconName;
 			public bool forceServer;
 			public List<ItemInfo> items = new List<ItemInfo>();
@@ -61,12 +70,16 @@ namespace GameServer
 		private HashSet<string> _usedOrders = new HashSet<string>();
 		private CSVTableReader _skillTable, _passiveSkillTable;
 		private ulong _nextIid = 1, _nextTrid = 1;
+		private HashSet<string> _paidCpi = new HashSet<string>();
+		private CSVTableReader _itemTable, _enchantTable;
 
 		private void registerShop()
 		{
 			loadProducts();
 			_skillTable = readResource("SkillLevelTable");
 			_passiveSkillTable = readResource("PassiveSkillLevelTable");
+			_itemTable = readResource("ItemTable");
+			_enchantTable = readResource("ItemEnchantTable");
 
 			OpGiftNoti.GiftInfo welcome = new OpGiftNoti.GiftInfo { giftId = 1, desc = "Welcome gift" };
 			welcome.items.Add(new ItemInfo { itemType = GEM, stackCount = 5 });
@@ -77,16 +90,16 @@ namespace GameServer
 			onShop<ShopLoginReq>(ProtocolNumber.ShopLoginReq, OnShopLogin);
 			onShop<ProductListReq>(ProtocolNumber.ProductListReq, OnProductList);
 			onShop<ProductBuyReq>(ProtocolNumber.ProductBuyReq, OnProductBuy);
-			onShop<EnchantItemReq>(ProtocolNumber.EnchantItemReq, delegate(Session se, EnchantItemReq r) { send(se, ProtocolNumber.EnchantItemAns, new EnchantItemAns()); });
+			onShop<EnchantItemReq>(ProtocolNumber.EnchantItemReq, OnEnchantItem);
 			onShop<ComposeItemReq>(ProtocolNumber.ComposeItemReq, OnComposeItem);
 			onShop<RemoveItemReq>(ProtocolNumber.RemoveItemReq, OnRemoveItem);
 			onShop<CheckOpGiftReq>(ProtocolNumber.CheckOpGiftReq, OnCheckOpGift);
 			onShop<OpRecvGiftReq>(ProtocolNumber.OpRecvGiftReq, OnOpRecvGift);
-			onShop<OpenGachaReq>(ProtocolNumber.OpenGachaReq, delegate(Session se, OpenGachaReq r) { send(se, ProtocolNumber.OpenGachaAns, new OpenGachaAns()); });
-			onShop<CheckGiftReq>(ProtocolNumber.CheckGiftReq, delegate(Session se, CheckGiftReq r) { send(se, ProtocolNumber.CheckGiftAns, new CheckGiftAns { success = false }); });	// CPI 캠페인이 없다
+			onShop<OpenGachaReq>(ProtocolNumber.OpenGachaReq, OnOpenGacha);
+			onShop<CheckGiftReq>(ProtocolNumber.CheckGiftReq, OnCheckGift);
 			onShop<SaveCharDataReq>(ProtocolNumber.SaveCharDataReq, OnSaveCharData);
 			onShop<LoadCharDataReq>(ProtocolNumber.LoadCharDataReq, OnLoadCharData);
-			onShop<LoadDataCompleteReq>(ProtocolNumber.LoadDataCompleteReq, delegate(Session se, LoadDataCompleteReq r) { });
+			onShop<LoadDataCompleteReq>(ProtocolNumber.LoadDataCompleteReq, delegate(Session se, LoadDataCompleteReq r) { shop(se).restoredDay = DateTime.Today; });
 			onShop<BuySkillReq>(ProtocolNumber.BuySkillReq, OnBuySkill);
 			onShop<GetNoticeReq>(ProtocolNumber.GetNoticeReq, delegate(Session se, GetNoticeReq r) { send(se, ProtocolNumber.GetNoticeAns, noticeAns(r.type)); });
 			onShop<ResurrectReq>(ProtocolNumber.ResurrectReq, OnResurrect);
@@ -148,7 +161,7 @@ namespace GameServer
 					continue;
 				Product p = new Product { code = number(cell(columns, row, "Code")), classType = number(cell(columns, row, "ClassType")),
 					bpPrice = number(cell(columns, row, "PriceBP")), gemPrice = number(cell(columns, row, "PriceGem")),
-					goldPrice = number(cell(columns, row, "PriceGold")), dollarPrice = number(cell(columns, row, "PriceDollar")),
+					goldPrice = number(cell(columns, row, "PriceGold")), dollarPrice = number(cell(columns, row, "PriceDollar")), piecePrice = number(cell(columns, row, "PricePiece")),
 					iconName = cell(columns, row, "IconName") ?? string.Empty, forceServer = number(cell(columns, row, "ForceServer")) != 0 };
 				string iapId;
 				if (iapIds.TryGetValue(p.code, out iapId))
@@ -175,7 +188,7 @@ namespace GameServer
 			string[] parts = (desc ?? string.Empty).Split('\n');
 			ProductInfo info = new ProductInfo { productCode = p.code, classType = p.classType, name = parts[0], desc = parts.Length > 1 ? parts[1] : string.Empty,
 				forceServer = p.forceServer, goldPrice = p.goldPrice, gemPrice = p.gemPrice, bpPrice = p.bpPrice, iconName = p.iconName,
-				iapId = p.iapId, dollarPrice = p.dollarPrice, cashPrice = string.Empty };
+				iapId = p.iapId, dollarPrice = p.dollarPrice, cashPrice = string.Empty, piecePrice = p.piecePrice };
 			info.items.AddRange(p.items.Select(i => new ItemInfo { itemType = i.itemType, stackCount = i.stackCount }));
 			return info;
 		}
@@ -229,8 +242,19 @@ namespace GameServer
 					sa.bp += i.stackCount;
 				else
 				{
-					g.iid = _nextIid++;
-					c.items.Add(new CharSyncData.PerItemInfo { itemType = g.itemType, stackCount = g.stackCount, iid = g.iid });
+					// a stackable item onto its stack; equipment with its base stats
+					CharSyncData.PerItemInfo stack = number(itemCell(i.itemType, "maxStack")) > 1 ? c.items.FirstOrDefault(x => x.itemType == i.itemType) : null;
+					if (stack != null)
+					{
+						stack.stackCount += g.stackCount;
+						g.iid = stack.iid;
+					}
+					else
+					{
+						g.iid = _nextIid++;
+						c.items.Add(new CharSyncData.PerItemInfo { itemType = g.itemType, stackCount = g.stackCount, iid = g.iid,
+							minVal = number(itemCell(i.itemType, "min")), maxVal = number(itemCell(i.itemType, "max")) });
+					}
 				}
 				given.Add(g);
 			}
@@ -340,18 +364,22 @@ namespace GameServer
 				ans.errorCode = ProductBuyAns.Error.E_NOT_ENOUGH_BP;
 			else if (p.goldPrice > 0 && sa.gold < p.goldPrice)
 				ans.errorCode = ProductBuyAns.Error.E_PAYMENT_FAIL;
-			else if (p.gemPrice == 0 && p.bpPrice == 0 && p.goldPrice == 0)
+			else if (p.piecePrice > 0 && pieces(sa, r.charNo) < p.piecePrice)
+				ans.errorCode = ProductBuyAns.Error.E_NOT_ENOUGH_PIECE;
+			else if (p.gemPrice == 0 && p.bpPrice == 0 && p.goldPrice == 0 && p.piecePrice == 0)
 				ans.errorCode = ProductBuyAns.Error.E_NO_PRICE;
 			else
 			{
 				a.gem -= p.gemPrice;
 				sa.bp -= p.bpPrice;
 				sa.gold -= p.goldPrice;
+				takeItems(sa.chars.ContainsKey(r.charNo) ? sa.chars[r.charNo] : null, (uint)TorchItemDef.ItemType.PIECE, p.piecePrice);
 				ans.items.AddRange(give(se, sa, character(sa, r.charNo, r.charName, r.classType, r.charLevel), p.items));
 				ans.errorCode = ProductBuyAns.Error.E_OK;
 			}
 			ans.gem = a.gem;
 			ans.bp = sa.bp;
+			ans.piece = pieces(sa, r.charNo);
 			send(se, ProtocolNumber.ProductBuyAns, ans);
 		}
 
@@ -387,25 +415,167 @@ namespace GameServer
 
 		//---------------------------------
 		// 아이템
+		// two of the item (or one and gem for the other) become the item its composeTo names
 		private void OnComposeItem(Session se, ComposeItemReq r)
 		{
 			ComposeItemAns ans = new ComposeItemAns { itemIndex = r.itemIndex, itemType = r.itemType, useGem = r.useGem, errorCode = ComposeItemAns.Error.E_OK };
-			if (r.useGem)
+			CharSyncData.PerCharData c;
+			shop(se).chars.TryGetValue(r.charNo, out c);
+			uint composeTo = itemType(itemCell(r.itemType, "composeTo"));
+			List<CharSyncData.PerItemInfo> materials = c == null ? new List<CharSyncData.PerItemInfo>()
+				: c.items.Where(i => i.itemType == r.itemType).OrderBy(i => i.enchantLevel).Take(r.useGem ? 1 : 2).ToList();
+			if (composeTo == 0 || materials.Count < (r.useGem ? 1 : 2))
+				ans.errorCode = ComposeItemAns.Error.E_INVALID_ITEM;
+			else if (r.useGem && account(se).gem < ComposeGemPrice)
+				ans.errorCode = ComposeItemAns.Error.E_NOT_ENOUGH_GEM;
+			else
 			{
-				if (account(se).gem < ComposeGemPrice)
-					ans.errorCode = ComposeItemAns.Error.E_NOT_ENOUGH_GEM;
-				else
+				if (r.useGem)
 					account(se).gem -= ComposeGemPrice;
+				foreach (CharSyncData.PerItemInfo m in materials)
+					c.items.Remove(m);
+				ItemInfo got = give(se, shop(se), c, new[] { new ItemInfo { itemType = composeTo, stackCount = 1 } })[0];
+				ans.itemType = got.itemType;
+				ans.iid = got.iid;
 			}
+			ans.gem = account(se).gem;
 			send(se, ProtocolNumber.ComposeItemAns, ans);
+		}
+
+		// to the next enchant level, for gold or gem (the enchant table's price), up to the table's highest
+		private void OnEnchantItem(Session se, EnchantItemReq r)
+		{
+			Account a = account(se);
+			ShopAccount sa = shop(se);
+			EnchantItemAns ans = new EnchantItemAns { itemIndex = r.itemIndex, iid = r.iid, errorCode = EnchantItemAns.Error.E_INVALID_ITEM };
+			CharSyncData.PerCharData c;
+			CharSyncData.PerItemInfo item = sa.chars.TryGetValue(r.charNo, out c) ? c.items.FirstOrDefault(i => i.iid == r.iid && r.iid != 0) : null;
+			string[] columns = _enchantTable.GetColumns("ItemEnchantTable");
+			string[] row = item == null || itemCell(item.itemType, "enchant") != "1" ? null
+				: _enchantTable.GetTable("ItemEnchantTable").LastOrDefault(x => number(cell(columns, x, "ItemLevel")) <= number(itemCell(item.itemType, "level")));
+			if (row != null)
+			{
+				uint level = item.enchantLevel + 1;
+				uint price = level * number(cell(columns, row, r.useGem ? "Gem" : "Gold"));
+				if (item.enchantLevel >= number(cell(columns, row, "MaxEnchant")))
+					ans.errorCode = EnchantItemAns.Error.E_MAX_LEVEL;
+				else if (r.useGem && a.gem < price)
+					ans.errorCode = EnchantItemAns.Error.E_NOT_ENOUGH_GEM;
+				else if (!r.useGem && sa.gold < price)
+					ans.errorCode = EnchantItemAns.Error.E_NOT_ENOUGH_GOLD;
+				else
+				{
+					if (r.useGem)
+						a.gem -= price;
+					else
+						sa.gold -= price;
+					uint statUp = number(cell(columns, row, "StatUp"));
+					uint min = number(itemCell(item.itemType, "min")), max = number(itemCell(item.itemType, "max"));
+					item.enchantLevel = level;
+					item.minVal = min + min * statUp * level / 100;
+					item.maxVal = max + max * statUp * level / 100;
+					ans.errorCode = EnchantItemAns.Error.E_OK;
+				}
+			}
+			if (item != null)
+			{
+				ans.enchantLevel = item.enchantLevel;
+				ans.minVal = item.minVal;
+				ans.maxVal = item.maxVal;
+			}
+			ans.gem = a.gem;
+			send(se, ProtocolNumber.EnchantItemAns, ans);
+		}
+
+		// one of the character's boxes opens: an item for its class of at least the box's grade (a weapon or armor box: of that kind)
+		private void OnOpenGacha(Session se, OpenGachaReq r)
+		{
+			ShopAccount sa = shop(se);
+			OpenGachaAns ans = new OpenGachaAns { itemType = r.itemType };
+			CharSyncData.PerCharData c;
+			CharSyncData.PerItemInfo box = sa.chars.TryGetValue(r.charNo, out c) ? c.items.FirstOrDefault(i => i.itemType == r.itemType) : null;
+			string boxName = ((TorchItemDef.ItemType)r.itemType).ToString();
+			string kind = boxName == "WeaponRandomBox" ? "Weapon" : boxName == "ClothRandomBox" ? "Cloth" : null;
+			string[] columns = _itemTable.GetColumns("ItemTable");
+			List<string[]> held = _itemTable.GetTable("ItemTable").Where(x => (cell(columns, x, "category") == "Weapon" || cell(columns, x, "category") == "Cloth")
+				&& (kind == null || cell(columns, x, "category") == kind) && grade(cell(columns, x, "grade")) >= grade(itemCell(r.itemType, "grade"))
+				&& classType(cell(columns, x, "class")) == r.classType).ToList();
+			if (box != null && itemCell(r.itemType, "category") == "RandomBox" && held.Count > 0)
+			{
+				takeItems(c, r.itemType, 1);
+				string[] got = held[_random.Next(held.Count)];
+				ans.items.AddRange(give(se, sa, c, new[] { new ItemInfo { itemType = itemType(cell(columns, got, "type")), stackCount = 1 } }));
+				ans.success = true;
+			}
+			send(se, ProtocolNumber.OpenGachaAns, ans);
+		}
+
+		//---------------------------------
+		// 아이템 표
+
+		// a cell of the item type's row of the item table; null when the table has none
+		private string itemCell(uint itemType, string column)
+		{
+			string[] columns = _itemTable.GetColumns("ItemTable");
+			string name = ((TorchItemDef.ItemType)itemType).ToString();
+			string[] row = _itemTable.GetTable("ItemTable").FirstOrDefault(x => cell(columns, x, "type") == name);
+			return row == null ? null : cell(columns, row, column);
+		}
+
+		private static uint itemType(string name)
+		{
+			TorchItemDef.ItemType t;
+			return Enum.TryParse(name, out t) ? (uint)t : 0;
+		}
+
+		private static int grade(string name)
+		{
+			TorchItemDef.ItemData.Grade g;
+			return Enum.TryParse(name, out g) ? (int)g : 0;
+		}
+
+		private static uint classType(string name)
+		{
+			TorchItemDef.CharClass c;
+			return Enum.TryParse(name, out c) ? (uint)c : 0;
+		}
+
+		// the character's count of that item
+		private uint pieces(ShopAccount sa, uint charNo)
+		{
+			CharSyncData.PerCharData c;
+			return sa.chars.TryGetValue(charNo, out c) ? (uint)c.items.Where(i => i.itemType == (uint)TorchItemDef.ItemType.PIECE).Sum(i => i.stackCount) : 0;
+		}
+
+		// count of the character's items of that type go
+		private static void takeItems(CharSyncData.PerCharData c, uint itemType, uint count)
+		{
+			if (c == null)
+				return;
+			foreach (CharSyncData.PerItemInfo i in c.items.Where(x => x.itemType == itemType).ToList())
+			{
+				uint taken = Math.Min(count, i.stackCount);
+				i.stackCount -= taken;
+				count -= taken;
+				if (i.stackCount == 0)
+					c.items.Remove(i);
+			}
 		}
 
 		private void OnRemoveItem(Session se, RemoveItemReq r)
 		{
 			RemoveItemAns ans = new RemoveItemAns { iid = r.iid, type = r.type, errorCode = RemoveItemAns.Error.E_NO_ITEM };
 			CharSyncData.PerCharData c;
-			if (shop(se).chars.TryGetValue(r.charNo, out c) && c.items.RemoveAll(i => i.iid == r.iid && r.iid != 0) > 0)
+			CharSyncData.PerItemInfo item = shop(se).chars.TryGetValue(r.charNo, out c) ? c.items.FirstOrDefault(i => i.iid == r.iid && r.iid != 0) : null;
+			if (item != null && c.items.Remove(item))
+			{
 				ans.errorCode = RemoveItemAns.Error.E_OK;
+				// sold: its price in gold; broken: its pieces
+				if (r.type == RemoveItemReq.Type.SELL)
+					shop(se).gold += number(itemCell(item.itemType, "sell")) * item.stackCount;
+				else if (number(itemCell(item.itemType, "pieces")) > 0)
+					ans.items.AddRange(give(se, shop(se), c, new[] { new ItemInfo { itemType = (uint)TorchItemDef.ItemType.PIECE, stackCount = number(itemCell(item.itemType, "pieces")) } }));
+			}
 			send(se, ProtocolNumber.RemoveItemAns, ans);
 		}
 
@@ -417,6 +587,21 @@ namespace GameServer
 			noti.gifts.AddRange(Gifts.Where(g => !shop(se).receivedGifts.Contains(g.giftId)));
 			if (noti.gifts.Count > 0)
 				send(se, ProtocolNumber.OpGiftNoti, noti);
+		}
+
+		// the CPI campaign's gem for the device in the request, once
+		private void OnCheckGift(Session se, CheckGiftReq r)
+		{
+			System.Text.RegularExpressions.Match udid = System.Text.RegularExpressions.Regex.Match(r.jsonData ?? string.Empty, "\"udid\":\"([^\"]*)\"");
+			uint gem;
+			CheckGiftAns ans = new CheckGiftAns { success = false };
+			if (udid.Success && CpiGifts.TryGetValue(udid.Groups[1].Value, out gem) && _paidCpi.Add(udid.Groups[1].Value))
+			{
+				account(se).gem += gem;
+				ans.success = true;
+				ans.giftGem = gem;
+			}
+			send(se, ProtocolNumber.CheckGiftAns, ans);
 		}
 
 		private void OnOpRecvGift(Session se, OpRecvGiftReq r)
@@ -491,6 +676,7 @@ namespace GameServer
 			else
 			{
 				a.gem -= ResurrectGemPrice;
+				bossRaidResurrected(a);
 				noti.errorCode = ResurrectNoti.Error.SUCCESS;	// HP, MP 0: 가득 채워 살린다
 			}
 			noti.resultGem = a.gem;
@@ -542,6 +728,7 @@ namespace GameServer
 			sa.save = r.data;
 			sa.saveId = r.id;
 			sa.saveDate = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+			sa.saveDataVer = r.dataVer;
 			send(se, ProtocolNumber.SaveCharDataAns, new SaveCharDataAns { errorCode = SaveCharDataAns.Error.E_OK });
 		}
 
@@ -552,6 +739,15 @@ namespace GameServer
 			if (sa.save == null || sa.chars.Count == 0)
 			{
 				send(se, ProtocolNumber.LoadCharDataAns, new LoadCharDataAns { errorCode = LoadCharDataAns.Error.E_NO_DATA, ver = r.ver ?? string.Empty, dataVer = r.dataVer });
+				return;
+			}
+			// 오늘 이미 복구했다, 이 클라이언트가 읽지 못하는 (더 새) 버전이다, 캐릭터가 말이 되지 않는다
+			LoadCharDataAns.Error refused = sa.restoredDay == DateTime.Today ? LoadCharDataAns.Error.E_ALREADY_SAME_DAY_DATA
+				: sa.saveDataVer > r.dataVer ? LoadCharDataAns.Error.E_WRONG_VERSION
+				: sa.chars.Values.Any(corrupted) ? LoadCharDataAns.Error.E_CORRUPTED_DATA : LoadCharDataAns.Error.E_OK;
+			if (refused != LoadCharDataAns.Error.E_OK)
+			{
+				send(se, ProtocolNumber.LoadCharDataAns, new LoadCharDataAns { errorCode = refused, ver = r.ver ?? string.Empty, dataVer = r.dataVer });
 				return;
 			}
 			uint index = 0;
@@ -565,18 +761,35 @@ namespace GameServer
 			}
 		}
 
+		public const int MinAccountName = 4, MaxAccountName = 24;	// 계정 (Ralratia id) 이름의 길이
+
 		// the device's save data moves to the account id (signed in with the platform's session key)
 		private void OnMoveSaveData(Session se, SaveDataMoveRegisterReq r)
 		{
 			ShopAccount from = shop(se);
 			Account to;
 			SaveDataMoveRegisterAns ans = new SaveDataMoveRegisterAns { errorCode = SaveDataMoveRegisterAns.Error.E_OK, hackCharName = string.Empty };
-			if (string.IsNullOrEmpty(r.id) || string.IsNullOrEmpty(r.sessionKey))
-				ans.errorCode = SaveDataMoveRegisterAns.Error.E_INVALID_KEY;
+			CharSyncData.PerCharData hacked;
+			if (r.id == null || r.id.Length < MinAccountName || r.id.Length > MaxAccountName)
+				ans.errorCode = SaveDataMoveRegisterAns.Error.NAME_LENGTH;
+			else if (!Ralratia.RalratiaPlatform.IsSessionOf(r.id, r.sessionKey))
+				ans.errorCode = SaveDataMoveRegisterAns.Error.WRONG_SESSIONKEY;
 			else if (from.save == null)
-				ans.errorCode = SaveDataMoveRegisterAns.Error.E_NO_DATA;
+				ans.errorCode = SaveDataMoveRegisterAns.Error.UNSATISFIED_DATA;
 			else if (_accounts.TryGetValue(r.id, out to) && shopAccount(to).save != null)
 				ans.errorCode = SaveDataMoveRegisterAns.Error.E_ALREADY_REGISTER;
+			else if ((hacked = from.chars.Values.FirstOrDefault(c => hackItem(c) != null)) != null)
+			{
+				ans.errorCode = SaveDataMoveRegisterAns.Error.HACK_ITEM;
+				ans.hackItemType = hackItem(hacked).itemType;
+				ans.hackCharName = hacked.name;
+			}
+			else if ((hacked = from.chars.Values.FirstOrDefault(c => hackSkill(c) != null)) != null)
+			{
+				ans.errorCode = SaveDataMoveRegisterAns.Error.HACK_SKILL;
+				ans.hackSkillType = hackSkill(hacked).skillIndex;
+				ans.hackCharName = hacked.name;
+			}
 			else
 			{
 				if (to == null)
@@ -589,10 +802,41 @@ namespace GameServer
 				sa.save = from.save;
 				sa.saveId = from.saveId;
 				sa.saveDate = from.saveDate;
+				sa.saveDataVer = from.saveDataVer;
 				from.chars = new SortedDictionary<uint, CharSyncData.PerCharData>();
 				from.save = null;
 			}
 			send(se, ProtocolNumber.SaveDataMoveRegisterAns, ans);
+		}
+
+		// a saved character that makes no sense: of no class (TorchRaceContext.eRaceID)
+		private static bool corrupted(CharSyncData.PerCharData c)
+		{
+			return c.classType == 0 || !Enum.IsDefined(typeof(TorchRaceContext.eRaceID), (int)c.classType);
+		}
+
+		// an item the character cannot have got: one the item table lacks, or equipped below its level to equip (levelReq)
+		private CharSyncData.PerItemInfo hackItem(CharSyncData.PerCharData c)
+		{
+			return c.items.FirstOrDefault(i => itemCell(i.itemType, "type") == null || (i.equiped && number(itemCell(i.itemType, "levelReq")) > c.level));
+		}
+
+		// a learned skill the character cannot have got: one its class's skill table (or the passive one, above 1000) lacks at
+		// that level, or one above the character's level (PCLevelCap)
+		private JDSaveData_v1.PerSkillInfo hackSkill(CharSyncData.PerCharData c)
+		{
+			string race = ((TorchRaceContext.eRaceID)c.classType).ToString();
+			return c.skills.FirstOrDefault(s => {
+				if (s.skillLevel == 0)
+					return false;
+				bool passive = s.skillIndex > 1000;
+				CSVTableReader table = passive ? _passiveSkillTable : _skillTable;
+				string tableName = passive ? "PassiveSkillLevelTable" : "SkillLevelTable";
+				string[] columns = table.GetColumns(tableName);
+				string[] row = table.GetTable(tableName).FirstOrDefault(x => number(cell(columns, x, "SkillIndex")) == s.skillIndex
+					&& number(cell(columns, x, "SkillLevel")) == s.skillLevel && (passive || cell(columns, x, "race") == race));
+				return row == null || number(cell(columns, row, "PCLevelCap")) > c.level;
+			});
 		}
 
 		//---------------------------------

@@ -96,6 +96,12 @@ namespace Ralratia
 			Debug.Log("[Ralratia] shows the " + what);
 		}
 
+		// the platform's check that a game server makes of the session key a client hands it
+		public static bool IsSessionOf(string loginId, string sessionKey)
+		{
+			return !string.IsNullOrEmpty(loginId) && sessionKey == makeSessionKey(loginId);
+		}
+
 		private static string makeSessionKey(string loginId)
 		{
 			byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes("ralratia-session:" + loginId));

@@ -37,6 +37,9 @@ namespace UnityEngine
 			}
 		}
 
+		// the frame rate the game asks for (-1: the platform's own); the player's frame loop keeps its fixed step
+		public static int targetFrameRate = -1;
+
 		public static string loadedLevelName
 		{
 			get { return Engine._loadedLevelName; }

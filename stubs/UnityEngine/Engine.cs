@@ -171,6 +171,11 @@ namespace StandIn
 				if (!go._destroyed && ReferenceEquals(go.transform._parent, null))
 					destroyTree(go);
 			}
+			// what an OnDestroy made while everything went (a singleton asked for again) goes too
+			foreach (GameObject go in _objects.ToArray()) {
+				if (!go._destroyed && ReferenceEquals(go.transform._parent, null))
+					destroyTree(go);
+			}
 			_objects.Clear();
 			_destroyQueue.Clear();
 			_assets.Clear();

@@ -19,6 +19,12 @@ namespace obritia.Game
             UnvalidElement = 1,
             InvalidCharNo = 2,
             NotRegisterRankLog = 3,
+            NONE = 0,
+            NotExist = 1,
+            AlreadyPayed = 2,
+            ERR_INVALID_OBJ = 3,
+            NOT_EXIST_REWARD = 1,
+            ALREADY_PAYED = 2,
         }
 
         private Error _errorCode;

@@ -33,6 +33,20 @@ namespace obritia.Shop
 			get { return _useGem; }
 			set { _useGem = value; }
 		}
+		private ulong _iid;
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public ulong iid
+		{
+			get { return _iid; }
+			set { _iid = value; }
+		}
+		private uint _gem;
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public uint gem
+		{
+			get { return _gem; }
+			set { _gem = value; }
+		}
 		public enum Error
 		{
 			E_OK = 1,

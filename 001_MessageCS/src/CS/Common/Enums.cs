@@ -5,9 +5,11 @@ namespace obritia.Common
 		e_LocMain = 0,
 		e_LocSingle = 1,
 		e_LocTower = 2,
+		JUN = 2,			// 무한의 탑 메뉴의 공지 (UnlimitedTowerMenuController)
 		e_LocDeathMatch = 3,
 		e_LocBossRaid = 4,
 		e_LocChatting = 5,
+		NtRandomMode = e_LocDeathMatch,	// 데스매치 (방 목록) 의 공지
 	}
 
 	/// <summary>

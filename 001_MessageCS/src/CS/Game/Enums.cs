@@ -11,6 +11,7 @@ namespace obritia.Game
 	{
 		Normal = 0,
 		Tower = 1,
+		TOWER = 1,			// UnlimitedTowerMenuController
 		DeathMatch = 2,
 
 		TimeAttack_Single = 3,
@@ -19,6 +20,8 @@ namespace obritia.Game
 		BossRaid = 5,
 
 		DeathMatch_Juggernaut = 6,
+
+		RT_Deathmatch2 = DeathMatch,	// RoomListMenuController 의 방 목록
 	}
 	/// <summary>
 	/// 밴된 플레이어의 이유
@@ -31,6 +34,8 @@ namespace obritia.Game
 		Abuse = 1,
 		DrawEscape = 0,
 		LowWin = 1,
+		BPR_DisconnectPlayer = BPR_NO_MOVE,		// 30초 동안 움직이지 않아 끊었다
+		BPR_RunawayInStage = Abuse,				// 진행 중인 게임에서 이탈했다
 	}
 	/// <summary>
 	/// 방 상태
@@ -39,6 +44,7 @@ namespace obritia.Game
 	{
 		RS_Wait,
 		RS_Play,
+		Playing = RS_Play,
 	}
 	/// <summary>
 	/// AI 상태
@@ -62,5 +68,6 @@ namespace obritia.Game
 		RMC_Intermediate,
 		RMC_Advanced,
 		RMC_Highest,
+		RMC_None,			// 아직 모른다 (데스매치 정보를 받기 전)
 	}
 }

@@ -35,6 +35,7 @@ namespace obritia.Game
     public enum Error
     {
       E_OK = 1,
+      SUCCESS = 1,
       E_NOT_ENOUGH_GEM = 2,
       E_SYSTEM = 3,
     }

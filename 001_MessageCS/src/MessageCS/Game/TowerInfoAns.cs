@@ -170,6 +170,7 @@ namespace obritia.Game
     public enum Error
     {
       E_SUCCESS = 0,
+      SUCCESS = 0,
       E_SYSTEM = 1,
     }
   }

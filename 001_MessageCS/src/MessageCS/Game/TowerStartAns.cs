@@ -47,6 +47,9 @@ namespace obritia.Game
       E_NOT_ENOUGH_KEY = 2,
       E_SYSTEM = 3,
       E_NOT_ENOUGH_GEM = 4,
+      SUCCESS = 1,
+      KEY_NOT_ENOUGH = 2,
+      REQUEST_DENY = 5,		// 고를 수 없는 시작 층
     }
   }
 }

@@ -464,6 +464,7 @@ namespace obritia.Game
       Rank2 = 2,
       Rank3 = 3,
       E = 0,
+      UNRANKED = 0,
     }
   
     private uint _stageNo = default(uint);

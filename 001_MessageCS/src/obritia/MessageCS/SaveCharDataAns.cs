@@ -17,7 +17,8 @@ namespace obritia.Game
             E_OK = 0,
             Success = 0,
             DBError = 1,
-            E_SYSTEM = 1
+            E_SYSTEM = 1,
+            NONE = 0
         }
         
     }

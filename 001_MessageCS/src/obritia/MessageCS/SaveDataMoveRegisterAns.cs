@@ -45,7 +45,17 @@ namespace obritia.Game
             E_BLOCK_USER = 8,
             E_NOW_MOVING = 9,
             E_HACK_ITEM = 10,
-            E_HACK_SKILL = 11
+            E_HACK_SKILL = 11,
+            NONE = 0,
+            UNSATISFIED_DATA = 1,
+            HACK_ITEM = 10,
+            HACK_SKILL = 11,
+            // the client makes the message key of these from their names (ToString), so each has a number of its own
+            LENGTH = 12,
+            NAME_LENGTH = 13,
+            DB = 14,
+            WRONG_SESSIONKEY = 15,
+            WRONG_PW = 16
         }
         
     }

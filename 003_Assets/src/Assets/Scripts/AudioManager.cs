@@ -35,4 +35,19 @@ public class AudioManager
 		foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
 			source.Stop();
 	}
+
+	// the sound settings apply to the scene: its background music (the sources TorchAudioAutoPlayer plays) plays
+	// while the background sound is on, and stops when it is off
+	public void ApplySettings()
+	{
+		foreach (TorchAudioAutoPlayer player in Object.FindObjectsOfType(typeof(TorchAudioAutoPlayer))) {
+			AudioSource source = player.GetComponent<AudioSource>();
+			if (null == source)
+				continue;
+			if (!PridaRix.JDGameData.Settings_BgSound)
+				source.Stop();
+			else if (!source.isPlaying)
+				source.Play();
+		}
+	}
 }

@@ -38,6 +38,10 @@ public class BreakItemResultDialog : MonoBehaviour
 
 	public void OnBreakItemAns(RemoveItemAns ans)
 	{
+		// the inventory loses the item and gets what it gave
+		if (null != InvenMenuController.Instance)
+			InvenMenuController.Instance.OnBreakItemAns(ans);
+
 		if (RemoveItemAns.Error.E_OK != ans.errorCode) {
 			_textMessage.Text = TorchStringTable.Instance.GetString(RemoveItemAns.Error.E_NO_ITEM == ans.errorCode ? "not_exist_item" : "request_failed");
 			return;

@@ -3,7 +3,7 @@ using obritia.Game;
 
 // the death match's result (the dialog Dialog_DeathMatchResult): won, lost, drawn or no game for the
 // local player's team, the two teams' points, and the BP the local player gets (its team's and its
-// bonus); OK leaves for the lobby
+// bonus), which it is given; OK leaves for the lobby
 public class DeathMatchResultMenuController : MonoBehaviour
 {
 	public SpriteText _textResult;
@@ -37,6 +37,8 @@ public class DeathMatchResultMenuController : MonoBehaviour
 				bp += bonus.bonusBp + bonus.rewardBp;
 		}
 		_textBP.Text = "BP +" + bp.ToString();
+		PridaRix.JDGameData.BP += bp;		// the BP goes to the player (the save data keeps it)
+		PridaRix.JDGameData.SetDirty();
 		_btnOK.Text = strings.GetString("ok", true);
 
 		gameObject.SetActiveRecursively(true);

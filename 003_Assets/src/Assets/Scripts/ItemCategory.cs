@@ -8,5 +8,11 @@ namespace TorchItemDef
 		HealthPotion,
 		ManaPotion,
 		Booster,
+		BP,
+		Piece,
+		Ball,			// 대전 중 떨어지는 구슬
+		RandomBox,
+		Weapon,
+		Cloth,
 	}
 }

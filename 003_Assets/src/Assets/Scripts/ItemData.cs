@@ -31,6 +31,7 @@ namespace TorchItemDef
 		public class Requirement
 		{
 			public CharClass classReq;
+			public int levelReq;		// the character's level to equip it
 		}
 
 		public ItemType id;
@@ -39,6 +40,18 @@ namespace TorchItemDef
 		public ItemCategory category;
 		public string name = string.Empty;			// the item's prefab name (TorchCharacterCustomizer)
 		public Requirement req = new Requirement();
+		public uint level;					// 아이템 레벨 (TorchItemEnchantTable 의 줄)
+		public uint unionValueMin;			// 무기의 공격력, 옷의 방어력: 최소, 최대
+		public uint unionValueMax;
+		public uint maxStackSize = 1;		// 한 칸에 쌓이는 수
+		public bool allowEnchant;			// 강화할 수 있다
+		public ItemType composeTo;			// 두 개를 합성하면 되는 아이템 (0: 합성할 수 없다)
+		public uint sellPrice;				// 하나를 팔면 받는 골드
+		public uint breakPieces;			// 분해하면 받는 조각
+
+		public float unionValueAvg {
+			get { return (unionValueMin + unionValueMax) / 2.0f; }
+		}
 
 		// the name and description in each language of the table
 		public Dictionary<TorchStringTable.LangID, string> _displayNames = new Dictionary<TorchStringTable.LangID, string>();
@@ -57,6 +70,22 @@ namespace TorchItemDef
 		public bool IsGemGoldBP()
 		{
 			return ItemType.Gold == id || ItemType.Gem == id || ItemType.BP == id;
+		}
+
+		public bool IsWeapon()
+		{
+			return ItemCategory.Weapon == category;
+		}
+
+		public bool IsCloth()
+		{
+			return ItemCategory.Cloth == category;
+		}
+
+		// 착용 아이템: 무기와 옷
+		public bool IsEquipable()
+		{
+			return IsWeapon() || IsCloth();
 		}
 
 		private static string inLang(Dictionary<TorchStringTable.LangID, string> texts)

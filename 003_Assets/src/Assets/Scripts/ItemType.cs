@@ -24,5 +24,17 @@ namespace TorchItemDef
 		ClothRandomBox = 304,
 		AncientRandomBox = 305,
 		RANDOMBOX_GROWTH = 306,
+
+		// 무기
+		ShortBow = 1101,
+		LongBow = 1102,
+		DragonBow = 1103,
+		AncientBow = 1104,
+		BattleAxe = 1201,
+		OakStaff = 1301,
+
+		// 옷
+		LeatherArmor = 2101,
+		ChainArmor = 2102,
 	}
 }

@@ -17,6 +17,7 @@ namespace PridaRix
 
 		private const string SAVE_DATA_FILE_NAME = "savedata.jd";
 		private const uint SAVE_DATA_VERSION = 1;
+		private const int BASE_INVEN_SIZE = 30;		// 가방의 기본 칸 (PerCharData.invenSize 는 늘린 칸)
 
 		// the save data (JDSaveData_v1, protobuf) and the file it was read from
 		private static JDSaveData_v1 _saveData = null;
@@ -159,6 +160,55 @@ namespace PridaRix
 				SetDirty();
 		}
 
+		// the selected character's first item of that type; null when it has none (or none is selected)
+		public static JDSaveData_v1.PerItemInfo GetSelCharItem(TorchItemDef.ItemType itemType)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return null;
+			return charData.items.Find(i => i.itemType == (uint)itemType);
+		}
+
+		// the item goes to the selected character: a stackable one onto its stack when it has one, else in a slot of its own
+		// with the next item serial; isNew marks it new in the inventory
+		public static void AddSelCharItem(JDSaveData_v1.PerItemInfo item, bool isNew)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return;
+
+			TorchItemDef.ItemData itemData = JDItemTable.GetItemData((TorchItemDef.ItemType)item.itemType);
+			JDSaveData_v1.PerItemInfo stack = null;
+			if (null != itemData && itemData.maxStackSize > 1)
+				stack = GetSelCharItem(itemData.id);
+			if (null != stack) {
+				stack.stackCount += item.stackCount;
+				item = stack;
+			}
+			else {
+				item.serial = ++getSaveData().curItemSerial;
+				charData.items.Add(item);
+			}
+			if (isNew) {
+				charData.newItemSerials.Add(item.serial);
+				charData.dirtyInven = true;
+			}
+			SetDirty();
+		}
+
+		// count of the selected character's item goes (the whole slot when that is all it holds)
+		public static void RemoveSelCharItem(JDSaveData_v1.PerItemInfo item, uint count)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return;
+			if (item.stackCount > count)
+				item.stackCount -= count;
+			else
+				charData.items.Remove(item);
+			SetDirty();
+		}
+
 		// the selected character's statistics (made at the first call); null when none is selected
 		public static Statistics GetStatistics()
 		{
@@ -168,6 +218,32 @@ namespace PridaRix
 			if (null == charData.statistics)
 				charData.statistics = new Statistics();
 			return charData.statistics;
+		}
+
+		// 무한의 탑: the selected character's floor (the last one it reached) and best score, as the tower ranking gives them
+		public static void UpdateTowerLevelScore(int level, int score)
+		{
+			JDSaveData_v1.PerCharData charData = GetSelectedCharData();
+			if (null == charData)
+				return;
+			charData.towerLevel = (uint)level;
+			charData.towerBestScore = (uint)score;
+			SetDirty();
+		}
+
+		// a new tower season: the selected character starts from the first floor again
+		public static void ClearTowerLevel()
+		{
+			UpdateTowerLevelScore(0, 0);
+		}
+
+		// the selected character's bag: the slots its items take, and its slots (the base ones and those it was extended by)
+		public static int CurInvenSize {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return null == charData ? 0 : charData.items.Count; }
+		}
+
+		public static int MaxInvenSize {
+			get { JDSaveData_v1.PerCharData charData = GetSelectedCharData(); return BASE_INVEN_SIZE + (null == charData ? 0 : (int)charData.invenSize); }
 		}
 
 		// gem purchases made while the shop server was not reached (resurrect, skill); sent to it later, removed once it has them

@@ -6,7 +6,8 @@ using TorchItemDef;
 namespace PridaRix
 {
 	// the item table: the table ItemTable of the data file Resources/ItemTable (read by CSVTableReader), a row
-	// for each item type, its columns named type, grade, icon, name_<language>, desc_<language>
+	// for each item type, its columns named type, grade, icon, name_<language>, desc_<language>, and category,
+	// class, level, levelReq, min, max, maxStack, enchant, composeTo, sell, pieces (blank: the default)
 	public class JDItemTable
 	{
 		private const string ITEM_TABLE = "ItemTable";
@@ -52,7 +53,32 @@ namespace PridaRix
 						data._displayNames[langOf(col)] = cols[i];
 					else if (col.StartsWith("desc_"))
 						data._descs[langOf(col)] = cols[i];
+					else if (0 == cols[i].Length)
+						continue;
+					else if (col == "category")
+						data.category = (ItemCategory)Enum.Parse(typeof(ItemCategory), cols[i]);
+					else if (col == "class")
+						data.req.classReq = (CharClass)Enum.Parse(typeof(CharClass), cols[i]);
+					else if (col == "level")
+						data.level = uint.Parse(cols[i]);
+					else if (col == "levelReq")
+						data.req.levelReq = int.Parse(cols[i]);
+					else if (col == "min")
+						data.unionValueMin = uint.Parse(cols[i]);
+					else if (col == "max")
+						data.unionValueMax = uint.Parse(cols[i]);
+					else if (col == "maxStack")
+						data.maxStackSize = uint.Parse(cols[i]);
+					else if (col == "enchant")
+						data.allowEnchant = "1" == cols[i];
+					else if (col == "composeTo")
+						data.composeTo = (ItemType)Enum.Parse(typeof(ItemType), cols[i]);
+					else if (col == "sell")
+						data.sellPrice = uint.Parse(cols[i]);
+					else if (col == "pieces")
+						data.breakPieces = uint.Parse(cols[i]);
 				}
+				data.name = data.id.ToString();		// an item's prefab (TorchCharacterCustomizer) is named after its type
 				_items[data.id] = data;
 			}
 		}

@@ -17,6 +17,7 @@ public class MenuManager : MonoBehaviour
 	private const string MAIN_MENU = "main";
 	private const string CHAT_DIALOG_PREFAB = "Dialog_Chat";
 	private const string OP_GIFT_DIALOG_PREFAB = "Dialog_OpGiftNotice";
+	private const string GAME_NOTICE_DIALOG_PREFAB = "Dialog_GameNotice";
 	private const float MENU_DISTANCE = 5.0f;				// UI 카메라에서 메뉴까지
 	private const float DIALOG_DISTANCE = 1.5f;
 	private const int CPI_REQUEST_TRIES = 5;
@@ -125,12 +126,34 @@ public class MenuManager : MonoBehaviour
 		UpdateUI_BP();
 		UIManager.instance.SetTopMostCtrl(transform, OnClickBackButton);
 
+		showGameNotice();
+		StartCoroutine("Process_FinishSavedPurchases");
+
 		string target = null == _targetMenu ? MAIN_MENU : _targetMenu;
 		_targetMenu = null;
 		_history.Clear();
 		if (MAIN_MENU != target)
 			_history.Add(MAIN_MENU);
+		if ("lobby" == target) {
+			// back from a network game to its room's lobby: before it the mode's menu; the local PC is the room's player again
+			_history.Add(modeMenu("login"));
+			ObjectManager.Instance.ReplaceLocalPCObjectId(Network.Instance._roomContext.objectId_);
+		}
 		changeMenu(target, false);
+	}
+
+	// the shop server's notices, once a run (GameNoticeDialog)
+	private void showGameNotice()
+	{
+		GameObject prefab = Resources.Load(GAME_NOTICE_DIALOG_PREFAB) as GameObject;
+		if (null == prefab)
+			return;
+		GameObject dialog = Instantiate(prefab) as GameObject;
+		dialog.transform.parent = uiCamera();
+		dialog.transform.localPosition = Vector3.forward * DIALOG_DISTANCE;
+		dialog.transform.localRotation = Quaternion.identity;
+		dialog.SetActiveRecursively(false);
+		dialog.GetComponent<GameNoticeDialog>().ShowNotice();
 	}
 
 	public bool IsInMenu()
@@ -146,12 +169,66 @@ public class MenuManager : MonoBehaviour
 	// "login" is the chosen mode's own menu, that logs in to its game server
 	public void ChangeMenu(string name)
 	{
+		if ("login" == name && JDConfig.Instance.IsPVP()) {
+			loginGameServer();
+			return;
+		}
+		if ("login" == name && JDConfig.Instance.IsUnlimitTower()) {
+			loginTowerServer();
+			return;
+		}
 		changeMenu(name, true);
+	}
+
+	// the death match's menu (RoomListMenuController) talks to its game server from the start: it shows once
+	// the server has taken the login (by the login server's key); when it does not, a popup says so
+	private void loginGameServer()
+	{
+		TorchSpinner.Instance.ShowSpinner(true);
+		if (!Network.Instance.AsyncConnectGameServer(obritia.Common.ServerType.e_DeathMatch, OnGameServerLogin))
+			OnGameServerLogin(null);
+	}
+
+	// the tower's menu (UnlimitedTowerMenuController) asks the tower's game server for its keys as it starts: the same login, there
+	private void loginTowerServer()
+	{
+		TorchSpinner.Instance.ShowSpinner(true);
+		if (!Network.Instance.AsyncConnectGameServer(obritia.Common.ServerType.e_Tower, OnGameServerLogin))
+			OnGameServerLogin(null);
+	}
+
+	void OnGameServerLogin(obritia.Login.LoginAns ans)
+	{
+		TorchSpinner.Instance.ShowSpinner(false);
+		if (null != ans && obritia.Login.LoginAns.Error.E_OK == ans.errorCode) {
+			changeMenu("login", true);
+			return;
+		}
+		ModalDialogController dialog = UIRootController.CreateSimpleModalDialog(null, 1.0f);
+		if (null == dialog)
+			return;
+		dialog._btnBackground.Text = TorchStringTable.Instance.GetString("notice");
+		dialog._textMessage.Text = TorchStringTable.Instance.GetString("connect_fail");
+		dialog._btnOK.Text = TorchStringTable.Instance.GetString("ok");
+		dialog._flag = ModalDialogController.MB_OK;
+		dialog.Show(true);
+	}
+
+	// a room's matching category (by the player's level) as the menus show it; none: nothing
+	public static string ToString(RoomMatchingCategory roomCat)
+	{
+		if (RoomMatchingCategory.RMC_None == roomCat)
+			return string.Empty;
+		return TorchStringTable.Instance.GetString(roomCat.ToString());
 	}
 
 	// back to the menu before; the main menu when there is none
 	public void MenuBack()
 	{
+		GameObject menu;
+		if (null != _curMenu && _menus.TryGetValue(_curMenu, out menu) && null != menu)
+			menu.SendMessage("OnMenuBack", SendMessageOptions.DontRequireReceiver);	// the menu left (the lobby leaves its room)
+
 		string name = MAIN_MENU;
 		if (_history.Count > 0) {
 			name = _history[_history.Count - 1];
@@ -174,6 +251,11 @@ public class MenuManager : MonoBehaviour
 			if (remember)
 				_history.Add(_curMenu);
 			cur.SetActiveRecursively(false);
+			if ("lobby" == _curMenu) {
+				// the lobby is made for each room: its Awake reads the room's settings (mode, time, score, map)
+				_menus.Remove(_curMenu);
+				Destroy(cur);
+			}
 		}
 
 		_curMenu = name;
@@ -206,6 +288,7 @@ public class MenuManager : MonoBehaviour
 		if (null == prefab)
 			return null;
 
+		prefab.active = false;		// 메뉴는 보일 때 깨어난다: OnEnable 은 그 메뉴가 지금 메뉴가 된 뒤에
 		menu = Instantiate(prefab) as GameObject;
 		menu.name = prefabName;
 		menu.transform.parent = uiCamera();
@@ -268,6 +351,13 @@ public class MenuManager : MonoBehaviour
 	{
 		if (null != _btnChat)
 			_btnChat.gameObject.SetActiveRecursively(isShow);
+	}
+
+	// the chat button (and the recent message under it) opens the chat window
+	void OnBtnChat()
+	{
+		if (null != _chatDialog)
+			_chatDialog.SetActiveRecursively(true);
 	}
 
 	public void ShowGoldAndGemUI(bool isShow)
@@ -363,6 +453,25 @@ public class MenuManager : MonoBehaviour
 	}
 
 	//---------------------------------
+	// 결제
+
+	// the in-app purchases paid before but not finished (IAPManager keeps them): verified again once the shop server is logged in
+	IEnumerator Process_FinishSavedPurchases()
+	{
+		while (null == ShopClient.Instance || !ShopClient.Instance.IsLogined())
+			yield return new WaitForSeconds(1.0f);
+		if (null == IAPManager.Instance)
+			yield break;
+
+		foreach (Transaction tr in IAPManager.Instance.GetSavedTransactions().ToArray()) {
+			while (IAPManager.Instance.IsInProcess_IAP())
+				yield return null;
+			ProductInfo product = ShopClient.Instance.GetCashProduct(tr._productId);
+			IAPManager.Instance.FinishUncompletedPurchaseTransaction(tr, null == product ? tr._productId : product.name);
+		}
+	}
+
+	//---------------------------------
 	// 선물
 
 	// the install's CPI reward (a gem gift for installing from an ad) is asked of the shop server once a run
@@ -422,10 +531,9 @@ public class MenuManager : MonoBehaviour
 			dialog.transform.localPosition = Vector3.forward * DIALOG_DISTANCE;
 			dialog.transform.localRotation = Quaternion.identity;
 
-			// OpGiftNoticeDialog.Show(true, gift), then IsEnded(): the dialog comes into the build with the shop
-			UnityUtil.CallComponent(dialog, "OpGiftNoticeDialog", "Show", true, gift);
-			object ended;
-			while (null != dialog && (ended = UnityUtil.CallComponent(dialog, "OpGiftNoticeDialog", "IsEnded")) is bool && !(bool)ended)
+			OpGiftNoticeDialog giftDialog = dialog.GetComponent<OpGiftNoticeDialog>();
+			giftDialog.Show(true, gift);
+			while (null != giftDialog && !giftDialog.IsEnded())
 				yield return null;
 			if (null != dialog)
 				Destroy(dialog);

@@ -17,6 +17,9 @@ public class MessageManager : MonoBehaviour
 	{
 		if (null == _instance)
 			_instance = FindObjectOfType(typeof(MessageManager)) as MessageManager;
+		// the menu's chat window before it is first opened (hidden since its scene came in): its log takes the lines all the same
+		if (null == _instance && null != MenuManager.Instance && null != MenuManager.Instance._chatDialog)
+			_instance = MenuManager.Instance._chatDialog.GetComponent<MessageManager>();
 		return _instance;
 	}
 

@@ -66,6 +66,8 @@ namespace obritia.Game
 
 		// 네트워크 플레이에서 다른 사람의 캐릭터가 만들어지는 프리팹
 		private const string SIMULATED_PC_PREFAB = "PC_Simulated";
+		// 무한의 탑 순위표의 점수: 한 층에 1000 (UnlimitedTowerMenuController 가 점수 / 1000 을 층으로 보인다)
+		private const uint TOWER_FLOOR_POINT = 1000;
 
 		// 서버 주소: 플레이어의 설정 (--server HOST)
 		public static string ServerAddress = "127.0.0.1";
@@ -76,31 +78,15 @@ namespace obritia.Game
 		public delegate void OnLoginAns(LoginAns ans);
 		public delegate void OnRoomListAns(RoomListAns ans);
 		public delegate void OnEnterRoomAns(EnterRoomAns ans);
-		public delegate void OnRoomPlayersChanged();
-		public delegate void OnReadyGame(uint objectId, bool ready);
-		public delegate void OnStartGameTimer();
-		public delegate void OnStartGameNoti(StartGameNoti noti);
-		public delegate void OnDeathMatchInfoAns(DeathMatchInfoAns ans);
 		public delegate void OnRankListAns(RankListAns ans);
 		public delegate void OnRankRangeAns(RankRangeAns ans);
 		public delegate void OnRankRewardAns(RankRewardAns ans);
-		public delegate void OnTowerInfoAns(TowerInfoAns ans);
-		public delegate void OnTowerBuyKeyAns(TowerBuyKeyAns ans);
-		public delegate void OnTowerStartAns(TowerStartAns ans);
-		public delegate void OnBossRaidEndNoti(BossRaidEndNoti noti);
 
 		// 호출한 쪽이 콜백을 주지 않는 응답과 알림을 받는 곳.
 		// 받는 스크립트가 빌드에 들어올 때 그 스크립트의 함수를 여기에 잇는다.
-		public OnEnterRoomAns			_onEnterRoomAns = null;			// 성공: 로비 메뉴로, 실패: RoomListMenuController.OnEnterRoomFailed
-		public OnRoomPlayersChanged		_onRoomPlayersChanged = null;	// NetworkLobbyMenuController.RefreshPlayerList
-		public OnReadyGame				_onReadyGame = null;			// NetworkLobbyMenuController.SetReady
-		public OnStartGameTimer			_onStartGameTimer = null;		// NetworkLobbyMenuController.StartGameTimer
-		public OnStartGameNoti			_onStartGameNoti = null;		// NetworkLobbyMenuController.StartGameScene
-		public OnDeathMatchInfoAns		_onDeathMatchInfoAns = null;	// RoomListMenuController.Init
-		public OnTowerInfoAns			_onTowerInfoAns = null;			// UnlimitedTowerMenuController.Init
-		public OnTowerBuyKeyAns			_onTowerBuyKeyAns = null;		// UnlimitedTowerMenuController.OnBuyKey_Ans
-		public OnTowerStartAns			_onTowerStartAns = null;		// UnlimitedTowerMenuController.OnTowerStartAns
-		public OnBossRaidEndNoti		_onBossRaidEndNoti = null;		// BossRaidContext.End
+		// (the death match's answers and the lobby's notices go straight to RoomListMenuController,
+		// NetworkLobbyMenuController and DeathMatchContext; the boss raid menu still takes its enter-room answer here)
+		public OnEnterRoomAns			_onEnterRoomAns = null;			// BossRaidMenuController.OnEnterRoomAns
 
 		public bool			_offlineMode = false;
 		public RoomContext	_roomContext = new RoomContext();
@@ -117,6 +103,7 @@ namespace obritia.Game
 		private OnLoginAns _gameLoginCallback = null;
 		private volatile bool _gameConnectDone = false;
 		private volatile bool _gameConnected = false;
+		private ServerType? _deviceLoginType = null;	// 기기로 로그인 서버에 들어가는 중: 그 다음의 게임 서버
 
 		private OnCheckDeviceLoginAns _checkDeviceLoginCallback = null;
 		private OnLoginAns _loginCallback = null;
@@ -124,6 +111,7 @@ namespace obritia.Game
 		private OnRankListAns _rankListCallback = null;
 		private OnRankRangeAns _rankRangeCallback = null;
 		private OnRankRewardAns _rankRewardCallback = null;
+		private uint _towerKeyNo = 0;		// 무한의 탑: 지금 판의 열쇠 번호 (TowerStartAns), 결과에 붙인다
 
 		public static Network Instance
 		{
@@ -166,17 +154,23 @@ namespace obritia.Game
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchInfoNoti, OnMessage_DeathMatchInfoNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchEndNoti, OnMessage_DeathMatchEndNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TimeSyncNoti, OnMessage_TimeSyncNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ResurrectNoti, OnMessage_ResurrectNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ChangeTeamAns, OnMessage_ChangeTeamAns);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DamageNoti, OnMessage_DamageNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.MoveNoti, OnMessage_MoveNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.SyncPosNoti, OnMessage_SyncPosNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BossRaidEndNoti, OnMessage_BossRaidEndNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BossRaidInfoAns, OnMessage_BossRaidInfoAns);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.SpawnObjectNoti, OnMessage_SpawnObjectNoti);
 		}
 
 		void Update()
 		{
 			if (_gameConnectDone) {
 				_gameConnectDone = false;
-				if (_gameConnected)
+				if (_gameConnected && _deviceLoginType.HasValue)
+					sendDeviceLoginReq();
+				else if (_gameConnected)
 					sendLoginByKeyReq();
 				else
 					callGameLogin(null);
@@ -225,6 +219,13 @@ namespace obritia.Game
 		public bool AsyncConnectGameServer(ServerType type, OnLoginAns callback)
 		{
 			ServerItem server = _gameServers.Find(x => x.serverType == type);
+			if (null == server && !JDGameData.IsAccountBased() && null != GetServerInfo()) {
+				// a device's player has not been to the login server this run: its login by the device brings the game servers and the key
+				Debug.Log("[Network] login by the device first");
+				_deviceLoginType = type;
+				_gameLoginCallback = callback;
+				return _sock.AsyncConnect(GetServerInfo()._serverIp, 9997, OnGameServerConnected, OnClosed);
+			}
 			if (null == server)
 				return false;
 			Debug.Log("[Network] connect to game server " + server.ip + ":" + server.port);
@@ -242,6 +243,7 @@ namespace obritia.Game
 
 		void callGameLogin(LoginAns ans)
 		{
+			_deviceLoginType = null;
 			OnLoginAns callback = _gameLoginCallback;
 			_gameLoginCallback = null;
 			if (null != callback)
@@ -342,6 +344,36 @@ namespace obritia.Game
 			}
 			else
 				callGameLogin(null);
+		}
+
+		// the device's login to the login server (AsyncConnectGameServer of a player without an account)
+		void sendDeviceLoginReq()
+		{
+			LoginReq req = new LoginReq();
+			req.id = string.Empty;
+			req.pw = string.Empty;
+			req.udid = JDGameData.GetUUID();
+			req.appVersion = "1.2.6";
+			req.platform = Platform.e_unity;
+			req.serverType = ServerType.e_All;
+			req.idBased = false;
+			if (send(ProtocolNumber.LoginReq, req))
+				_loginCallback = OnDeviceLogin;
+			else
+				callGameLogin(null);
+		}
+
+		// the login server took the device: on to the game server (a refusal goes to the caller)
+		void OnDeviceLogin(LoginAns ans)
+		{
+			ServerType type = _deviceLoginType.Value;
+			_deviceLoginType = null;
+			OnLoginAns callback = _gameLoginCallback;
+			_gameLoginCallback = null;
+			if (LoginAns.Error.E_OK == ans.errorCode && AsyncConnectGameServer(type, callback))
+				return;
+			if (null != callback)
+				callback(LoginAns.Error.E_OK == ans.errorCode ? null : ans);
 		}
 
 		public bool SendGetRoomList(RoomType type, OnRoomListAns callback)
@@ -502,6 +534,28 @@ namespace obritia.Game
 			return send(ProtocolNumber.TowerStartReq, req);
 		}
 
+		// the end of the tower run that the last TowerStartAns began: the floors cleared (the start floor, the one
+		// before it when the run failed) as points, 1000 a floor
+		public bool SendTowerResultReq(bool cleared)
+		{
+			JDSaveData_v1.PerCharData charData = getChar();
+			uint floors = (cleared || charData.towerLevel == 0) ? charData.towerLevel : charData.towerLevel - 1;
+			TowerResultReq req = new TowerResultReq();
+			req.charNo = charData.charNo;
+			req.charName = charData.name;
+			req.classType = charData.classType;
+			req.point = floors * TOWER_FLOOR_POINT;
+			req.langId = getLang();
+			req.keyNo = _towerKeyNo;
+			return send(ProtocolNumber.TowerResultReq, req);
+		}
+
+		public bool SendBossRaidInfoReq()
+		{
+			BossRaidInfoReq req = new BossRaidInfoReq();
+			return send(ProtocolNumber.BossRaidInfoReq, req);
+		}
+
 		// 방 채팅
 		public bool SendChatReq(string message)
 		{
@@ -571,9 +625,41 @@ namespace obritia.Game
 				_roomContext.deathMatchRecs_ = new List<DeathMatchRecord>(ans.deathMatchRecs);
 				CharacterTotalInfo me = _roomContext.players_.Find(p => p.simpleInfo.usn == _roomContext.usn_);
 				_roomContext.objectId_ = (null != me) ? me.instanceInfo.objectId : 0;
+				if (RoomType.BossRaid == ans.type) {
+					BossRaidContext.Instance.GetPlayerRecords().Clear();
+					foreach (BossRaidRecord rec in ans.bossRaidRecs)
+						BossRaidContext.Instance.AddPlayerRecord(rec);
+				}
 			}
-			if (null != _onEnterRoomAns)
+			if (null != _onEnterRoomAns) {
 				_onEnterRoomAns(ans);
+				return;
+			}
+
+			// a death match's room: the room's settings for the lobby and the game, then the lobby (the enter-room
+			// dialog closes); refused: the room list says why
+			RoomListMenuController roomList = RoomListMenuController.Instance;
+			if (null == roomList)
+				return;
+			if (ans.errorCode != EnterRoomAns.Error.E_OK) {
+				roomList.OnEnterRoomFailed(ans);
+				return;
+			}
+			JDConfig.Instance._roomType = ans.type;
+			JDConfig.Instance._levelIndex = ans.mapLevelIndex;
+			RoomListMenuController._ansMapLevelIndex = ans.mapLevelIndex;
+			RoomListMenuController._ansTimeLimitInMinutes = ans.timeLimitMin;
+			RoomListMenuController._ansTargetScore = ans.targetScore;
+			ObjectManager.Instance.ReplaceLocalPCObjectId(_roomContext.objectId_);
+			roomList.CloseEnterRoomDialog();
+			roomList.GotoLobby(ans.friendlyMatch);
+		}
+
+		// the room's lobby, while it shows
+		private static NetworkLobbyMenuController lobby()
+		{
+			NetworkLobbyMenuController lobby = NetworkLobbyMenuController._instance;
+			return (null != lobby && lobby.gameObject.active) ? lobby : null;
 		}
 
 		private void OnMessage_EnterRoomNoti(MemoryStream s)
@@ -582,8 +668,10 @@ namespace obritia.Game
 			_roomContext.players_.Add(noti.player);
 			if (null != noti.deathMatchRec)
 				_roomContext.deathMatchRecs_.Add(noti.deathMatchRec);
-			if (null != _onRoomPlayersChanged)
-				_onRoomPlayersChanged();
+			if (null != noti.bossRaidRec)
+				BossRaidContext.Instance.AddPlayerRecord(noti.bossRaidRec);
+			if (null != lobby())
+				lobby().RefreshPlayerList();
 		}
 
 		private void OnMessage_LeaveRoomNoti(MemoryStream s)
@@ -591,9 +679,11 @@ namespace obritia.Game
 			LeaveRoomNoti noti = Deserialize<LeaveRoomNoti>(s);
 			_roomContext.players_.RemoveAll(p => p.instanceInfo.objectId == noti.objectId);
 			_roomContext.deathMatchRecs_.RemoveAll(r => r.objectId == noti.objectId);
+			if (RoomType.BossRaid == _roomContext.type_)
+				BossRaidContext.Instance.RemovePlayerRecord(noti.objectId);
 			_roomContext.hostObjectId_ = noti.hostObjectId;
-			if (null != _onRoomPlayersChanged)
-				_onRoomPlayersChanged();
+			if (null != lobby())
+				lobby().RefreshPlayerList();
 		}
 
 		// 방 사람의 준비 상태 (서버가 방에 돌려준다)
@@ -603,16 +693,29 @@ namespace obritia.Game
 			CharacterTotalInfo player = _roomContext.GetPlayer(req.objectId);
 			if (null != player)
 				player.ready = req.ready;
-			if (null != _onReadyGame)
-				_onReadyGame(req.objectId, req.ready);
+			if (null != lobby())
+				lobby().SetReady(req.objectId, req.ready);
+		}
+
+		// the server moved a player of the room to the other team
+		private void OnMessage_ChangeTeamAns(MemoryStream s)
+		{
+			ChangeTeamAns ans = Deserialize<ChangeTeamAns>(s);
+			CharacterTotalInfo player = _roomContext.GetPlayer(ans.objectId);
+			if (!ans.success || null == player)
+				return;
+			if (null != lobby())
+				lobby().ChangeTeam(ans.objectId, ans.redTeam);
+			else
+				player.redTeam = ans.redTeam;
 		}
 
 		// 방장이 시작 타이머를 켰다 (서버가 방에 돌려준다)
 		private void OnMessage_StartGameReq(MemoryStream s)
 		{
 			StartGameReq req = Deserialize<StartGameReq>(s);
-			if (req.timer && null != _onStartGameTimer)
-				_onStartGameTimer();
+			if (req.timer && null != lobby())
+				lobby().StartGameTimer();
 		}
 
 		private void OnMessage_StartGameNoti(MemoryStream s)
@@ -620,15 +723,15 @@ namespace obritia.Game
 			StartGameNoti noti = Deserialize<StartGameNoti>(s);
 			if (noti.success)
 				_roomContext.state_ = RoomState.RS_Play;
-			if (null != _onStartGameNoti)
-				_onStartGameNoti(noti);
+			if (null != lobby())
+				lobby().StartGameScene(noti);
 		}
 
 		private void OnMessage_DeathMatchInfoAns(MemoryStream s)
 		{
 			DeathMatchInfoAns ans = Deserialize<DeathMatchInfoAns>(s);
-			if (null != _onDeathMatchInfoAns)
-				_onDeathMatchInfoAns(ans);
+			if (null != RoomListMenuController.Instance)
+				RoomListMenuController.Instance.Init(ans);
 		}
 
 		private void OnMessage_RankListAns(MemoryStream s)
@@ -661,22 +764,24 @@ namespace obritia.Game
 		private void OnMessage_TowerInfoAns(MemoryStream s)
 		{
 			TowerInfoAns ans = Deserialize<TowerInfoAns>(s);
-			if (null != _onTowerInfoAns)
-				_onTowerInfoAns(ans);
+			if (null != UnlimitedTowerMenuController.Instance)
+				UnlimitedTowerMenuController.Instance.Init(ans);
 		}
 
 		private void OnMessage_TowerBuyKeyAns(MemoryStream s)
 		{
 			TowerBuyKeyAns ans = Deserialize<TowerBuyKeyAns>(s);
-			if (null != _onTowerBuyKeyAns)
-				_onTowerBuyKeyAns(ans);
+			if (null != UnlimitedTowerMenuController.Instance)
+				UnlimitedTowerMenuController.Instance.OnBuyKey_Ans(ans);
 		}
 
 		private void OnMessage_TowerStartAns(MemoryStream s)
 		{
 			TowerStartAns ans = Deserialize<TowerStartAns>(s);
-			if (null != _onTowerStartAns)
-				_onTowerStartAns(ans);
+			if (ans.errorCode == TowerStartAns.Error.SUCCESS)
+				_towerKeyNo = ans.keyNo;
+			if (null != UnlimitedTowerMenuController.Instance)
+				UnlimitedTowerMenuController.Instance.OnTowerStartAns(ans);
 		}
 
 		private void OnMessage_ChatReq(MemoryStream s)
@@ -716,6 +821,14 @@ namespace obritia.Game
 		private void OnMessage_DeathMatchEndNoti(MemoryStream s)
 		{
 			DeathMatchEndNoti noti = Deserialize<DeathMatchEndNoti>(s);
+			_roomContext.state_ = RoomState.RS_Wait;		// the match is over: the room waits again
+			foreach (DeathMatchRecord rec in _roomContext.deathMatchRecs_) {	// the lobby shows the match's kills
+				DeathMatchRecord end = noti.deathMatchRecs.Find(r => r.objectId == rec.objectId);
+				if (null != end) {
+					rec.kill = end.kill;
+					rec.death = end.death;
+				}
+			}
 			if (null != DeathMatchContext.Instance)
 				DeathMatchContext.Instance.EndGame(noti);
 		}
@@ -725,6 +838,16 @@ namespace obritia.Game
 			TimeSyncNoti noti = Deserialize<TimeSyncNoti>(s);
 			if (null != DeathMatchContext.Instance)
 				DeathMatchContext.Instance.SyncTime(noti.restTime, noti.juggernautBountyUp);
+		}
+
+		// a player of the death match up again after its death (the server brings it back): its HP and MP
+		private void OnMessage_ResurrectNoti(MemoryStream s)
+		{
+			ResurrectNoti noti = Deserialize<ResurrectNoti>(s);
+			Transform t = ObjectManager.Instance.FindObject(noti.targetObjectId);
+			TorchCharacterController controller = (null != t) ? t.GetComponent<TorchCharacterController>() : null;
+			if (null != controller)
+				controller.Resurrect((int)noti.resultHp, (int)noti.resultMp);
 		}
 
 		//---------------------------------
@@ -781,6 +904,10 @@ namespace obritia.Game
 			LoadSceneCompleteReq req = new LoadSceneCompleteReq();
 			req.objectId = _roomContext.objectId_;
 			send(ProtocolNumber.LoadSceneCompleteReq, req);
+
+			// a death match: its score board shows
+			if (JDConfig.Instance.IsPVP() && null != DeathMatchContext.Instance)
+				DeathMatchContext.Instance.Show(true);
 		}
 
 		private static TorchCharacterController.TeamID teamOf(CharacterTotalInfo player)
@@ -826,6 +953,8 @@ namespace obritia.Game
 		private void OnMessage_DamageNoti(MemoryStream s)
 		{
 			DamageNoti noti = Deserialize<DamageNoti>(s);
+			if (noti.bossRaidPoint > 0)
+				BossRaidContext.Instance.SetPoint(noti.objectId, noti.bossRaidPoint);	// 보스 레이드: 때린 사람의 점수
 			Transform attacker = ObjectManager.Instance.FindObject(noti.objectId);
 			if (null == attacker) {
 				Debug.LogError("[Network] DamageNoti: no attacker " + noti.objectId);
@@ -866,8 +995,37 @@ namespace obritia.Game
 		private void OnMessage_BossRaidEndNoti(MemoryStream s)
 		{
 			BossRaidEndNoti noti = Deserialize<BossRaidEndNoti>(s);
-			if (null != _onBossRaidEndNoti)
-				_onBossRaidEndNoti(noti);
+			BossRaidContext.Instance.End(noti);
+		}
+
+		// the boss raid (time left, keys, channels): BossRaidContext keeps it for the boss raid menu
+		private void OnMessage_BossRaidInfoAns(MemoryStream s)
+		{
+			BossRaidInfoAns ans = Deserialize<BossRaidInfoAns>(s);
+			BossRaidContext.Instance.Init(ans);
+		}
+
+		// the server's mobs come into the stage (the boss raid's boss): each of its race (the prefab Mob_<race>, as the
+		// mob pools make them) under the server's id, with the server's HP
+		private void OnMessage_SpawnObjectNoti(MemoryStream s)
+		{
+			SpawnObjectNoti noti = Deserialize<SpawnObjectNoti>(s);
+			foreach (SpawnObjectInfo info in noti.objects) {
+				if (null != ObjectManager.Instance.FindObject(info.objectId))
+					continue;
+				GameObject prefab = Resources.Load("Mob_" + (obritia.Spawn.TorchMobDef.MobRace)info.objectType) as GameObject;
+				if (null == prefab) {
+					Debug.LogError("[Network] SpawnObjectNoti: no mob of type " + info.objectType);
+					continue;
+				}
+				GameObject go = Instantiate(prefab, ToVector(info.pos), Quaternion.Euler(0.0f, info.rot_y, 0.0f)) as GameObject;
+				TorchMobAIController mob = go.GetComponent<TorchMobAIController>();
+				mob.SetObjectId(info.objectId);
+				if (info.maxHp > 0)
+					mob._MaxHP = info.maxHp;
+				go.SetActiveRecursively(true);
+				mob._currHP = info.hp;
+			}
 		}
 	}
 }

@@ -95,6 +95,13 @@ public class ObjectManager
 		}
 	}
 
+	// the local PC, known under oldObjectId, takes objectId (the id the room gave it)
+	public void ReplaceLocalPCObjectId(uint oldObjectId, uint objectId)
+	{
+		if (oldObjectId == _localPCObjectId)
+			ReplaceLocalPCObjectId(objectId);
+	}
+
 	// an object comes into the stage under objectId (0: a new id); gives the id
 	public uint AddObject(Transform obj, uint objectId)
 	{

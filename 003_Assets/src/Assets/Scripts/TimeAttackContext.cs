@@ -34,6 +34,11 @@ public class TimeAttackContext : MonoBehaviour
 	{
 		_instance = this;
 		_restTime = _timeLimit;
+
+		// the tower: the floor the character is on (the tower menu's start)
+		obritia.Game.JDSaveData_v1.PerCharData charData = PridaRix.JDGameData.GetSelectedCharData();
+		if (JDConfig.Instance.IsUnlimitTower() && null != charData && charData.towerLevel > 0)
+			_towerLevel = charData.towerLevel;
 	}
 
 	void Start()

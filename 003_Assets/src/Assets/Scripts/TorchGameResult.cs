@@ -122,6 +122,10 @@ public class TorchGameResult : MonoBehaviour
             }
         }
 
+        // 무한의 탑: 이번 판에 오른 층을 탑 서버의 순위표에 남긴다
+        if (JDConfig.Instance.IsUnlimitTower())
+            obritia.Game.Network.Instance.SendTowerResultReq(isSuccess);
+
         StartCoroutine(Process_GameResult(isSuccess, resultShowDelay));
     }
 }

@@ -73,6 +73,30 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 		buildSkillList();
 	}
 
+	protected override void Start()
+	{
+		loadEquipment();
+		base.Start();
+	}
+
+	// the selected character's equipped items on it: the customizer loads its weapon and its parts (cloth)
+	private void loadEquipment()
+	{
+		TorchCharacterCustomizer customizer = GetComponent<TorchCharacterCustomizer>();
+		JDSaveData_v1.PerCharData charData = PridaRix.JDGameData.GetSelectedCharData();
+		if (null == customizer || null == charData)
+			return;
+		foreach (JDSaveData_v1.PerItemInfo item in charData.items) {
+			TorchItemDef.ItemData itemData = item.equiped ? PridaRix.JDItemTable.GetItemData((TorchItemDef.ItemType)item.itemType) : null;
+			if (null == itemData)
+				continue;
+			if (itemData.IsWeapon())
+				customizer.LoadWeapon(itemData.name, TorchItemDef.ItemData.OptionName.None);
+			else if (itemData.IsCloth())
+				customizer.LoadCustomizingPart(itemData);
+		}
+	}
+
 	void OnDestroy()
 	{
 		if (ObjectManager.Instance.GetLocalPC() == transform)
@@ -488,6 +512,9 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 		// 대전에서는 잠시 뒤 서버가 부활시킨다: 그때까지 남은 시간을 보인다
 		if (JDConfig.Instance.IsPVP())
 			StartCoroutine("Process_ResurrectTime");
+		// 보스 레이드에서는 젬으로 부활할지 묻는다
+		else if (JDConfig.Instance.IsBossRaid())
+			BossRaidContext.Instance.ShowResurrect();
 	}
 
 	IEnumerator Process_ResurrectTime()
@@ -508,6 +535,16 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 		StopCoroutine("Process_ResurrectTime");
 		if (null != _uiController)
 			_uiController._resurrectTime.gameObject.SetActiveRecursively(false);
+	}
+
+	// exp the character gained (a boss raid's reward) goes onto the selected character's exp
+	public void UpdateExp(int exp)
+	{
+		JDSaveData_v1.PerCharData charData = PridaRix.JDGameData.GetSelectedCharData();
+		if (null == charData || exp <= 0)
+			return;
+		charData.exp += (uint)exp;
+		PridaRix.JDGameData.SetDirty();
 	}
 
 	// the abnormal states items put on the PC (speed, damage reduction, elemental) go

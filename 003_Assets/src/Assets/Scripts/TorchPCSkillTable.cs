@@ -12,6 +12,7 @@ using System.Reflection;
 public class TorchPCSkillTable
 {
 	private const string PC_SKILL_TABLE = "PCSkillTable";
+	private const int ACTIVE_SKILL_COUNT = 6;	// 0 (기본 공격) 부터 5 까지는 액티브 스킬, 6 부터 BP 스킬 (SkillMenuController)
 
 	public enum SkillCategory
 	{
@@ -138,7 +139,7 @@ public class TorchPCSkillTable
 	private Skill[] buildSkills(TorchRaceContext.eRaceID raceId)
 	{
 		List<SkillRow> rows = _rows.FindAll(r => r.race == raceId.ToString());
-		int count = 0;
+		int count = ACTIVE_SKILL_COUNT;
 		foreach (SkillRow row in rows)
 			count = Math.Max(count, row.SkillIndex + 1);
 

@@ -37,7 +37,7 @@ public class TorchSpinner : MonoBehaviour
 			_instance = null;
 	}
 
-	public void ShowSpinner(bool isShow)
+	public void ShowSpinner(bool isShow = true)
 	{
 		if (_spinner.active == isShow)
 			return;

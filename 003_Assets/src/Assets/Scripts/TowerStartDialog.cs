@@ -30,7 +30,7 @@ public class TowerStartDialog : MonoBehaviour
 		_textSelectStage.Text	= TorchStringTable.Instance.GetString("select_start_level", true);
 	}
 	
-	public void Show(bool isShow)
+	public void Show(bool isShow = true)
 	{
 		UIRootController.ShowLikeModal(transform, isShow);
 		

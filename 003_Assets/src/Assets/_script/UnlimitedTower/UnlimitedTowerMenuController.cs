@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Network = obritia.Game.Network;
 
 public class UnlimitedTowerMenuController : MonoBehaviour
 {

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PridaRix;
 using obritia.Game;
-using obritia.Comm;
 using obritia.Shop;
-using obritia.Cash;
 using UnityEngine;
 
 public class NetworkLobbyMenuController : MonoBehaviour {
@@ -63,7 +61,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 
 		_textGameTypeTitle.Text = TorchStringTable.Instance.GetString("game_type", true) + ":";
 
-		if (RoomListMenuController.Instance.IsFriendlyMatch()) {
+		if (null != RoomListMenuController.Instance && RoomListMenuController.Instance.IsFriendlyMatch()) {	// 보스 레이드: 방 목록 메뉴가 없다
 			_textGameType.Text = TorchStringTable.Instance.GetString("friendly_room", true);
 		}
 		else if (JDConfig.Instance.IsPVP_JuggernautMode()) {
@@ -113,7 +111,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 
 		_textRoomNo.Text = string.Format(TorchStringTable.Instance.GetString("room_no", true), Network.Instance._roomContext.roomNo_);
 		string roomCatString = string.Empty;
-		if (!RoomListMenuController.Instance.IsFriendlyMatch()) {
+		if (null == RoomListMenuController.Instance || !RoomListMenuController.Instance.IsFriendlyMatch()) {
 			roomCatString = MenuManager.ToString(Network.Instance._roomContext.roomCat_);
 		}
 		_textRoomCat.Text = roomCatString;

@@ -437,7 +437,13 @@ namespace obritia.Game {
 
       E_HACK_ITEM = 7,
 
-      E_HACK_SKILL = 8
+      E_HACK_SKILL = 8,
+
+      // RoomListMenuController 의 이름들
+      ERR_CanNotFindRoom = E_CANNOT_FIND_ROOM,
+      ERR_ClientVersionLow = E_VER,
+      ERR_HackItemDetected = E_HACK_ITEM,
+      ERR_HackSkillDetected = E_HACK_SKILL,
     }
 
     [global::ProtoBuf.ProtoMemberAttribute(1, IsRequired = true, DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using obritia.Level;
 using obritia.Spawn;
+using Network = obritia.Game.Network;
 
 public class ProtoLevelSceneHandler : MonoBehaviour
 {

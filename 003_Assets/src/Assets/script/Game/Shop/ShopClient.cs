@@ -79,6 +79,7 @@ public class ShopClient : MonoBehaviour
 		e_DescCt = 17,
 		e_ForceServer = 18,
 		e_PriceDollar = 19,
+		e_PricePiece = 20,
 	}
 
 	public static ShopClient Instance
@@ -165,6 +166,8 @@ public class ShopClient : MonoBehaviour
 				pd.gemPrice = price;
 			if (uint.TryParse(string.Format("{0}", row[(int)ProductTableRow.e_PriceGold]), out price))
 				pd.goldPrice = price;
+			if (row.Length > (int)ProductTableRow.e_PricePiece && uint.TryParse(string.Format("{0}", row[(int)ProductTableRow.e_PricePiece]), out price))
+				pd.piecePrice = price;
 
 			if (processedIapIdList.ContainsKey(pd.productCode))
 			{

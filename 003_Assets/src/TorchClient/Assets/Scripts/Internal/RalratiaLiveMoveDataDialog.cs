@@ -2,17 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PridaRix;
-using PridaRix.Stats;
-using PridaRix.Social;
-using CYTADOR.MESSAGE26;
 using obritia.Game;
-using obritia.Galvofen.GameLogic.JDHub;
-using obritia.Galvofen.GameLogic.JDMission;
-using obritia.Galvofen.GameLogic.JDReward;
-using obritia.Galvofen.GameLogic.JDStat;
-using obritia.Galvofen.GameLogic.JDItem;
-using obritia.Galvofen.GameLogic.JDStone;
-using obritia.Galvofen.GameLogic.Common;
 
 public class RalratiaLiveMoveDataDialog : MonoBehaviour
 {

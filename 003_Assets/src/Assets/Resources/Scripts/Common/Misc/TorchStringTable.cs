@@ -218,6 +218,17 @@ public class TorchStringTable : MonoBehaviour
 		}
 	}
 	
+	// the font of a player's language as the server gives it (obritia.Shop.Lang: LangID's numbers)
+	public TextAsset GetFont(obritia.Shop.Lang langId)
+	{
+		return GetFont((LangID)(int)langId);
+	}
+
+	public Material GetFontMaterial(obritia.Shop.Lang langId)
+	{
+		return GetFontMaterial((LangID)(int)langId);
+	}
+
 	public TextAsset GetDefaultFont()
 	{
 		return GetFont(GetLangId()); 
