@@ -40,7 +40,7 @@ namespace TorchPlayer
 			add("Menu_Skill", skillMenu);
 			add("UI_SkillDisableCap", skillDisableCap);
 			Engine.Prefabs["UI_ExclamationMark"] = exclamationMark;
-			add("Menu_Character", () => new GameObject("Menu_Character"));	// the code names nothing in it
+			add("Menu_Character", characterMenu);
 			add("Dialog_Help", help);	// the help page: SupportDialog
 			add("Dialog_RalratiaLiveMoveData", ralratiaLiveMoveData);
 
@@ -194,6 +194,22 @@ namespace TorchPlayer
 				menu._btnStages[i] = button(root, "_btnStage" + (i + 1), new Vector3(-150f + 150f * i, 40f, -0.1f), null, null);
 			menu._rdoNormal = radio(root, "_rdoNormal", new Vector3(-80f, -80f, -0.1f));
 			menu._rdoTimeAttack = radio(root, "_rdoTimeAttack", new Vector3(80f, -80f, -0.1f));
+			return root;
+		}
+
+		// the character menu: a button for each of the 4 characters, a radio button for each class, the name field
+		private static GameObject characterMenu()
+		{
+			GameObject root = new GameObject("Menu_Character");
+			CharacterMenuController menu = root.AddComponent<CharacterMenuController>();
+			menu._btnChars = new UIButton[4];
+			menu._rdoClasses = new UIRadioBtn[4];
+			for (int i = 0; i < 4; i++) {
+				menu._btnChars[i] = button(root, "_btnChar" + (i + 1), new Vector3(-225f + 150f * i, 120f, -0.1f), null, null);
+				menu._rdoClasses[i] = radio(root, "_rdoClass" + (i + 1), new Vector3(-225f + 150f * i, 0f, -0.1f));
+			}
+			menu._editName = child(root, "_editName", new Vector3(-80f, -100f, -0.1f)).AddComponent<UITextField>();
+			menu._btnCreate = button(root, "_btnCreate", new Vector3(120f, -100f, -0.1f), menu, "OnBtnCreate");
 			return root;
 		}
 

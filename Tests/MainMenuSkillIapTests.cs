@@ -137,6 +137,34 @@ public class MainMenuSkillIapTests : PlayerSession
 		Assert.Equal(RoomType.Normal, JDConfig.Instance._roomType);
 	}
 
+	[Fact]
+	public void TheCharacterMenuCreatesACharacterThroughTheShopServerAndSelectsOne()
+	{
+		saveFile(0);
+		login();
+		run("tap _charBtn");
+		Assert.DoesNotContain("_btnChar1", run("screen"));
+		run("tap _btnCreate");		// no class, no name: nothing is asked
+		Assert.Equal("char", JDConfig.Instance._menuName);
+
+		run("tap _rdoClass3", "type _editName Mina", "tap _btnCreate");
+		RunUntil(() => MenuManager.Instance.IsInMainMenu());
+		run("tap _charBtn", "tap _rdoClass1", "type _editName Robin", "tap _btnCreate");
+		RunUntil(() => JDGameData.GetCharCount() == 2);
+		Assert.Equal("Robin", JDGameData.Name);
+
+		run("tap _charBtn");
+		Assert.Contains("_btnChar1  UIButton  \"Mina Level 1\"", run("screen"));
+		run("tap _btnChar1");
+		Assert.True(MenuManager.Instance.IsInMainMenu());
+		string id = null;
+		Assert.Equal(JDGameData.GameDataError.e_None, JDGameData.LoadGameData(ref id));		// as saved
+		Assert.Equal(new object[] { "Mina", (uint)TorchRaceContext.eRaceID.e_Sorceress, 1u, "Robin" },
+			new object[] { JDGameData.Name, JDGameData.GetSelCharClassType(), JDGameData.GetSelectedCharData().charNo, JDGameData.GetCharData(2).name });
+		run("tap _singleBtn");
+		Assert.Equal("stage", JDConfig.Instance._menuName);
+	}
+
 	[Theory]
 	[InlineData("_singleBtn", RoomType.Normal, 0u, false)]
 	[InlineData("_unlimitedTowerBtn", RoomType.Tower, 901u, false)]
