@@ -51,10 +51,10 @@ namespace TorchPlayer
 		// (the shop client with the product table the scene gives it, billing, the boosters)
 		private static void buildStart()
 		{
+			new GameObject("BoosterManager").AddComponent<BoosterManager>();	// the menus' exp booster widget asks it: awake before it
 			buildMenu();
 			new GameObject("ShopClient").AddComponent<ShopClient>()._assetShopProductTable = (TextAsset)Resources.Load("ShopProductTable");
 			new GameObject("IAPManager").AddComponent<IAPManager>();
-			new GameObject("BoosterManager").AddComponent<BoosterManager>();	// the menus' exp booster widget asks it
 		}
 
 		// the boot scene of the managers that stay (ConfigSceneHandler, BoosterManager, the string table); it goes on

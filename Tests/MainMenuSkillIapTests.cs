@@ -64,12 +64,12 @@ public class MainMenuSkillIapTests : PlayerSession
 	}
 
 	// the player's start: the title, a touch on it, the main menu, logged in to the shop server
-	private void login()
+	private void login(string account = null)
 	{
-		boot("en", null, Program.FIRST_SCENE);
+		boot("en", account, Program.FIRST_SCENE);
 		RunUntil(() => run("wait 0.1", "screen").Contains("\"Touch the screen\""));
 		run("tap _gameLogo");
-		RunUntil(() => ShopClient.Instance.IsLogined());
+		RunUntil(() => ShopClient.Instance.IsLogined() && (null == account || (null != MenuManager.Instance && MenuManager.Instance.IsInMainMenu())));
 		Assert.True(MenuManager.Instance.IsInMainMenu());
 	}
 
@@ -140,8 +140,8 @@ public class MainMenuSkillIapTests : PlayerSession
 	[Fact]
 	public void TheCharacterMenuCreatesACharacterThroughTheShopServerAndSelectsOne()
 	{
-		saveFile(0);
-		login();
+		login("alice");		// a new user: account-based, no character
+		Assert.True(JDGameData.IsAccountBased());
 		run("tap _charBtn");
 		Assert.DoesNotContain("_btnChar1", run("screen"));
 		run("tap _btnCreate");		// no class, no name: nothing is asked
@@ -152,13 +152,15 @@ public class MainMenuSkillIapTests : PlayerSession
 		run("tap _charBtn", "tap _rdoClass1", "type _editName Robin", "tap _btnCreate");
 		RunUntil(() => JDGameData.GetCharCount() == 2);
 		Assert.Equal("Robin", JDGameData.Name);
-
 		run("tap _charBtn");
 		Assert.Contains("_btnChar1  UIButton  \"Mina Level 1\"", run("screen"));
-		run("tap _btnChar1");
-		Assert.True(MenuManager.Instance.IsInMainMenu());
-		string id = null;
-		Assert.Equal(JDGameData.GameDataError.e_None, JDGameData.LoadGameData(ref id));		// as saved
+		run("tap _btnChar1", "wait 0.5");
+
+		// the next start has them from the account's save data
+		quit();
+		File.Delete(Path.Combine(_data, "savedata.jd"));
+		login("alice");
+		RunUntil(() => JDGameData.GetCharCount() == 2);
 		Assert.Equal(new object[] { "Mina", (uint)TorchRaceContext.eRaceID.e_Sorceress, 1u, "Robin" },
 			new object[] { JDGameData.Name, JDGameData.GetSelCharClassType(), JDGameData.GetSelectedCharData().charNo, JDGameData.GetCharData(2).name });
 		run("tap _singleBtn");

@@ -169,6 +169,34 @@ public class SaveDataAccountTests : PlayerSession
 		Assert.Equal(new[] { "Hana", "Dul" }, JDGameData.GetSaveData().chars.ConvertAll(c => c.name));
 	}
 
+	// a device the login server has seen before (it answers "save data exist" for it) has none once it moved them:
+	// the next start is account-based all the same
+	[Fact]
+	public void ADeviceSeenBeforeStartsAccountBasedAfterTheMove()
+	{
+		string udid = saveFile(_data, character(1, "Hana", TorchRaceContext.eRaceID.e_Archer, 3));
+		SEPNetClient sock = new SEPNetClient();
+		Assert.True(sock.Connect("127.0.0.1", (ushort)_server.LoginPort, null));
+		MemoryStream s = new MemoryStream();
+		new MessageSerializer().Serialize(s, new obritia.Login.CheckDeviceLoginReq { cscode = udid });
+		Assert.True(sock.SendPacket((ushort)ProtocolNumber.CheckDeviceLoginReq, 0, s.GetBuffer(), (ushort)s.Length, false));
+		ushort type = 0;
+		RunUntil(() => sock.RecvPacket(ref type) != null);
+		sock.Close();
+
+		toMainMenu("alice");
+		run("tap _accountBtn", "tap _btnLogin", "tap _btnMoveData", "tap _btnOK");
+		waitFor("\"Your data has been moved.\\nPlease restart the game.\"");
+		run("tap _btnOK");
+		RunUntil(() => Engine.QuitRequested);
+
+		ShopClient.Instance.Uninit();
+		Network.Instance.GracefulClose();
+		toMainMenu("alice");
+		Assert.True(JDGameData.IsAccountBased());
+		Assert.Equal(new[] { "Hana" }, JDGameData.GetSaveData().chars.ConvertAll(c => c.name));
+	}
+
 	[Fact]
 	public void WithoutALiveLoginTheMoveStaysDisabled()
 	{

@@ -312,8 +312,12 @@ public class ShopGiftChatTests : PlayerSession
 		shop();
 		Assert.Contains("_textMessage  SpriteText  \"A light bow for a new archer.\"", run("tap product_1006/_btnLens", "screen"));
 		Assert.Contains("item_1  UIButton  \"3 [#F0F0F0]Small Health Potions[#FFFFFF]\"", run("tap product_1005/_btnLens", "screen"));
-		run("tap product_1003/_btnLens");
-		Assert.True(opened<RandomBoxDetailPopupDialog>().gameObject.active);
+		string box = run("tap product_1003/_btnLens", "screen");
+		Assert.Contains("_textTitle  SpriteText  \"[#FADF46]Rare Chest[#FFFFFF]\"", box);
+		Assert.Contains("_textSummary  SpriteText  \"Holds a random item of Rare grade or higher.\"", box);
+		string asked = run("tap _btnBuy", "screen");
+		Assert.Contains("_textMessage  SpriteText  \"Do you want to buy Rare Chest?\"", asked);
+		Assert.DoesNotContain("_textSummary", asked);
 	}
 
 	[Fact]

@@ -139,7 +139,7 @@ public class UiWidgetTests : PlayerSession
 		string screen = run("screen");
 		string closed = run("tap _btnCancel", "screen");
 
-		Assert.Contains("_textTitle", screen);
+		Assert.Contains("_textSummaryTitle  SpriteText  \"Growth Package\"", screen);
 		Assert.DoesNotContain("_textTitle", closed);
 	}
 

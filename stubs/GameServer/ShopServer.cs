@@ -723,6 +723,13 @@ namespace GameServer
 				if (!r.data.existCharNos.Contains(no))
 					sa.chars.Remove(no);
 			}
+			CharSyncData.PerCharData before;
+			if (r.data.curChar != null && sa.chars.TryGetValue(r.data.curChar.charNo, out before))
+			{
+				// an account's client sends only its equipped active skills: the others learned here (BuySkillReq) stay, unequipped
+				foreach (JDSaveData_v1.PerSkillInfo s in before.skills.Where(s => !r.data.curChar.skills.Any(c => c.skillIndex == s.skillIndex)))
+					r.data.curChar.skills.Add(new JDSaveData_v1.PerSkillInfo { skillIndex = s.skillIndex, skillLevel = s.skillLevel, equiped = false });
+			}
 			if (r.data.curChar != null)
 				sa.chars[r.data.curChar.charNo] = r.data.curChar;
 			sa.save = r.data;
@@ -805,6 +812,7 @@ namespace GameServer
 				sa.saveDataVer = from.saveDataVer;
 				from.chars = new SortedDictionary<uint, CharSyncData.PerCharData>();
 				from.save = null;
+				_devices.Remove(account(se).id);	// the device's data is gone: its next start is account-based
 			}
 			send(se, ProtocolNumber.SaveDataMoveRegisterAns, ans);
 		}

@@ -4,10 +4,11 @@ using obritia.Shop;
 using PridaRix;
 
 // the character menu (MenuManager's "char", from the main menu's character buttons): a button for each of the
-// player's characters (_btnChars[i] the i-th of the save data), which selects it and goes back to the main menu;
+// player's characters (_btnChars[i] the i-th of the save data), which selects it (saved, an account-based player's
+// to the shop server too) and goes back to the main menu;
 // and a new character: a class radio button each (_rdoClasses[i] the class i + 1, TorchRaceContext.eRaceID), the
 // name field and the create button. Creating asks the shop server (CreateCharReq); on its answer the character
-// is added to the save data with the first free number (1..4, as ShopClient counts them), selected and saved.
+// is added to the save data with the first free number (1..4, as ShopClient counts them), selected.
 public class CharacterMenuController : MonoBehaviour
 {
 	public UIButton[] _btnChars = new UIButton[0];
@@ -54,6 +55,8 @@ public class CharacterMenuController : MonoBehaviour
 	{
 		JDGameData.SelectChar(index);
 		JDGameData.Flush();
+		if (JDGameData.IsAccountBased())
+			AutoSaveManager.Instance.Show(true);	// an account's characters are its save data on the shop server
 		MenuManager.Instance.ChangeMenu("main");
 	}
 

@@ -271,7 +271,12 @@ public class InvenMenuController : MonoBehaviour
 	// a product's row was tapped: buy it?
 	void OnSelectProduct()
 	{
-		ProductInfo product = (ProductInfo)_shopList.SelectedItem.Data;
+		AskBuyProduct((ProductInfo)_shopList.SelectedItem.Data);
+	}
+
+	// buy the product? (a row, or a random box's detail popup)
+	public void AskBuyProduct(ProductInfo product)
+	{
 		ModalDialogController dialog = UIRootController.CreateSimpleModalDialog(null, 1.0f);
 		if (null == dialog)
 			return;

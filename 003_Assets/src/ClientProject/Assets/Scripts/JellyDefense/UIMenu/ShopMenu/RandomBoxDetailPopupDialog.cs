@@ -14,6 +14,10 @@ public class RandomBoxDetailPopupDialog : MonoBehaviour
     public void Show(ProductInfo product)
     {
         _product = product;
+        TorchItemDef.ItemData itemData = JDItemTable.GetItemData((TorchItemDef.ItemType)product.items[0].itemType);
+        _textTitle.Text = TorchColorTag.ColoredItemName(itemData.grade, itemData.displayName);
+        _textSummaryTitle.Text = product.name;
+        _textSummary.Text = itemData.desc;
 
         if ((uint)TorchItemDef.ItemType.RANDOMBOX_GROWTH == product.items[0].itemType)
         {
@@ -24,6 +28,8 @@ public class RandomBoxDetailPopupDialog : MonoBehaviour
 
     void OnBtnBuy()
     {
+        gameObject.SetActiveRecursively(false);
+        InvenMenuController.Instance.AskBuyProduct(_product);
     }
 
     void OnBtnCancel()
