@@ -90,7 +90,8 @@ public class StagePlayTests : PlayerSession
 		_server.Start(0, 0, 0);
 		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
 		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-		character(3);
+		character(3).exp = 80;		// 20 short of level 2
+		JDGameData.Flush();
 		boot("en", null, Program.FIRST_SCENE);
 		waitFor("\"Touch the screen\"");
 		run("open Dialog_ServerSelect", "tap _rdoAsia", "tap _btnOK", "tap _gameLogo");
@@ -126,7 +127,7 @@ public class StagePlayTests : PlayerSession
 
 		JDSaveData_v1 data = saved();
 		Assert.Equal(40u, data.gold);
-		Assert.Equal(new object[] { 30u, 1u }, new object[] { data.chars[0].exp, data.chars[0].curStageNo });
+		Assert.Equal(new object[] { 10u, 2u, 1u }, new object[] { data.chars[0].exp, data.chars[0].level, data.chars[0].curStageNo });
 		Assert.Equal(1u, data.chars[0].items.Single(item => item.itemType == (uint)TorchItemDef.ItemType.HealthPotion_Small).stackCount);
 
 		// retry: the stage again; its time runs out, and OK goes back to the stage menu with stage 2 open

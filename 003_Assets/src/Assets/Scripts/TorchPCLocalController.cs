@@ -537,13 +537,20 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 			_uiController._resurrectTime.gameObject.SetActiveRecursively(false);
 	}
 
-	// exp the character gained (a boss raid's reward) goes onto the selected character's exp
+	public const uint EXP_PER_LEVEL = 100;		// 다음 레벨까지의 경험치: 레벨 x 100
+
+	// exp the character gained (a stage's or a boss raid's reward) goes onto the selected character's exp; each
+	// level's exp (level x EXP_PER_LEVEL) filled raises the level, the rest stays as exp
 	public void UpdateExp(int exp)
 	{
 		JDSaveData_v1.PerCharData charData = PridaRix.JDGameData.GetSelectedCharData();
 		if (null == charData || exp <= 0)
 			return;
 		charData.exp += (uint)exp;
+		while (charData.level > 0 && charData.exp >= charData.level * EXP_PER_LEVEL) {
+			charData.exp -= charData.level * EXP_PER_LEVEL;
+			++charData.level;
+		}
 		PridaRix.JDGameData.SetDirty();
 	}
 
