@@ -142,9 +142,35 @@ public class BattleTests : PlayerSession
 		Assert.Null(GameObject.Find("FX_Fireball(Clone)"));
 	}
 
+	// the selected character: a level 7 sorceress who learned these skills (level 1; equipped: the first of a group)
+	private static void mage(params uint[] skills)
+	{
+		JDSaveData_v1.PerCharData sorceress = new JDSaveData_v1.PerCharData { charNo = 1, classType = 3, name = "Mage", level = 7 };
+		foreach (uint skill in skills)
+			sorceress.skills.Add(new JDSaveData_v1.PerSkillInfo { skillIndex = skill, skillLevel = 1, equiped = skill == skills[0] });
+		PridaRix.JDGameData.GetSaveData().chars.Add(sorceress);
+		PridaRix.JDGameData.GetSaveData().curCharNo = 1;
+	}
+
+	[Fact]
+	public void ASlotHoldsTheSkillOfItsGroupTheCharacterEquippedOrLearned()
+	{
+		mage(6, 1, 3);		// group 1: Blaze (6) equipped over the fireball; group 3: the trap; group 2 not learned
+		enterStage();
+
+		run("tap _btnSkill2");
+		Engine.Run(0.5f);
+		Assert.Null(GameObject.Find("FX_FirePillar(Clone)"));
+		// Blaze: 180 % of 50, (90 - 2) x 0.9 = 79
+		run("tap _btnSkill1");
+		Engine.Run(0.6f);
+		Assert.Equal(21, hp(mob("Goblin")));
+	}
+
 	[Fact]
 	public void WallTrapAndPoisonPoolHurtTheOrcOverTime()
 	{
+		mage(2, 3, 4);
 		enterStage();
 		UnityEngine.Object.Destroy(GameObject.Find("Goblin"));
 		UnityEngine.Object.Destroy(GameObject.Find("Barrel"));

@@ -181,13 +181,13 @@ public class StagePlayTests : PlayerSession
 		kill(queue0[1]);
 		Engine.Run(0.5f);
 		TorchMobAIController orc = mobs("Orc").Single();
-		Assert.Equal(6f, orc.transform.position.z, 3);
+		Assert.InRange(orc.transform.position.z, 4.5f, 6.001f);		// from its spawn point, coming
 
 		// queue 0 is through, queue 1 is not: not cleared until its goblin dies
 		kill(orc);
 		Engine.Run(0.5f);
 		Assert.DoesNotContain("_stageClear", run("screen"));
-		kill(goblins.Single(g => g.transform.position.x < -3f));
+		kill(goblins.Single(g => !queue0.Contains(g)));
 		Engine.Run(0.2f);
 		Assert.Contains("_stageClear  UIButton", run("screen"));
 	}
@@ -292,6 +292,7 @@ public class StagePlayTests : PlayerSession
 		string screen = run("screen");
 		Assert.Contains("_textTitle  SpriteText  \"Win\"", screen);
 		Assert.DoesNotContain("_btnRetry", screen);
+		Assert.True(opened<TorchPCLocalController>()._gameResult.attackTime > 0.1f, "the clock's time fought is the result's time");
 	}
 
 	[Fact]

@@ -56,6 +56,12 @@ public class TimeAttackContext : MonoBehaviour
 		_restTime = Mathf.Max(0.0f, _restTime - Time.deltaTime);
 		showTime();
 
+		// the time fought, for the result (a normal stage's TorchTimeTrigger counts it the same way)
+		Transform pc = ObjectManager.Instance.GetLocalPC();
+		TorchPCLocalController pcController = (null != pc) ? pc.GetComponent<TorchPCLocalController>() : null;
+		if (null != pcController)
+			pcController._gameResult.attackTime += Time.deltaTime;
+
 		if (_restTime <= 0.0f) {
 			_running = false;
 			TorchGameResult gameResult = FindObjectOfType(typeof(TorchGameResult)) as TorchGameResult;

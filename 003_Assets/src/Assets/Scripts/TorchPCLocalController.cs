@@ -103,16 +103,25 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 			ObjectManager.Instance.RemoveObject(GetObjectId());
 	}
 
-	// the class's skills at the character's levels, the skills after the basic attack in the slots
+	// the class's skills at the character's levels; a slot a skill group (slot i the group i + 1): the skill of the
+	// group the character equipped (SkillRelocationDialog), else the one it learned, else the one every character
+	// has (AutoLearn, TorchSkillLevelTable.GetDefaultSkillIndex); -1 when it has none
 	private void buildSkillList()
 	{
 		_skillList = GetSkillList(_objectType, _info);
-		List<int> slots = new List<int>();
-		for (int i = 1; i < _skillList.Length && slots.Count < SKILL_SLOT_COUNT; ++i) {
-			if (null != _skillList[i])
-				slots.Add(i);
+		_skillSlots = new int[SKILL_SLOT_COUNT];
+		for (int slot = 0; slot < SKILL_SLOT_COUNT; ++slot) {
+			int learned = -1, equipped = -1;
+			foreach (JDSaveData_v1.PerSkillInfo skill in _info.skills) {
+				SkillLevelData levelData = (skill.skillIndex < _skillList.Length && null != _skillList[skill.skillIndex]) ? _skillList[skill.skillIndex]._levelData : null;
+				if (null == levelData || levelData.SkillGroup != slot + 1)
+					continue;
+				learned = (int)skill.skillIndex;
+				if (skill.equiped)
+					equipped = learned;
+			}
+			_skillSlots[slot] = (equipped >= 0) ? equipped : (learned >= 0) ? learned : TorchSkillLevelTable.GetDefaultSkillIndex(_objectType, slot + 1);
 		}
-		_skillSlots = slots.ToArray();
 	}
 
 	// the class's skills at the levels the player character of info has (level 1 for the ones it has not
@@ -171,7 +180,7 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 
 	private void useSlot(int slot)
 	{
-		if (slot < _skillSlots.Length)
+		if (slot < _skillSlots.Length && _skillSlots[slot] >= 0)
 			UseSkill(_skillSlots[slot]);
 	}
 
