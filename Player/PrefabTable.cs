@@ -134,7 +134,7 @@ namespace TorchPlayer
 			mob._defense = defense;
 			mob._damageResist = resist;
 			mob._criticalProb = 0f;
-			mob._sightRange = 12f;		// the PC does not walk: a stage's mobs see it from their spawn points
+			mob._sightRange = 20f;		// the PC does not walk: a stage's mobs see it from their spawn points
 			mob._resistPriority = new TorchCharacterController.ResistPriority(resistPriority, resistPriority);
 			mob._animContext = anim(3f);
 
