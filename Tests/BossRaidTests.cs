@@ -15,39 +15,13 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 // info, a room of the character's channel, the points of the hits on the boss, the end (time up, or the boss down with
 // the result and its rewards), resurrect for gem, the ranking reward paid once; then the rules they rest on.
 [Collection("Engine")]
-public class BossRaidTests : PlayerSession
+public class BossRaidTests : ServerSession
 {
-	private GameServer.Server _server = new GameServer.Server();
-
 	public BossRaidTests()
 	{
 		_server.BossRaidSeconds = 60;
 		_server.BossAttackSeconds = 60;
 		_server.Log = s => System.Console.WriteLine("SERVER " + s);
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		JDConfig.Instance._roomType = RoomType.Normal;
-		JDConfig.Instance._levelIndex = 0;
-		JDConfig.Instance._isNetworkPlay = false;
-		base.Dispose();
-	}
-
-	// frames in real time until the screen shows text
-	private string waitFor(string text)
-	{
-		string screen = null;
-		RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		return screen;
 	}
 
 	// a new account at the main menu, with a character of that level (making one is the character menu's job),

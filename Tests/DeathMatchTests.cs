@@ -15,35 +15,8 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 // points, the time, the end) and back to the lobby; then the rules and the errors they rest on. The player is an archer
 // (charNo 1) of a save file from before, so the title logs in by the device; other players are clients of the protocol.
 [Collection("Engine")]
-public class DeathMatchTests : PlayerSession
+public class DeathMatchTests : ServerSession
 {
-	private GameServer.Server _server = new GameServer.Server();
-
-	public DeathMatchTests()
-	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		JDConfig.Instance._roomType = RoomType.Normal;
-		base.Dispose();
-	}
-
-	private string waitFor(string text)
-	{
-		string screen = null;
-		RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		return screen;
-	}
-
 	// the archer's save file (unless there is one), the title, the device's login, the main menu; then the death match's room list
 	private string roomList()
 	{
@@ -208,8 +181,7 @@ public class DeathMatchTests : PlayerSession
 		run("tap _btnOK");
 		createRoom(800);
 		startMatch();
-		Network.Instance.GracefulClose();
-		ShopClient.Instance.Uninit();
+		quit();
 		roomList();
 		waitFor(line("_textMessage", "SpriteText", "You left a match in progress.\\nYou cannot enter for a while."));
 		run("tap _btnOK");

@@ -12,35 +12,13 @@ using Xunit;
 // J4 (the main menu), J8 (skills) and J6 (in-app purchase), from the title's touch on, against the server
 // stand-in in-process on free ports (the client's ports led there).
 [Collection("Engine")]
-public class MainMenuSkillIapTests : PlayerSession
+public class MainMenuSkillIapTests : ServerSession
 {
 	private const uint GOLD = 1000;
-	private GameServer.Server _server = new GameServer.Server();
 
 	public MainMenuSkillIapTests()
 	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
 		SEPNetClient.PortMap[9996] = (ushort)_server.GamePort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		quit();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		JDConfig.Instance._roomType = RoomType.Normal;		// the play the mode buttons chose is not the next test's
-		JDConfig.Instance._levelIndex = 0;
-		JDConfig.Instance._isNetworkPlay = false;
-		base.Dispose();
-	}
-
-	private static void quit()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
 	}
 
 	// a device-based player's save file (its server chosen before): a sorceress of that level who knows skill 1 (equipped)
@@ -71,13 +49,6 @@ public class MainMenuSkillIapTests : PlayerSession
 		run("tap _gameLogo");
 		RunUntil(() => ShopClient.Instance.IsLogined() && (null == account || (null != MenuManager.Instance && MenuManager.Instance.IsInMainMenu())));
 		Assert.True(MenuManager.Instance.IsInMainMenu());
-	}
-
-	private string waitFor(string text)
-	{
-		string screen = null;
-		RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		return screen;
 	}
 
 	private static bool shown(string name)

@@ -12,27 +12,8 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 // the server stand-in in-process on free ports: the backup to the server and its restore (SaveDataMgmtDialog),
 // the move of the save data to a Ralratia account (RalratiaLiveMoveDataDialog), the support page (SupportDialog).
 [Collection("Engine")]
-public class SaveDataAccountTests : PlayerSession
+public class SaveDataAccountTests : ServerSession
 {
-	private readonly GameServer.Server _server = new GameServer.Server();
-
-	public SaveDataAccountTests()
-	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		base.Dispose();
-	}
-
 	private static JDSaveData_v1.PerCharData character(uint charNo, string name, TorchRaceContext.eRaceID race, uint level)
 	{
 		return new JDSaveData_v1.PerCharData { charNo = charNo, slotNo = charNo, name = name, classType = (uint)race, level = level };
@@ -56,13 +37,6 @@ public class SaveDataAccountTests : PlayerSession
 		waitFor("\"Touch the screen\"");
 		run("open Dialog_ServerSelect", "tap _rdoAsia", "tap _btnOK", "tap _gameLogo");
 		RunUntil(() => MenuManager.Instance.IsInMainMenu() && ShopClient.Instance.IsLogined());
-	}
-
-	private string waitFor(string text)
-	{
-		string screen = null;
-		RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		return screen;
 	}
 
 	// the device's backup made by another (newer) client: it logs in to the shop server as the device and saves
@@ -162,8 +136,7 @@ public class SaveDataAccountTests : PlayerSession
 		RunUntil(() => Engine.QuitRequested);
 		Assert.False(JDGameData.SaveFileExists());
 
-		ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
+		quit();
 		toMainMenu("alice");
 		Assert.True(JDGameData.IsAccountBased());
 		Assert.Equal(new[] { "Hana", "Dul" }, JDGameData.GetSaveData().chars.ConvertAll(c => c.name));
@@ -190,8 +163,7 @@ public class SaveDataAccountTests : PlayerSession
 		run("tap _btnOK");
 		RunUntil(() => Engine.QuitRequested);
 
-		ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
+		quit();
 		toMainMenu("alice");
 		Assert.True(JDGameData.IsAccountBased());
 		Assert.Equal(new[] { "Hana" }, JDGameData.GetSaveData().chars.ConvertAll(c => c.name));

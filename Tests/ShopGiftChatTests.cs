@@ -16,39 +16,8 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 // player's first scene against the server stand-in in-process (the client's login and shop ports led there). The player is
 // an archer (charNo 1) of a save file from before, so the title logs in by the device.
 [Collection("Engine")]
-public class ShopGiftChatTests : PlayerSession
+public class ShopGiftChatTests : ServerSession
 {
-	private GameServer.Server _server = new GameServer.Server();
-
-	public ShopGiftChatTests()
-	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		base.Dispose();
-	}
-
-	private string waitFor(string text)
-	{
-		string screen = null;
-		try {
-			RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		}
-		catch (Exception) {
-			throw;
-		}
-		return screen;
-	}
-
 	// the archer's save file, the title, the device's login, the main menu
 	private void login(uint gold = 1000)
 	{

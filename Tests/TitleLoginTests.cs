@@ -8,35 +8,8 @@ using Xunit;
 // J2 (the title) and J3 (the login to the main menu), from the player's first scene, against the server
 // stand-in in-process on free ports (the client's login and shop ports led there).
 [Collection("Engine")]
-public class TitleLoginTests : PlayerSession
+public class TitleLoginTests : ServerSession
 {
-	private GameServer.Server _server = new GameServer.Server();
-
-	public TitleLoginTests()
-	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		obritia.Game.Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		base.Dispose();
-	}
-
-	// frames in real time, as the player's wait, until the screen shows text (the servers answer in real time)
-	private string waitFor(string text)
-	{
-		string screen = null;
-		RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		return screen;
-	}
-
 	private string title(string login = null)
 	{
 		boot("en", login, Program.FIRST_SCENE);

@@ -16,42 +16,8 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 // save file from before (the title logs in by the device); other players, and the player on another device, are
 // clients of the protocol.
 [Collection("Engine")]
-public class TowerTests : PlayerSession
+public class TowerTests : ServerSession
 {
-	private GameServer.Server _server = new GameServer.Server();
-
-	public TowerTests()
-	{
-		_server.Start(0, 0, 0);
-		SEPNetClient.PortMap[9997] = (ushort)_server.LoginPort;
-		SEPNetClient.PortMap[9995] = (ushort)_server.ShopPort;
-	}
-
-	public override void Dispose()
-	{
-		if (null != ShopClient.Instance)
-			ShopClient.Instance.Uninit();
-		Network.Instance.GracefulClose();
-		_server.Stop();
-		SEPNetClient.PortMap.Clear();
-		JDConfig.Instance._roomType = RoomType.Normal;
-		JDConfig.Instance._levelIndex = 0;
-		base.Dispose();
-	}
-
-	private string waitFor(string text)
-	{
-		string screen = null;
-		try {
-			RunUntil(() => (screen = run("wait 0.1", "screen")).Contains(text));
-		}
-		catch (Exception) {
-			Console.WriteLine("NOT FOUND " + text + "\n" + screen);
-			throw;
-		}
-		return screen;
-	}
-
 	private static string line(string name, string type, string text)
 	{
 		return name + "  " + type + "  \"" + text + "\"";

@@ -86,8 +86,6 @@ namespace GameServer
 			welcome.items.Add(new ItemInfo { itemType = 101, stackCount = 3 });
 			Gifts.Add(welcome);
 			Notices[NoticeType.e_LocMain] = new List<string> { "Welcome to Torch! (the server stand-in)" };
-			Notices[NoticeType.e_LocTower] = new List<string> { "Climb the Unlimited Tower: the ranking pays every season." };
-			Notices[NoticeType.e_LocDeathMatch] = new List<string> { "PvP Match: win to climb the ranking." };
 
 			onShop<ShopLoginReq>(ProtocolNumber.ShopLoginReq, OnShopLogin);
 			onShop<ProductListReq>(ProtocolNumber.ProductListReq, OnProductList);
