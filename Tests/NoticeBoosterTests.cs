@@ -28,14 +28,15 @@ public class NoticeBoosterTests : PlayerSession
 	public void ExpBoosterCountsDownSurvivesARestartAndStopsAtZero()
 	{
 		boot();
-		// a character, as SaveDataMgmtDialog puts the loaded ones in
+		// a character with an exp booster, as SaveDataMgmtDialog puts the loaded ones in
 		JDSaveData_v1.PerCharData charData = new JDSaveData_v1.PerCharData();
 		charData.charNo = 1;
+		charData.items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.ExpBooster, stackCount = 1 });
 		JDGameData.GetSaveData().chars.Add(charData);
 		JDGameData.GetSaveData().curCharNo = 1;
 		Assert.Contains("_imgExpBooster  UIButton  \"\"  DISABLED", run("screen"));
 
-		run("send BoosterManager StartUseExpBooster", "scene JawDropper_Menu");
+		run("send MenuManager ChangeMenu inven", "tap inven_0", "tap _btnUseBooster");
 		Engine.Run(3f);
 		string started = run("screen");
 		Assert.Contains("_imgExpBooster  UIButton  \"0:59:5", started);

@@ -88,6 +88,25 @@ public class ShopGiftChatTests : ServerSession
 	}
 
 	[Fact]
+	public void TwoExpBoostersBoughtStackAndOneIsUsedFromTheInventoryTheOtherRefusedWhileItRuns()
+	{
+		Assert.Contains("_textOwns  SpriteText  \"Owned 0/10\"", shop());
+		buy(1009, "[#FADF46]EXP Booster[#FFFFFF]");
+		buy(1009, "2 [#FADF46]EXP Boosters[#FFFFFF]");
+
+		// used: the widget shows it at once, one is left
+		string screen = run("tap inven_0", "tap _btnUseBooster", "screen");
+		Assert.Contains("_imgExpBooster  UIButton  \"0:59:5", screen);
+		Assert.Contains("_textDesc  SpriteText  \"EXP booster in use\"", screen);
+		Assert.Contains("_text  SpriteText  \"[#FADF46]EXP Booster[#FFFFFF]\"", screen);
+
+		// the second: refused while the first runs, still one
+		screen = run("tap inven_0", "tap _btnUseBooster", "screen");
+		Assert.Contains("NoticeMessage  UIButton  \"EXP booster in use\"", screen);
+		Assert.Equal(1u, JDGameData.GetSelCharItem(ItemType.ExpBooster).stackCount);
+	}
+
+	[Fact]
 	public void NotEnoughGemOffersGemsThatTheUnpaidStoreDoesNotGrant()
 	{
 		shop();

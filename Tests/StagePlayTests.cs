@@ -242,6 +242,23 @@ public class StagePlayTests : PlayerSession
 	}
 
 	[Fact]
+	public void WhileTheCharactersExpBoosterRunsAClearedStageGivesTwiceItsExp()
+	{
+		character(3);
+		boot("en");
+		Assert.True(BoosterManager.Instance.StartUseExpBooster());
+		TorchPCLocalController pc = enterLevel(1);
+		for (int i = 0; i < 10 && !pc._gameResult.isGameEnd; i++) {
+			foreach (TorchMobAIController mob in mobs("Goblin").Concat(mobs("Orc")))
+				kill(mob);
+			Engine.Run(0.5f);
+		}
+		Engine.Run(4f);
+		Assert.Contains("_textExp  SpriteText  \"EXP +60\"", run("screen"));
+		Assert.Equal(new object[] { 60u, 1u }, new object[] { saved().chars[0].exp, saved().chars[0].level });
+	}
+
+	[Fact]
 	public void TimeAttackRunsOnTheClockAndAtZeroAsksToRetryOrGoBack()
 	{
 		character(3);

@@ -109,6 +109,7 @@ public class BoosterManager : MonoBehaviour {
 		newInfo.startTick = DateTime.UtcNow.Ticks;
 		newInfo.restTimeInSec = 60 * 60;
 		_data.expBoosterInfos.Add(newInfo);
+		_dirty = true;
 		return true;
 	}
 

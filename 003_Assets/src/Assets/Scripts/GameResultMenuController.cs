@@ -77,6 +77,8 @@ public class GameResultMenuController : MonoBehaviour
 		obritia.Level.TorchLevelConfig level = (null == ProtoLevelSceneHandler.Instance) ? null : ProtoLevelSceneHandler.Instance._levelConfig;
 		if (isSuccess && null != level)
 			exp = level._clearExp;
+		if (BoosterManager.Instance.IsUsingExpBooster())
+			exp *= 2;		// 경험치 부스터
 		if (exp > 0 && null != pcController)
 			pcController.UpdateExp((int)exp);
 

@@ -450,6 +450,27 @@ public class InvenMenuController : MonoBehaviour
 			openRandomBox(item, itemData.displayName, false);
 	}
 
+	// an exp booster starts for the selected character (BoosterManager): one goes from its stack, saved (and to the shop
+	// server for an account), and the booster widget shows it; while the character's booster runs the player is told so
+	void OnBtnUseBooster()
+	{
+		ItemData itemData;
+		JDSaveData_v1.PerItemInfo item = selectedItem(out itemData);
+		if (null == item || ItemCategory.Booster != itemData.category)
+			return;
+		if (!BoosterManager.Instance.StartUseExpBooster()) {
+			NoticeMessageController.Instance.Show(TorchStringTable.Instance.GetString("in_use_exp_booster"), 0.0f);
+			return;
+		}
+		BoosterManager.Instance.Flush();
+		JDGameData.RemoveSelCharItem(item, 1);
+		JDGameData.Flush();
+		if (JDGameData.IsAccountBased())
+			AutoSaveManager.Instance.Show(true);
+		RefreshInven();
+		ExpBoosterUI.Instance.Refresh();
+	}
+
 	// enchanted with gold to the next level, up to the enchant table's highest
 	void OnBtnEnchant()
 	{

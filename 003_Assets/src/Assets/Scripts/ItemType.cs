@@ -25,6 +25,9 @@ namespace TorchItemDef
 		AncientRandomBox = 305,
 		RANDOMBOX_GROWTH = 306,
 
+		// 부스터
+		ExpBooster = 401,
+
 		// 무기
 		ShortBow = 1101,
 		LongBow = 1102,

@@ -108,6 +108,9 @@ public class BossRaidContext : MonoBehaviour {
         
         JDGameData.BP += reward.bp;
         
+        if(BoosterManager.Instance.IsUsingExpBooster()) {
+          reward.xp *= 2;   // 경험치 부스터: the result shows it too
+        }
         localPc.UpdateExp((int)reward.xp);
         
         JDGameData.Gold += reward.gold;

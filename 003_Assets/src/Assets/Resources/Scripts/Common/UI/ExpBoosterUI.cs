@@ -56,6 +56,12 @@ public class ExpBoosterUI : MonoBehaviour
 		refreshUI();
 	}
 	
+	// shown again as on enable (a booster started while it is up)
+	public void Refresh()
+	{
+		OnEnable();
+	}
+	
 	// Update is called once per frame
 	void Update () 
 	{
