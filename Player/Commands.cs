@@ -233,6 +233,8 @@ namespace TorchPlayer
 						_out.WriteLine("{0}  UIRadioBtn  \"{1}\"  {2}", go.name, escape(((UIRadioBtn)c).Text), ((UIRadioBtn)c).Value ? "on" : "off");
 					else if (c is IKeyFocusable)
 						_out.WriteLine("{0}  {1}  \"{2}\"", go.name, c.GetType().Name, escape(((IKeyFocusable)c).Content));
+					else if (c is AudioSource && ((AudioSource)c).isPlaying)
+						_out.WriteLine("{0}  AudioSource  playing", go.name);
 				}
 			}
 		}

@@ -41,6 +41,7 @@ namespace TorchPlayer
 			add("UI_SkillDisableCap", skillDisableCap);
 			Engine.Prefabs["UI_ExclamationMark"] = exclamationMark;
 			add("Menu_Character", characterMenu);
+			add("Menu_Settings", settingsMenu);
 			add("Dialog_Help", help);	// the help page: SupportDialog
 			add("Dialog_RalratiaLiveMoveData", ralratiaLiveMoveData);
 
@@ -197,7 +198,7 @@ namespace TorchPlayer
 			return root;
 		}
 
-		// the character menu: a button for each of the 4 characters, a radio button for each class, the name field
+		// the character menu: a button for each of the 4 characters, a radio button for each class, the name field, delete
 		private static GameObject characterMenu()
 		{
 			GameObject root = new GameObject("Menu_Character");
@@ -210,6 +211,22 @@ namespace TorchPlayer
 			}
 			menu._editName = child(root, "_editName", new Vector3(-80f, -100f, -0.1f)).AddComponent<UITextField>();
 			menu._btnCreate = button(root, "_btnCreate", new Vector3(120f, -100f, -0.1f), menu, "OnBtnCreate");
+			menu._btnDelete = button(root, "_btnDelete", new Vector3(120f, -160f, -0.1f), menu, "OnBtnDelete");
+			return root;
+		}
+
+		// the settings menu: its title, chat and background sound on/off, a radio button for each language (one group), region
+		private static GameObject settingsMenu()
+		{
+			GameObject root = new GameObject("Menu_Settings");
+			SettingsMenuController menu = root.AddComponent<SettingsMenuController>();
+			menu._textTitle = child(root, "_textTitle", new Vector3(0f, 160f, -0.1f)).AddComponent<SpriteText>();
+			menu._btnShowChat = button(root, "_btnShowChat", new Vector3(-100f, 80f, -0.1f), menu, "OnBtnShowChat");
+			menu._btnBgSound = button(root, "_btnBgSound", new Vector3(100f, 80f, -0.1f), menu, "OnBtnBgSound");
+			menu._rdoLangs = new UIRadioBtn[4];
+			for (int i = 0; i < 4; i++)
+				menu._rdoLangs[i] = radio(root, "_rdoLang" + (i + 1), new Vector3(-225f + 150f * i, 0f, -0.1f));
+			menu._btnRegion = button(root, "_btnRegion", new Vector3(0f, -80f, -0.1f), menu, "OnBtnRegion");
 			return root;
 		}
 
@@ -897,6 +914,7 @@ namespace TorchPlayer
 			menu._charBtn = button(root, "_charBtn", new Vector3(-200f, -120f, -0.1f), menu, "OnBtnChangeCharacter");
 			button(root, "_btnSkill", new Vector3(-100f, -200f, -0.1f), menu, "OnBtnSkill");
 			menu._homepage = button(root, "_homepage", new Vector3(-340f, 200f, -0.1f), menu, "OnBtnHomepage");
+			button(root, "_btnOption", new Vector3(-340f, 0f, -0.1f), menu, "OnBtnOption");
 			menu._saveDataBtn = button(root, "_saveDataBtn", new Vector3(-340f, 150f, -0.1f), menu, "OnBtnSaveData");
 			menu._accountBtn = button(root, "_accountBtn", new Vector3(-340f, 100f, -0.1f), menu, "OnBtnAccount");
 			button(root, "_btnHelp", new Vector3(-340f, 50f, -0.1f), menu, "OnBtnHelp");

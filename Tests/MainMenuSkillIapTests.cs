@@ -138,6 +138,34 @@ public class MainMenuSkillIapTests : ServerSession
 		Assert.Equal("stage", JDConfig.Instance._menuName);
 	}
 
+	[Fact]
+	public void TheCharacterMenuDeletesTheSelectedCharacterOnceAskedAndSelectsTheOther()
+	{
+		login("alice");
+		run("tap _charBtn", "tap _rdoClass3", "type _editName Mina", "tap _btnCreate");
+		RunUntil(() => MenuManager.Instance.IsInMainMenu());
+		run("tap _charBtn", "tap _rdoClass1", "type _editName Robin", "tap _btnCreate");
+		RunUntil(() => JDGameData.GetCharCount() == 2);
+
+		// asked first: no deletes nothing; yes deletes Robin through the shop server, Mina is selected
+		Assert.Contains("_textMessage  SpriteText  \"Do you want to delete Robin?\"", run("tap _charBtn", "tap _btnDelete", "screen"));
+		run("tap _btnCancel", "wait 0.5");
+		Assert.Equal(2, JDGameData.GetCharCount());
+		run("tap _btnDelete", "tap _btnOK");
+		RunUntil(() => JDGameData.GetCharCount() == 1);
+		string screen = run("wait 0.5", "screen");
+		Assert.Contains("_btnChar1  UIButton  \"Mina Level 1\"", screen);
+		Assert.DoesNotContain("_btnChar2", screen);
+		Assert.Equal("Mina", JDGameData.Name);
+
+		// the next start has Mina only, from the account's save data
+		quit();
+		File.Delete(Path.Combine(_data, "savedata.jd"));
+		login("alice");
+		RunUntil(() => JDGameData.GetCharCount() == 1);
+		Assert.Equal(new object[] { "Mina", null }, new object[] { JDGameData.Name, JDGameData.GetCharData(2) });
+	}
+
 	[Theory]
 	[InlineData("_singleBtn", RoomType.Normal, 0u, false)]
 	[InlineData("_unlimitedTowerBtn", RoomType.Tower, 901u, false)]

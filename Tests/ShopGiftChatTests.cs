@@ -187,11 +187,8 @@ public class ShopGiftChatTests : ServerSession
 	public void ChatSendsALineAndShowsAnothersOnTheRecentStrip()
 	{
 		shop();
-		SEPNetClient other = new SEPNetClient();
+		SEPNetClient other = chatter();
 		try {
-			Assert.True(other.Connect("127.0.0.1", (ushort)_server.ShopPort, null));
-			send(other, ProtocolNumber.ShopLoginReq, new ShopLoginReq { udid = "device-2", id = "device-2", charNo = 1, charName = "Marian", classType = 3, level = 9,
-				logined = true, lang = Lang.en, phoneNumber = "", phoneModel = "", appVersion = "1.2.6", deviceId = "device-2" });
 			Thread.Sleep(200);
 
 			// another's line while the chat window is closed: the recent-message strip shows it
@@ -211,6 +208,84 @@ public class ShopGiftChatTests : ServerSession
 		finally {
 			other.Close();
 		}
+	}
+
+	// another player on the shop server, in its chat room
+	private SEPNetClient chatter()
+	{
+		SEPNetClient other = new SEPNetClient();
+		Assert.True(other.Connect("127.0.0.1", (ushort)_server.ShopPort, null));
+		send(other, ProtocolNumber.ShopLoginReq, new ShopLoginReq { udid = "device-2", id = "device-2", charNo = 1, charName = "Marian", classType = 3, level = 9,
+			logined = true, lang = Lang.en, phoneNumber = "", phoneModel = "", appVersion = "1.2.6", deviceId = "device-2" });
+		return other;
+	}
+
+	// the other's line, through the server before what comes next (its answer to a chat switch is waited for)
+	private static void say(SEPNetClient other, string line)
+	{
+		send(other, ProtocolNumber.ChatReq, new ChatReq { charName = "Marian", message = line, chnlNo = GameServer.Server.ChatRoomNo, classType = 3,
+			lang = Lang.en, category = ChatReq.Category.NORMAL });
+		send(other, ProtocolNumber.SwitchChatReq, new SwitchChatReq { onOff = true });
+		ushort type = 0;
+		RunUntil(() => null != other.RecvPacket(ref type) && ProtocolNumber.SwitchChatAns == (ProtocolNumber)type);
+	}
+
+	[Fact]
+	public void SettingsSwitchChatAndSoundAndSaveTheLanguageAndRegion()
+	{
+		login();
+		SEPNetClient other = chatter();
+		try {
+			// chat off: the server takes the player out of its chat room, the chat button goes; the other's line does not come
+			run("tap _btnOption", "tap _btnShowChat");
+			waitFor("_btnShowChat  UIButton  \"Chat Off\"");
+			Assert.DoesNotContain("_btnChat ", run("send MenuManager ChangeMenu shop", "screen"));
+			say(other, "while off");
+
+			// on again: the button is back, its new-message mark only once a line came in while the chat was closed
+			run("send MenuManager MenuBack", "tap _btnOption", "tap _btnShowChat");
+			waitFor("\"Chat On\"");
+			string screen = run("send MenuManager MenuBack", "send MenuManager ChangeMenu shop", "screen");
+			Assert.Contains("_btnChat  UIButton", screen);
+			Assert.DoesNotContain("UI_NewAnim", screen);
+			say(other, "while on");
+			Assert.Contains("UI_NewAnim  UIButton", waitFor("\"Marian: while on\""));
+			Assert.DoesNotContain("while off", run("tap _btnRecentChatMessage", "screen"));
+		}
+		finally {
+			other.Close();
+		}
+
+		// background sound off and on: the playing background music follows
+		UnityEngine.AudioSource bgm = new UnityEngine.GameObject("BGM").AddComponent<UnityEngine.AudioSource>();
+		bgm.gameObject.AddComponent<TorchAudioAutoPlayer>();
+		run("send MenuManager ChangeMenu settings", "tap _btnBgSound");
+		Assert.False(bgm.isPlaying);
+		Assert.Contains("bgsound=0", File.ReadAllText(Path.Combine(_data, "settings.jd")));
+		run("tap _btnBgSound");
+		Assert.True(bgm.isPlaying);
+
+		// region Europe; Korean: the texts change and stay for the next start; then English
+		run("tap _btnRegion", "tap _rdoEurope", "tap _btnOK", "tap _rdoLang2");
+		Assert.Contains("_btnBgSound  UIButton  \"배경음 켬\"", run("screen"));
+		Assert.Equal(2, JDGameData.Settings_Server);
+		Assert.Contains("_matBI_Korean", start("", "wait 4\nscreen\n"));
+		run("tap _rdoLang1");
+		Assert.Contains("_singleBtn  UIButton  \"Single Play\"", run("send MenuManager ChangeMenu main", "screen"));
+	}
+
+	[Fact]
+	public void AGiftWhosePopupIsUpIsNotShownAgain()
+	{
+		login();
+		waitFor("_btnRecvGift");
+
+		// back to the main menu: the gifts are asked again (answered before the chat switch that follows)
+		run("send MenuManager ChangeMenu shop", "send MenuManager MenuBack");
+		bool answered = false;
+		ShopClient.Instance.SendSwitchChatReq(true, delegate(SwitchChatAns ans) { answered = true; });
+		RunUntil(() => answered);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run("screen"), "_btnRecvGift"));
 	}
 
 	private static void send(SEPNetClient sock, ProtocolNumber id, object msg)

@@ -702,8 +702,8 @@ namespace GameServer
 
 		private void OnDeleteChar(Session se, DeleteCharReq r)
 		{
-			shop(se).chars.Remove(r.charNo);
-			send(se, ProtocolNumber.DeleteCharAns, new DeleteCharAns());
+			bool deleted = shop(se).chars.Remove(r.charNo);
+			send(se, ProtocolNumber.DeleteCharAns, new DeleteCharAns { errorCode = deleted ? DeleteCharAns.Error.Success : DeleteCharAns.Error.NoCharacter });
 		}
 
 		private void OnSaveCharData(Session se, SaveCharDataReq r)

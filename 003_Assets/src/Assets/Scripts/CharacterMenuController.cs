@@ -9,12 +9,15 @@ using PridaRix;
 // and a new character: a class radio button each (_rdoClasses[i] the class i + 1, TorchRaceContext.eRaceID), the
 // name field and the create button. Creating asks the shop server (CreateCharReq); on its answer the character
 // is added to the save data with the first free number (1..4, as ShopClient counts them), selected.
+// The delete button deletes the selected character (asked first) through the shop server (DeleteCharReq); on its
+// answer it leaves the save data and the list, and the first one left is selected.
 public class CharacterMenuController : MonoBehaviour
 {
 	public UIButton[] _btnChars = new UIButton[0];
 	public UIRadioBtn[] _rdoClasses = new UIRadioBtn[0];
 	public UITextField _editName;
 	public UIButton _btnCreate;
+	public UIButton _btnDelete;
 
 	void Awake()
 	{
@@ -43,6 +46,8 @@ public class CharacterMenuController : MonoBehaviour
 			_rdoClasses[i].Text = ((TorchRaceContext.eRaceID)(i + 1)).ToString().Substring(2);
 		_btnCreate.Text = strings.GetString("create");
 		_btnCreate.controlIsEnabled = saveData.chars.Count < 4;
+		_btnDelete.Text = strings.GetString("delete");
+		_btnDelete.gameObject.SetActiveRecursively(null != JDGameData.GetSelectedCharData());
 	}
 
 	void OnDisable()
@@ -76,6 +81,40 @@ public class CharacterMenuController : MonoBehaviour
 				++charNo;
 			JDGameData.GetSaveData().chars.Add(new JDSaveData_v1.PerCharData { charNo = charNo, name = charName, classType = classType, slotNo = slotNo, level = 1 });
 			SelectChar(JDGameData.GetCharCount() - 1);
+		}))
+			ErrorPopup.ShowShopDisconnectedNotice();
+	}
+
+	// the delete button: the selected character, once the player says yes
+	void OnBtnDelete()
+	{
+		JDSaveData_v1.PerCharData selected = JDGameData.GetSelectedCharData();
+		if (null == selected)
+			return;
+		TorchStringTable strings = TorchStringTable.Instance;
+		ModalDialogController dialog = UIRootController.CreateSimpleModalDialog(null, 1.0f);
+		dialog._btnBackground.Text = strings.GetString("notice");
+		dialog._textMessage.Text = string.Format(strings.GetString("q_delete_char"), selected.name);
+		dialog._btnOK.Text = strings.GetString("yes");
+		dialog._btnCancel.Text = strings.GetString("no");
+		dialog._callbackOK = delegate(ModalDialogController dlg) { deleteChar(selected); };
+		dialog.Show(true);
+	}
+
+	private void deleteChar(JDSaveData_v1.PerCharData selected)
+	{
+		if (!ShopClient.Instance.SendDeleteCharReq(selected.name, selected.charNo, selected.slotNo, delegate(DeleteCharAns ans) {
+			if (DeleteCharAns.Error.Success != ans.errorCode) {
+				ErrorPopup.ShowRequestFailed();
+				return;
+			}
+			JDGameData.GetSaveData().chars.Remove(selected);
+			JDGameData.GetSaveData().curCharNo = 0;
+			JDGameData.SelectChar(0);
+			JDGameData.Flush();
+			if (JDGameData.IsAccountBased())
+				AutoSaveManager.Instance.Show(true);
+			OnEnable();
 		}))
 			ErrorPopup.ShowShopDisconnectedNotice();
 	}

@@ -347,10 +347,14 @@ public class MenuManager : MonoBehaviour
 			_btnMenuBack.gameObject.SetActiveRecursively(isShow);
 	}
 
+	// shown only while the chat is on (the settings); its new-message mark only for a line that came in while the chat was closed
 	public void ShowChatButton(bool isShow)
 	{
 		if (null != _btnChat)
-			_btnChat.gameObject.SetActiveRecursively(isShow);
+			_btnChat.gameObject.SetActiveRecursively(isShow && JDGameData.Settings_ShowChat);
+		Transform newMark = null == _btnChat ? null : UnityUtil.FindChild(_btnChat.transform, "UI_NewAnim");
+		if (null != newMark && null != _chatDialog)
+			newMark.gameObject.SetActiveRecursively(_btnChat.gameObject.active && _chatDialog.GetComponent<ChatController>().Dirty);
 	}
 
 	// the chat button (and the recent message under it) opens the chat window
@@ -512,7 +516,9 @@ public class MenuManager : MonoBehaviour
 		dialog.Show(true);
 	}
 
-	// the operator's gifts, one popup after another (each until it is received)
+	private List<uint> _giftsShown = new List<uint>();		// the operator's gifts whose popup is up
+
+	// the operator's gifts, one popup after another (each until it is received); one whose popup is up is not shown again
 	public void ShowOpGiftPopup(OpGiftNoti noti)
 	{
 		StartCoroutine("Process_ShowOpGifts", noti);
@@ -521,6 +527,8 @@ public class MenuManager : MonoBehaviour
 	IEnumerator Process_ShowOpGifts(OpGiftNoti noti)
 	{
 		foreach (OpGiftNoti.GiftInfo gift in noti.gifts) {
+			if (_giftsShown.Contains(gift.giftId))
+				continue;
 			GameObject prefab = Resources.Load(OP_GIFT_DIALOG_PREFAB) as GameObject;
 			if (null == prefab) {
 				TorchLogger.LogError("[MenuManager] cannot load " + OP_GIFT_DIALOG_PREFAB);
@@ -533,8 +541,10 @@ public class MenuManager : MonoBehaviour
 
 			OpGiftNoticeDialog giftDialog = dialog.GetComponent<OpGiftNoticeDialog>();
 			giftDialog.Show(true, gift);
+			_giftsShown.Add(gift.giftId);
 			while (null != giftDialog && !giftDialog.IsEnded())
 				yield return null;
+			_giftsShown.Remove(gift.giftId);
 			if (null != dialog)
 				Destroy(dialog);
 		}
