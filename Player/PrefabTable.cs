@@ -943,7 +943,7 @@ namespace TorchPlayer
 			menu._bpSkillTitle_Sorceress = button(menu._panelBP, "_bpSkillTitle_Sorceress", new Vector3(-200f, 140f, -0.1f), null, null).gameObject;
 
 			menu._passiveSkillButtons = child(menu._panelPassive, "_passiveSkillButtons", Vector3.zero);
-			int[] passives = { 1001, 1002 };
+			int[] passives = { 1002, 1004 };
 			menu._passiveSkillButtonPairs = new SkillMenuController.PassiveSkillButtonPair[passives.Length];
 			for (int i = 0; i < passives.Length; i++) {
 				SkillMenuController.PassiveSkillButtonPair pair = new SkillMenuController.PassiveSkillButtonPair();

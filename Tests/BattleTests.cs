@@ -200,6 +200,51 @@ public class BattleTests : PlayerSession
 		Assert.Contains(poison[0] - 4, poison);
 	}
 
+	// the selected character: a level 7 archer who learned these skills (level 1)
+	private static void archer(params uint[] skills)
+	{
+		JDSaveData_v1.PerCharData archer = new JDSaveData_v1.PerCharData { charNo = 1, classType = 1, name = "Hana", level = 7 };
+		foreach (uint skill in skills)
+			archer.skills.Add(new JDSaveData_v1.PerSkillInfo { skillIndex = skill, skillLevel = 1 });
+		PridaRix.JDGameData.GetSaveData().chars.Add(archer);
+		PridaRix.JDGameData.GetSaveData().curCharNo = 1;
+	}
+
+	[Fact]
+	public void TheArchersAttackShootsAnArrowAtTheGoblin()
+	{
+		archer();
+		enterStage();
+
+		run("tap _btnAttack");
+		Engine.Run(0.25f);
+		Assert.NotNull(GameObject.Find("FX_Arrow(Clone)"));
+		Engine.Run(0.5f);
+		Assert.Equal(57, hp(mob("Goblin")));
+	}
+
+	[Fact]
+	public void TheArchersSlotsTwoToFourEachDoTheirSkill()
+	{
+		archer(2, 3, 4);
+		TorchPCLocalController pc = enterStage();
+		UnityEngine.Object.Destroy(GameObject.Find("Goblin"));
+		UnityEngine.Object.Destroy(GameObject.Find("Barrel"));
+		TorchMobAIController orc = BattleTests.orc(new Vector3(2f, 0f, 5f));
+		Engine.Frame();
+
+		// the arrow rain's traps, the frost arrow, the heavy shot
+		int[] hurt = new int[3];
+		for (int slot = 2; slot <= 4; slot++) {
+			orc._currHP = 300f;
+			pc._currMana = 100f;
+			run("tap _btnSkill" + slot);
+			Engine.Run(2f);
+			hurt[slot - 2] = 300 - hp(orc);
+		}
+		Assert.All(hurt, h => Assert.True(h > 0, "hurt " + string.Join(",", hurt)));
+	}
+
 	[Fact]
 	public void OrcsDeathClearsTheStageAndTheResultShows()
 	{

@@ -232,6 +232,25 @@ public class MainMenuSkillIapTests : ServerSession
 		Assert.Equal(0u, JDGameData.BP);
 	}
 
+	// a passive's level text is its column's number (SkillMenuController.getPassiveSkillDesc: 1004 the HP added); gold learns it
+	[Fact]
+	public void APassivesLevelTextShowsItsNumberAndGoldLearnsIt()
+	{
+		saveFile(5);
+		login();
+		skillMenu();
+
+		string chosen = run("tap _btnTabPassive", "tap Btn_Passive1004", "screen");
+		Assert.Contains("_skillDesc  SpriteText  \"Vitality\"", chosen);
+		Assert.Contains("Next Lv.1: Max HP +50\"", chosen);
+		Assert.Contains("_textPrice  SpriteText  \"300\"", chosen);
+
+		run("tap _btnBuyGold");
+		RunUntil(() => null != JDGameData.GetSelCharSkill(1004));
+		Assert.Contains("Current Lv.1: Max HP +50\r\\nNext Lv.2: Max HP +100\"", run("screen"));
+		Assert.Equal(GOLD - 300, JDGameData.Gold);
+	}
+
 	[Theory]
 	[InlineData("Btn_Skill12", "_btnBuyGold", 100u, 30u, "Not enough Gold.")]
 	[InlineData("Btn_Skill12", "_btnBuyGem", GOLD, 4u, "Not enough Gems.")]

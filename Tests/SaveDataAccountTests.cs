@@ -215,6 +215,20 @@ public class SaveDataAccountTests : ServerSession
 		Assert.Contains("_btnMoveData  UIButton  \"Move Data\"  NORMAL", run("tap _btnOK", "screen"));
 	}
 
+	// the skill menu sells a skill above the character's level for gem: the move takes it along
+	[Fact]
+	public void ASkillLearnedWithGemAboveTheLevelMovesToTheAccount()
+	{
+		saveFile(_data, character(1, "Dul", TorchRaceContext.eRaceID.e_Sorceress, 1));
+		toMainMenu("alice");
+		JDGameData.Gem = GameServer.Server.StartGem;
+		run("tap _btnSkill", "tap Btn_Skill21", "tap _btnBuyGem");		// Fire Wall, from level 3
+		RunUntil(() => null != JDGameData.GetSelCharSkill(2));
+
+		run("send MenuManager ChangeMenu main", "tap _accountBtn", "tap _btnLogin", "tap _btnMoveData", "tap _btnOK");
+		waitFor("\"Your data has been moved.\\nPlease restart the game.\"");
+	}
+
 	// the support page: the version, the device's CS code and the user number (the account's id when account-based)
 	[Fact]
 	public void SupportShowsTheVersionAndTheDevicesCodeAndUserNumber()

@@ -19,11 +19,11 @@ using ProtocolNumber = obritia.MessageId.MessageId;
 public class ShopGiftChatTests : ServerSession
 {
 	// the archer's save file, the title, the device's login, the main menu
-	private void login(uint gold = 1000)
+	private void login(uint gold = 1000, uint classType = 1)
 	{
 		Engine.DataPath = _data;
 		JDGameData.ResetGameData();
-		JDGameData.GetSaveData().chars.Add(new JDSaveData_v1.PerCharData { charNo = 1, name = "Robin", classType = 1, level = 5 });
+		JDGameData.GetSaveData().chars.Add(new JDSaveData_v1.PerCharData { charNo = 1, name = "Robin", classType = classType, level = 5 });
 		JDGameData.GetSaveData().curCharNo = 1;
 		JDGameData.Gold = gold;
 		JDGameData.Flush();
@@ -34,9 +34,9 @@ public class ShopGiftChatTests : ServerSession
 	}
 
 	// the shop menu, once the shop server's list (and its gem count) is in
-	private string shop(uint gold = 1000)
+	private string shop(uint gold = 1000, uint classType = 1)
 	{
-		login(gold);
+		login(gold, classType);
 		run("send MenuManager ChangeMenu shop");
 		RunUntil(() => 30 == JDGameData.Gem);
 		return run("screen");
@@ -85,6 +85,17 @@ public class ShopGiftChatTests : ServerSession
 		run("tap _btnBuyMore");
 		waitFor("_btnOpen  UIButton  \"Open\"");
 		Assert.Equal(10u, JDGameData.Gem);
+	}
+
+	// every class has items of a chest's grade: a sorceress's rare chest opens to her class's staff
+	[Fact]
+	public void ASorceresssRareChestOpensToAnItemOfHerClass()
+	{
+		shop(1000, 3);
+		buy(1003, "_btnOpen  UIButton  \"Open\"");
+		run("tap _btnOpen");
+		Assert.Contains("Archmage Staff", waitFor("_btnBuyMore  UIButton  \"Buy More\""));
+		Assert.NotNull(JDGameData.GetSelCharItem(ItemType.ArchmageStaff));
 	}
 
 	[Fact]

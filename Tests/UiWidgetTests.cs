@@ -163,6 +163,6 @@ public class UiWidgetTests : PlayerSession
 		Assert.Null(TorchSkillLevelTable.GetSkillLevelData(TorchRaceContext.eRaceID.e_Archer, 1, 9));
 		Assert.Equal(1, TorchSkillLevelTable.GetDefaultSkillIndex(TorchRaceContext.eRaceID.e_Assassin, 1));
 		Assert.Equal(-1, TorchSkillLevelTable.GetDefaultSkillIndex(TorchRaceContext.eRaceID.e_Assassin, 2));
-		Assert.Equal(100, TorchSkillLevelTable.GetPassiveSkillLevelData(1001, 2).AddHp);
+		Assert.Equal(100, TorchSkillLevelTable.GetPassiveSkillLevelData(1004, 2).AddHp);
 	}
 }

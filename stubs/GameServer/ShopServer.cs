@@ -51,6 +51,7 @@ namespace GameServer
 			public uint saveDataVer;		// 저장한 클라이언트의 데이터 버전
 			public DateTime restoredDay;	// 저장 데이터로 마지막 복구한 날 (복구는 하루 한 번)
 			public HashSet<uint> receivedGifts = new HashSet<uint>();
+			public HashSet<string> gemSkills = new HashSet<string>();	// 젬으로 배운 스킬 레벨 (캐릭터/스킬/레벨): 캐릭터 레벨 위라도 된다
 			public Dictionary<ulong, uint> iapTransactions = new Dictionary<ulong, uint>();	// trid -> product code
 			public Session session;			// 로그인한 상점 세션
 		}
@@ -655,6 +656,8 @@ namespace GameServer
 					a.gem -= price;
 				else
 					sa.bp -= price;
+				if (r.useGem)
+					sa.gemSkills.Add(r.charNo + "/" + r.skillIndex + "/" + r.skillLevel);
 				if (c != null)
 				{
 					if (known == null)
@@ -791,10 +794,10 @@ namespace GameServer
 				ans.hackItemType = hackItem(hacked).itemType;
 				ans.hackCharName = hacked.name;
 			}
-			else if ((hacked = from.chars.Values.FirstOrDefault(c => hackSkill(c) != null)) != null)
+			else if ((hacked = from.chars.Values.FirstOrDefault(c => hackSkill(from, c) != null)) != null)
 			{
 				ans.errorCode = SaveDataMoveRegisterAns.Error.HACK_SKILL;
-				ans.hackSkillType = hackSkill(hacked).skillIndex;
+				ans.hackSkillType = hackSkill(from, hacked).skillIndex;
 				ans.hackCharName = hacked.name;
 			}
 			else
@@ -830,8 +833,8 @@ namespace GameServer
 		}
 
 		// a learned skill the character cannot have got: one its class's skill table (or the passive one, above 1000) lacks at
-		// that level, or one above the character's level (PCLevelCap)
-		private JDSaveData_v1.PerSkillInfo hackSkill(CharSyncData.PerCharData c)
+		// that level, or one above the character's level (PCLevelCap) not learned with gem (the skill menu sells only that above it)
+		private JDSaveData_v1.PerSkillInfo hackSkill(ShopAccount sa, CharSyncData.PerCharData c)
 		{
 			string race = ((TorchRaceContext.eRaceID)c.classType).ToString();
 			return c.skills.FirstOrDefault(s => {
@@ -843,7 +846,7 @@ namespace GameServer
 				string[] columns = table.GetColumns(tableName);
 				string[] row = table.GetTable(tableName).FirstOrDefault(x => number(cell(columns, x, "SkillIndex")) == s.skillIndex
 					&& number(cell(columns, x, "SkillLevel")) == s.skillLevel && (passive || cell(columns, x, "race") == race));
-				return row == null || number(cell(columns, row, "PCLevelCap")) > c.level;
+				return row == null || (number(cell(columns, row, "PCLevelCap")) > c.level && !sa.gemSkills.Contains(c.charNo + "/" + s.skillIndex + "/" + s.skillLevel));
 			});
 		}
 

@@ -6,5 +6,6 @@ namespace TorchItemDef
 		Archer = (int)TorchRaceContext.eRaceID.e_Archer,
 		Berserker = (int)TorchRaceContext.eRaceID.e_Berserker,
 		Sorceress = (int)TorchRaceContext.eRaceID.e_Sorceress,
+		Assassin = (int)TorchRaceContext.eRaceID.e_Assassin,
 	}
 }

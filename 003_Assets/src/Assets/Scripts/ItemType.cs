@@ -31,7 +31,10 @@ namespace TorchItemDef
 		DragonBow = 1103,
 		AncientBow = 1104,
 		BattleAxe = 1201,
+		DoomAxe = 1202,
 		OakStaff = 1301,
+		ArchmageStaff = 1302,
+		ShadowDagger = 1401,
 
 		// 옷
 		LeatherArmor = 2101,
