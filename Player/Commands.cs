@@ -3,6 +3,8 @@
 //   send OBJECT METHOD [ARG] SendMessage to the named active object
 //   key NAME                 a key press (Escape is the phone's back button)
 //   type NAME TEXT           text into the named text field, then commit
+//   drag X Y DX DY SECONDS   a finger down at screen pixel X,Y (from the bottom left), moved by DX,DY over SECONDS of
+//                            frames, lifted; the EZ GUI control under it gets the DRAG events
 //   wait SECONDS             run frames for that long
 //   scene NAME               load a scene from the scene table
 //   open PREFAB              instantiate a prefab from the prefab table
@@ -55,6 +57,9 @@ namespace TorchPlayer
 				break;
 			case "type":
 				type(rest.Split(new[] { ' ' }, 2));
+				break;
+			case "drag":
+				drag(Array.ConvertAll(rest.Split(' '), w => float.Parse(w, CultureInfo.InvariantCulture)));
 				break;
 			case "scene":
 				Application.LoadLevel(rest);
@@ -170,6 +175,53 @@ namespace TorchPlayer
 			field.Commit();
 		}
 
+		// the finger goes down (a frame), moves evenly to X+DX,Y+DY over the seconds' frames (the control under where it
+		// went down gets a DRAG with each frame's move), then lifts (the frame after Execute's)
+		private void drag(float[] args)
+		{
+			if (args.Length != 5) {
+				_out.WriteLine("usage: drag X Y DX DY SECONDS");
+				return;
+			}
+			Vector2 start = new Vector2(args[0], args[1]);
+			Vector2 move = new Vector2(args[2], args[3]);
+			IUIObject control = controlAt(start);
+			int frames = Math.Max(1, (int)Math.Ceiling(args[4] / Engine.FixedDeltaTime - 0.0001));
+			Engine.Finger(start);
+			Engine.Frame();
+			for (int i = 1; i <= frames && !Engine.QuitRequested; i++) {
+				Engine.Finger(start + move * ((float)i / frames));
+				Engine.Frame();
+				if (control == null)
+					continue;
+				POINTER_INFO ptr = new POINTER_INFO();
+				ptr.evt = POINTER_INFO.INPUT_EVENT.DRAG;
+				ptr.targetObj = control;
+				ptr.inputDelta = move / frames;
+				control.OnInput(ref ptr);
+			}
+			Engine.Finger(null);
+		}
+
+		// the front-most active button whose sprite covers that pixel (as the UI camera shows it: a pixel a unit)
+		private static IUIObject controlAt(Vector2 pixel)
+		{
+			Camera camera = UIManager.instance != null ? UIManager.instance.uiCameras[0].camera : null;
+			UIButton found = null;
+			float nearest = float.MaxValue;
+			foreach (GameObject go in Engine.LiveObjects()) {
+				UIButton btn = go.GetComponent<UIButton>();
+				if (camera == null || btn == null || !go.activeInHierarchy)
+					continue;
+				Vector3 at = camera.WorldToScreenPoint(go.transform.position);
+				if (Math.Abs(at.x - pixel.x) < 0.5f * btn.width && Math.Abs(at.y - pixel.y) < 0.5f * btn.height && at.z <= nearest) {
+					found = btn;
+					nearest = at.z;
+				}
+			}
+			return found;
+		}
+
 		// frames in real time, so that answers from a server come in as they would
 		private static void wait(float seconds)
 		{
@@ -233,6 +285,9 @@ namespace TorchPlayer
 						_out.WriteLine("{0}  UIRadioBtn  \"{1}\"  {2}", go.name, escape(((UIRadioBtn)c).Text), ((UIRadioBtn)c).Value ? "on" : "off");
 					else if (c is IKeyFocusable)
 						_out.WriteLine("{0}  {1}  \"{2}\"", go.name, c.GetType().Name, escape(((IKeyFocusable)c).Content));
+					else if (c is TorchPCLocalController)	// the 3D view: where the player's character stands and faces
+						_out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}  at ({1:0.0}, {2:0.0})  facing {3:0}  {4}", go.name, go.transform.position.x, go.transform.position.z,
+							go.transform.eulerAngles.y, ((TorchPCLocalController)c).GetCharState()));
 				}
 			}
 		}

@@ -134,7 +134,7 @@ namespace TorchPlayer
 			mob._defense = defense;
 			mob._damageResist = resist;
 			mob._criticalProb = 0f;
-			mob._sightRange = 20f;		// the PC does not walk: a stage's mobs see it from their spawn points
+			mob._sightRange = 6f;		// the PC walks up to the ones further off
 			mob._resistPriority = new TorchCharacterController.ResistPriority(resistPriority, resistPriority);
 			mob._animContext = anim(3f);
 
@@ -882,7 +882,7 @@ namespace TorchPlayer
 		}
 
 		// MainMenuController: the mode buttons (the tower, death match and boss raid ones with their event mark,
-		// the boss raid's lock), character, skill, homepage, save data, account and help buttons
+		// the boss raid's lock), character, skill, homepage, save data, account and help buttons; the character's turning area
 		private static GameObject mainMenu()
 		{
 			GameObject root = new GameObject("Menu_Main");
@@ -895,6 +895,8 @@ namespace TorchPlayer
 				button(mode.gameObject, "img_event", new Vector3(60f, 20f, -0.1f), null, null);
 			button(menu._bossRaidBtn.gameObject, "img_lock", new Vector3(-60f, 0f, -0.1f), null, null);
 			menu._charBtn = button(root, "_charBtn", new Vector3(-200f, -120f, -0.1f), menu, "OnBtnChangeCharacter");
+			menu._charRotateBtn = button(root, "_charRotateBtn", Vector3.zero, null, null);	// over the character: a drag turns it
+			menu._charRotateBtn.SetSize(240f, 320f);
 			button(root, "_btnSkill", new Vector3(-100f, -200f, -0.1f), menu, "OnBtnSkill");
 			menu._homepage = button(root, "_homepage", new Vector3(-340f, 200f, -0.1f), menu, "OnBtnHomepage");
 			menu._saveDataBtn = button(root, "_saveDataBtn", new Vector3(-340f, 150f, -0.1f), menu, "OnBtnSaveData");

@@ -208,7 +208,7 @@ namespace TorchPlayer
 			ground.size = new Vector3(60f, 1f, 60f);
 		}
 
-		// the UI root's in-game widgets, and the attack and skill buttons that call the local PC
+		// the UI root's in-game widgets, the attack and skill buttons that call the local PC, the joystick it reads
 		private static void buildBattleUI(TorchPCLocalController pc)
 		{
 			GameObject uiCamera = GameObject.Find("UICamera");
@@ -236,6 +236,17 @@ namespace TorchPlayer
 			PrefabTable.Button(uiCamera, "_btnAttack", new Vector3(320f, -180f, 5f), pc, "OnBtnAttack");
 			for (int i = 1; i <= 4; i++)
 				PrefabTable.Button(uiCamera, "_btnSkill" + i, new Vector3(200f + 40f * i, -120f, 5f), pc, "OnBtnSkill" + i);
+
+			// the joystick and its knob, drawn where a finger goes down in its area (the screen's bottom left quarter)
+			JoystickController joystick = PrefabTable.Child(uiCamera, "_joystick", new Vector3(-280f, -140f, 5f)).AddComponent<JoystickController>();
+			joystick._normalizedInputArea = new Vector2(0.5f, 0.5f);
+			SimpleSprite pad = joystick.gameObject.AddComponent<SimpleSprite>();
+			pad.SetSize(128f, 128f);
+			pad.SetMaterial(PrefabTable.Material("Joystick"));
+			SimpleSprite knob = PrefabTable.Child(joystick.gameObject, "_joystickDir", new Vector3(0f, 0f, 1f)).AddComponent<SimpleSprite>();
+			knob.SetSize(64f, 64f);
+			knob.SetMaterial(PrefabTable.Material("JoystickDir"));
+			joystick._joystickDir = knob.transform;
 		}
 
 		// every scene: EZ GUI's manager and the UI camera, which carries the UI root

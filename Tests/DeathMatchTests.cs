@@ -283,6 +283,33 @@ public class DeathMatchTests : ServerSession
 		}
 	}
 
+	[Fact]
+	public void MyRunGoesToTheOtherPlayersAndTheirsRunsTheirPCHere()
+	{
+		roomList();
+		createRoom(100);
+		using (Rival rival = new Rival(_server, "rival")) {
+			rival.Enter(false, true);
+			rival.Send(ProtocolNumber.ReadyGameReq, new ReadyGameReq { ready = true });
+			waitFor(line("_textName", "SpriteText", "Rival"));
+			startMatch();
+
+			// my drag: the server passes where I run to on to the rival
+			UnityEngine.Vector3 start = ObjectManager.Instance.GetLocalPC().position;
+			run("drag 100 200 0 -60 0.3");
+			MoveNoti move = rival.Next<MoveNoti>(ProtocolNumber.MoveNoti);
+			Assert.Equal(Network.Instance._roomContext.objectId_, move.objectId);
+			Assert.True(move.destPos.x < start.x * 100f && move.destPos.z < start.z * 100f);
+
+			// the rival's run: its PC here runs to the point
+			TorchPCSimulatedController other = ObjectManager.Instance.FindObject(rival.ObjectId).GetComponent<TorchPCSimulatedController>();
+			UnityEngine.Vector3 goal = other.transform.position + new UnityEngine.Vector3(2f, 0f, 0f);
+			rival.Send(ProtocolNumber.MoveReq, new MoveReq { objectId = rival.ObjectId, curPos = new Vector(), destPos = Network.ToServerVector(goal) });
+			RunUntil(() => TorchCharacterController.eCharState.e_Move_Sync == other.GetCharState());
+			RunUntil(() => UnityEngine.Vector3.Distance(goal, other.transform.position) < 0.01f);
+		}
+	}
+
 	//---------------------------------
 	// another player: a client of the protocol (the client's framing and serializer) with its own device's account
 

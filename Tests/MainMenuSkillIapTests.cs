@@ -94,6 +94,20 @@ public class MainMenuSkillIapTests : ServerSession
 	}
 
 	[Fact]
+	public void ADragOverTheCharacterOnTheMainMenuTurnsIt()
+	{
+		_server.Gifts.Clear();
+		_server.Notices.Clear();		// no popup in front of it
+		saveFile(5);
+		login();
+		Transform pc = ObjectManager.Instance.GetLocalPC();
+		float facing = pc.eulerAngles.y;
+
+		run("drag 400 240 100 0 0.1");		// 3 drags to the right: 0.4 rad each the other way
+		Assert.InRange((pc.eulerAngles.y - facing + 360f) % 360f, 291f, 292f);
+	}
+
+	[Fact]
 	public void WithoutACharacterEachModeAsksForOneFirst()
 	{
 		saveFile(0);

@@ -324,4 +324,35 @@ public class StagePlayTests : PlayerSession
 		Transform cloth = pc.transform.Find("Cloth_LeatherArmor");
 		Assert.NotNull(cloth.GetComponentInChildren<SkinnedMeshRenderer>());
 	}
+
+	[Fact]
+	public void AFingerDownInTheJoystickAreaRunsThePCTheWayItIsDraggedAndLiftedStopsIt()
+	{
+		character(2);
+		boot("en");
+		TorchPCLocalController pc = enterLevel(1);
+		JoystickController joystick = opened<JoystickController>();
+
+		// down the screen is towards the camera (its yaw 45): the PC faces it and runs at its run speed (5) for 15 frames
+		run("drag 100 200 0 -60 0.5");
+		Assert.InRange(pc.transform.eulerAngles.y, 224f, 226f);
+		Assert.InRange(Vector3.Distance(pc.transform.position, new Vector3(-1.77f, 0f, -1.77f)), 0f, 0.05f);
+		Assert.Equal(TorchCharacterController.eCharState.e_Idle, pc.GetCharState());
+		Assert.False(joystick.renderer.enabled);
+		Vector3 stopped = pc.transform.position;
+		Engine.Run(0.3f);
+		Assert.Equal(stopped, pc.transform.position);
+	}
+
+	[Fact]
+	public void ADragThatStartsOutsideTheJoystickAreaDoesNotMoveThePC()
+	{
+		character(2);
+		boot("en");
+		TorchPCLocalController pc = enterLevel(1);
+
+		run("drag 600 100 0 60 0.5");
+		Assert.Equal(Vector3.zero, pc.transform.position);
+		Assert.Equal(0f, pc.transform.eulerAngles.y);
+	}
 }

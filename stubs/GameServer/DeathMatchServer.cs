@@ -62,6 +62,7 @@ namespace GameServer
 		{
 			on<LoadSceneCompleteReq>(ProtocolNumber.LoadSceneCompleteReq, OnLoadSceneComplete);
 			on<SyncPosRotReq>(ProtocolNumber.SyncPosRotReq, OnSyncPosRot);
+			on<MoveReq>(ProtocolNumber.MoveReq, OnMove);
 		}
 
 		private static bool isDeathMatch(RoomType type)
@@ -328,6 +329,14 @@ namespace GameServer
 			if (se.room == null)
 				return;
 			sendRoom(se.room, ProtocolNumber.SyncPosNoti, new SyncPosNoti { objectId = objectId(se), pos = r.pos, rot_y = r.rot_y, actionEnded = r.actionEnded }, se);
+		}
+
+		// where a player runs to goes to the others
+		private void OnMove(Session se, MoveReq r)
+		{
+			if (se.room == null)
+				return;
+			sendRoom(se.room, ProtocolNumber.MoveNoti, new MoveNoti { objectId = objectId(se), destPos = r.destPos }, se);
 		}
 
 		// a hit in a room: the death match's here, the boss raid's (OnHit) otherwise

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's runtime services (UnityEngine.Application, SystemInfo, SystemLanguage,
-// Time, Input, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
+// Time, Input with its touches, KeyCode, Debug, Resources) and plain asset and component types that hold their values and
 // draw nothing (TextAsset, Material with its texture offsets, colours and numbers, Camera).
 using System;
 using System.Diagnostics;
@@ -224,6 +224,35 @@ namespace UnityEngine
 			_pressed.Add(key);
 		}
 
+		// the host's one finger on the screen (null: none), a touch from the next frame on: Began the frame it goes
+		// down, Moved or Stationary while it stays, Ended the frame after it lifts
+		private static Vector2? _finger;
+		private static Touch[] _touches = new Touch[0];
+
+		public static int touchCount
+		{
+			get { return _touches.Length; }
+		}
+
+		public static Touch GetTouch(int index)
+		{
+			return _touches[index];
+		}
+
+		internal static void Finger(Vector2? position)
+		{
+			_finger = position;
+		}
+
+		private static void nextTouch()
+		{
+			bool held = _touches.Length > 0 && _touches[0].phase != TouchPhase.Ended;
+			if (_finger.HasValue)
+				_touches = new Touch[] { new Touch(_finger.Value, !held ? TouchPhase.Began : (_finger.Value != _touches[0].position ? TouchPhase.Moved : TouchPhase.Stationary)) };
+			else
+				_touches = held ? new Touch[] { new Touch(_touches[0].position, TouchPhase.Ended) } : new Touch[0];
+		}
+
 		internal static void NextFrame()
 		{
 			_up.Clear();
@@ -231,6 +260,7 @@ namespace UnityEngine
 			_down.Clear();
 			_down.UnionWith(_pressed);
 			_pressed.Clear();
+			nextTouch();
 		}
 
 		internal static void Clear()
@@ -238,7 +268,46 @@ namespace UnityEngine
 			_pressed.Clear();
 			_down.Clear();
 			_up.Clear();
+			_finger = null;
+			_touches = new Touch[0];
 		}
+	}
+
+	// a finger on the screen (the host has one: id 0), in pixels from the bottom left
+	public struct Touch
+	{
+		private readonly Vector2 _position;
+		private readonly TouchPhase _phase;
+
+		internal Touch(Vector2 position, TouchPhase phase)
+		{
+			_position = position;
+			_phase = phase;
+		}
+
+		public int fingerId
+		{
+			get { return 0; }
+		}
+
+		public Vector2 position
+		{
+			get { return _position; }
+		}
+
+		public TouchPhase phase
+		{
+			get { return _phase; }
+		}
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
 	}
 
 	public enum KeyCode

@@ -95,6 +95,12 @@ namespace StandIn
 			Input.Press(key);
 		}
 
+		// the finger on the screen at that pixel (null: lifted); Input gives it as a touch from the next frame
+		public static void Finger(Vector2? position)
+		{
+			Input.Finger(position);
+		}
+
 		// unloads the scene (all but DontDestroyOnLoad; nothing when additive) and builds the named one from its table
 		public static void LoadLevelNow(string name, bool additive = false)
 		{

@@ -917,6 +917,16 @@ namespace obritia.Game
 			return player.redTeam ? TorchCharacterController.TeamID.e_RedTeam : TorchCharacterController.TeamID.e_BlueTeam;
 		}
 
+		// the local PC runs from curPos to destPos
+		public bool SendMoveReq(uint objectId, Vector3 curPos, Vector3 destPos)
+		{
+			MoveReq req = new MoveReq();
+			req.objectId = objectId;
+			req.curPos = ToServerVector(curPos);
+			req.destPos = ToServerVector(destPos);
+			return send(ProtocolNumber.MoveReq, req);
+		}
+
 		// where an object is (after it was pushed, or at the end of an action)
 		public bool SendSyncPosRotReq(uint objectId, Vector3 pos, Quaternion rot, bool actionEnded)
 		{

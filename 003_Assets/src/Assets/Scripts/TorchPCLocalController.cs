@@ -9,11 +9,14 @@ using obritia.Game;
 // (TorchSkillLevelTable): a melee hit lands on the targets in its reach and angle, a projectile skill fires
 // its projectiles; the damage is the skill's DamageRate100 percent of the attack power. offline the hit is
 // reckoned here (the target takes it in ProcessHit_Local), in network play it goes to the server (HitReq).
+// a finger that goes down in the level UI's joystick area runs it the way it is dragged (in network play the
+// run goes to the server: MoveReq, and where it stopped: SyncPosRotReq).
 public class TorchPCLocalController : TorchCharacterControllerBase
 {
 	private const int BASIC_ATTACK_DAMAGE_RATE = 100;	// 기본 공격: 공격력 그대로
 	private const int SKILL_SLOT_COUNT = 4;
 	private const float PUSH_SYNC_INTERVAL = 0.1f;
+	private const float MOVE_SYNC_INTERVAL = 0.2f;
 
 	// what the stage's result shows
 	public class GameResult
@@ -49,6 +52,10 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 	private int _rageCount = 0;
 	private bool _isRageMode = false;
 	private bool _isBlocking = false;
+	private JoystickController _joystick = null;
+	private int _joystickFingerId = -1;
+	private Vector2 _joystickStartPos = Vector2.zero;
+	private float _moveSyncTime = 0.0f;
 
 	protected override void Awake()
 	{
@@ -76,6 +83,7 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 	protected override void Start()
 	{
 		loadEquipment();
+		_joystick = FindObjectOfType(typeof(JoystickController)) as JoystickController;
 		base.Start();
 	}
 
@@ -164,8 +172,86 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 			OnBtnSkill4();
 		else if (Input.GetKeyDown(KeyCode.B))
 			Block(!_isBlocking);
+		updateJoystick();
 
 		AddMana(_manaRegenPerSec * Time.deltaTime);
+	}
+
+	//---------------------------------
+	// 이동: the finger that went down in the joystick's area shows the joystick there; while it is down the PC runs
+	// the way it is dragged from there (not while it attacks or is hit); lifted, the joystick goes and the PC stops
+	private void updateJoystick()
+	{
+		if (null == _joystick)
+			return;
+		for (int i = 0; i < Input.touchCount; ++i) {
+			Touch touch = Input.GetTouch(i);
+			if (TouchPhase.Began == touch.phase && _joystickFingerId < 0 && _joystick.IsInJoystickInputArea(touch.position.x, touch.position.y)) {
+				_joystickFingerId = touch.fingerId;
+				_joystickStartPos = touch.position;
+				_joystick.transform.localPosition = new Vector3(touch.position.x - 0.5f * Screen.width, touch.position.y - 0.5f * Screen.height, _joystick.transform.localPosition.z);
+				_joystick.SetActive(true);
+			}
+			if (touch.fingerId != _joystickFingerId)
+				continue;
+			if (TouchPhase.Ended == touch.phase || TouchPhase.Canceled == touch.phase) {
+				_joystickFingerId = -1;
+				_joystick.SetActive(false);
+				stopRun();
+			}
+			else {
+				run(touch.position - _joystickStartPos);
+			}
+		}
+	}
+
+	// the knob as far as the joystick lets it; the PC turns the way it points on the screen (as the camera looks
+	// at the ground) and runs at its run speed
+	private void run(Vector2 drag)
+	{
+		float reach = _joystick.GetJoystickSize().x - _joystick.GetJoystickDirSize().x;
+		Vector2 knob = (drag.magnitude > reach) ? drag.normalized * reach : drag;
+		if (null != _joystick._joystickDir)
+			_joystick._joystickDir.localPosition = new Vector3(knob.x, knob.y, 1.0f);
+		if (drag.sqrMagnitude < 1.0f || IsMoveRestrictedState() || !IsCancelableState()) {
+			stopRun();
+			return;
+		}
+
+		Transform cam = Camera.mainCamera.transform;
+		Vector3 forward = cam.forward;
+		Vector3 right = cam.right;
+		forward.y = right.y = 0.0f;
+		Vector3 dir = (drag.x * right.normalized + drag.y * forward.normalized).normalized;
+		transform.rotation = Quaternion.LookRotation(dir);
+		if (eCharState.e_Move_Running != _charState) {
+			_charState = eCharState.e_Move_Running;
+			_moveSyncTime = MOVE_SYNC_INTERVAL;
+			if (null != _animContext.runAnim)
+				animation.CrossFade(_animContext.runAnim.name);
+		}
+		float speed = _animContext.runSpeed * _affect_SpeedModifier * _moveSpeedFactor;
+		_prevPos = transform.position;
+		transform.position += speed * Time.deltaTime * dir;
+		RaycastHit hit;
+		if (!GetFloor(out hit))
+			transform.position = _prevPos;
+
+		// network play: where it runs to, a few times a second
+		_moveSyncTime += Time.deltaTime;
+		if (!Network.Instance._offlineMode && _moveSyncTime >= MOVE_SYNC_INTERVAL) {
+			_moveSyncTime = 0.0f;
+			Network.Instance.SendMoveReq(GetObjectId(), transform.position, transform.position + 2.0f * MOVE_SYNC_INTERVAL * speed * dir);
+		}
+	}
+
+	private void stopRun()
+	{
+		if (eCharState.e_Move_Running != _charState)
+			return;
+		setIdle();
+		if (!Network.Instance._offlineMode)
+			Network.Instance.SendSyncPosRotReq(GetObjectId(), transform.position, transform.rotation, true);
 	}
 
 	public void OnBtnAttack()
