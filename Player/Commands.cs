@@ -175,8 +175,8 @@ namespace TorchPlayer
 			field.Commit();
 		}
 
-		// the finger goes down (a frame), moves evenly to X+DX,Y+DY over the seconds' frames (the control under where it
-		// went down gets a DRAG with each frame's move), then lifts (the frame after Execute's)
+		// the finger goes down (a frame), moves evenly to X+DX,Y+DY over the seconds' frames in real time as wait (the control
+		// under where it went down gets a DRAG with each frame's move), then lifts (the frame after Execute's)
 		private void drag(float[] args)
 		{
 			if (args.Length != 5) {
@@ -187,11 +187,13 @@ namespace TorchPlayer
 			Vector2 move = new Vector2(args[2], args[3]);
 			IUIObject control = controlAt(start);
 			int frames = Math.Max(1, (int)Math.Ceiling(args[4] / Engine.FixedDeltaTime - 0.0001));
+			Stopwatch clock = Stopwatch.StartNew();
+			float began = Time.time;
 			Engine.Finger(start);
-			Engine.Frame();
+			frame(clock, began);
 			for (int i = 1; i <= frames && !Engine.QuitRequested; i++) {
 				Engine.Finger(start + move * ((float)i / frames));
-				Engine.Frame();
+				frame(clock, began);
 				if (control == null)
 					continue;
 				POINTER_INFO ptr = new POINTER_INFO();
@@ -228,12 +230,17 @@ namespace TorchPlayer
 			Stopwatch clock = Stopwatch.StartNew();
 			float end = Time.time + seconds;
 			float start = Time.time;
-			while (Time.time < end - 0.0001f && !Engine.QuitRequested) {
-				Engine.Frame();
-				int ahead = (int)((Time.time - start) * 1000 - clock.ElapsedMilliseconds);
-				if (ahead > 0)
-					Thread.Sleep(ahead);
-			}
+			while (Time.time < end - 0.0001f && !Engine.QuitRequested)
+				frame(clock, start);
+		}
+
+		// a frame, then as long as it is ahead of the real time since start
+		private static void frame(Stopwatch clock, float start)
+		{
+			Engine.Frame();
+			int ahead = (int)((Time.time - start) * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+				Thread.Sleep(ahead);
 		}
 
 		// as the code opens a prefab: instantiated, a UI prefab under the UI camera, then shown
@@ -285,9 +292,9 @@ namespace TorchPlayer
 						_out.WriteLine("{0}  UIRadioBtn  \"{1}\"  {2}", go.name, escape(((UIRadioBtn)c).Text), ((UIRadioBtn)c).Value ? "on" : "off");
 					else if (c is IKeyFocusable)
 						_out.WriteLine("{0}  {1}  \"{2}\"", go.name, c.GetType().Name, escape(((IKeyFocusable)c).Content));
-					else if (c is TorchPCLocalController)	// the 3D view: where the player's character stands and faces
+					else if (c is TorchPCLocalController || c is TorchPCSimulatedController)	// the 3D view: where the players' characters stand and face
 						_out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}  at ({1:0.0}, {2:0.0})  facing {3:0}  {4}", go.name, go.transform.position.x, go.transform.position.z,
-							go.transform.eulerAngles.y, ((TorchPCLocalController)c).GetCharState()));
+							go.transform.eulerAngles.y, ((TorchCharacterController)c).GetCharState()));
 				}
 			}
 		}
