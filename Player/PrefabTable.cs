@@ -722,6 +722,7 @@ namespace TorchPlayer
 			button(root, "_btnCompose", new Vector3(-180f, -200f, -0.1f), menu, "OnBtnCompose");
 			button(root, "_btnSell", new Vector3(-100f, -200f, -0.1f), menu, "OnBtnSell");
 			button(root, "_btnBreak", new Vector3(-20f, -200f, -0.1f), menu, "OnBtnBreak");
+			button(root, "_btnEquip", new Vector3(60f, -200f, -0.1f), menu, "OnBtnEquip");
 			return root;
 		}
 

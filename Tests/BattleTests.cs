@@ -161,10 +161,10 @@ public class BattleTests : PlayerSession
 		run("tap _btnSkill2");
 		Engine.Run(0.5f);
 		Assert.Null(GameObject.Find("FX_FirePillar(Clone)"));
-		// Blaze: 180 % of 50, (90 - 2) x 0.9 = 79
+		// Blaze: 180 % of 50 + 6 levels x 2, (112 - 2) x 0.9 = 99
 		run("tap _btnSkill1");
 		Engine.Run(0.6f);
-		Assert.Equal(21, hp(mob("Goblin")));
+		Assert.Equal(1, hp(mob("Goblin")));
 	}
 
 	[Fact]
@@ -183,20 +183,20 @@ public class BattleTests : PlayerSession
 		Assert.True(GameObject.Find("FX_FirePillar(Clone)") == null);
 		Assert.True(wall.Length >= 2, "the wall hits " + wall.Length + " times");
 
-		// the trap at it: 60 % of 50, (30 - 5) x 0.8 = 20 every 0.8 s after half a second
+		// the trap at it: 60 % of 62, (37 - 5) x 0.8 = 26 every 0.8 s after half a second
 		orc._currHP = 300f;
 		int before = hp(orc);
 		run("tap _btnSkill3");
 		int[] trap = hpSteps(orc, 2.8f);
-		Assert.Equal(new[] { before - 20, before - 40, before - 60 }, trap);
+		Assert.Equal(new[] { before - 26, before - 52, before - 78 }, trap);
 
-		// the poison pool at the PC's feet: the orc comes into it, is hit once, (40 - 5) x 0.8 = 28, and poisoned 4 a tick
+		// the poison pool at the PC's feet: the orc comes into it, is hit once, (50 - 5) x 0.8 = 36, and poisoned 4 a tick
 		orc._sightRange = 10f;
 		orc._currHP = 300f;
 		before = hp(orc);
 		run("tap _btnSkill4");
 		int[] poison = hpSteps(orc, 4f);
-		Assert.Equal(before - 28, poison[0]);
+		Assert.Equal(before - 36, poison[0]);
 		Assert.Contains(poison[0] - 4, poison);
 	}
 
@@ -389,10 +389,10 @@ public class BattleTests : PlayerSession
 
 		TorchPCLocalController pc = enterStage();
 		Assert.Equal("Mage", pc._OwnerNetId);
-		// level 2: 140 % of 50 = 70, (70 - 2) x 0.9 = 61 (level 1 would be 52)
+		// level 2: 140 % of 50 + 4 levels x 2 = 81, (81 - 2) x 0.9 = 71 (level 1 would be 61)
 		run("tap _btnSkill1");
 		Engine.Run(0.6f);
-		Assert.Equal(39, hp(mob("Goblin")));
+		Assert.Equal(29, hp(mob("Goblin")));
 	}
 
 	[Theory]

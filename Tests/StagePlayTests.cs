@@ -324,4 +324,50 @@ public class StagePlayTests : PlayerSession
 		Transform cloth = pc.transform.Find("Cloth_LeatherArmor");
 		Assert.NotNull(cloth.GetComponentInChildren<SkinnedMeshRenderer>());
 	}
+
+	// the inventory's equip: the weapon raises the PC's hit, the cloth lowers what it takes, a learned HP passive adds its AddHp
+	[Fact]
+	public void EquippedInTheInventoryTheWeaponRaisesThePCsHitAndTheClothLowersWhatItTakes()
+	{
+		JDSaveData_v1.PerCharData charData = character(1);
+		charData.items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.ShortBow, stackCount = 1, minVal = 20, maxVal = 30 });
+		charData.items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.LeatherArmor, stackCount = 1, minVal = 10, maxVal = 10 });
+		PassiveSkillLevelData hpPassive = TorchSkillLevelTable._passiveSkills.First(p => p.AddHp > 0 && 1 == p.SkillLevel);
+		charData.skills.Add(new JDSaveData_v1.PerSkillInfo { skillIndex = (uint)hpPassive.SkillIndex, skillLevel = 1 });
+		JDGameData.Flush();
+		boot("en");
+		run("send MenuManager ChangeMenu inven", "tap inven_0", "tap _btnEquip", "tap inven_1", "tap _btnEquip");
+		string screen = run("screen");
+		Assert.Contains("Short Bow[#FFFFFF] 20~30 [Equip]\"", screen);
+		Assert.Contains("Leather Armor[#FFFFFF] 10~10 [Equip]\"", screen);
+		Assert.True(saved().chars[0].items.All(item => item.equiped));
+
+		TorchPCLocalController pc = enterLevel(1);
+		pc._criticalProb = 0f;
+		Assert.Equal(500f + hpPassive.AddHp, pc._MaxHP);
+		TorchMobAIController goblin = mobs("Goblin").Single();
+		RunUntil(() => pc._currHP < pc._MaxHP);
+		Assert.Equal(1f, pc._MaxHP - pc._currHP);			// the goblin's 10 less the defense 3 + 10: at least 1
+		for (int i = 0; i < 20 && goblin._currHP >= goblin._MaxHP; i++)
+			run("tap _btnAttack", "wait 0.5");
+		Assert.InRange(goblin._MaxHP - goblin._currHP, 61f, 70f);	// (50 + 20..30 - 2) x 0.9, not (50 - 2) x 0.9
+	}
+
+	[Fact]
+	public void AnItemAboveTheLevelIsRefusedAndEquippingAnotherTakesTheOldOneOff()
+	{
+		JDSaveData_v1.PerCharData charData = character(1, TorchItemDef.ItemType.ShortBow);
+		charData.items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.LongBow, stackCount = 1 });
+		charData.items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.ShortBow, stackCount = 1 });
+		JDGameData.Flush();
+		boot("en");
+		run("send MenuManager ChangeMenu inven");
+		Assert.Contains("\"Your level is too low.\"", run("tap inven_1", "tap _btnEquip", "screen"));
+		Assert.False(JDGameData.GetSelectedCharData().items[1].equiped);
+
+		run("tap inven_2", "tap _btnEquip");
+		Assert.Equal(new[] { false, false, true }, saved().chars[0].items.Select(item => item.equiped));
+		run("tap inven_2", "tap _btnEquip");
+		Assert.False(saved().chars[0].items[2].equiped);
+	}
 }

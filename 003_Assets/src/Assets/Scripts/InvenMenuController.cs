@@ -188,6 +188,8 @@ public class InvenMenuController : MonoBehaviour
 			text += " +" + item.enchantLevel;
 		if (itemData.IsEquipable())
 			text += " " + item.minVal + "~" + item.maxVal;
+		if (item.equiped)
+			text += " [" + TorchStringTable.Instance.GetString("equip") + "]";
 		return text;
 	}
 
@@ -620,6 +622,33 @@ public class InvenMenuController : MonoBehaviour
 		addItems(ans.items);
 		JDGameData.Flush();
 		updateMoney();
+		RefreshInven();
+	}
+
+	// a weapon or a cloth of the character's class is put on (the one of its kind it wore comes off) or, worn, taken
+	// off; one whose level requirement is above the character's level is refused. Saved, and an account's goes to the
+	// shop server (its char sync)
+	void OnBtnEquip()
+	{
+		ItemData itemData;
+		JDSaveData_v1.PerItemInfo item = selectedItem(out itemData);
+		JDSaveData_v1.PerCharData charData = JDGameData.GetSelectedCharData();
+		if (null == item || !itemData.IsEquipable() || (uint)itemData.req.classReq != charData.classType)
+			return;
+		if (!item.equiped && itemData.req.levelReq > charData.level) {
+			NoticeMessageController.Instance.Show(TorchStringTable.Instance.GetString("level_low"), 0.0f);
+			return;
+		}
+		foreach (JDSaveData_v1.PerItemInfo worn in charData.items) {
+			ItemData wornData = worn.equiped && worn != item ? JDItemTable.GetItemData((ItemType)worn.itemType) : null;
+			if (null != wornData && wornData.category == itemData.category)
+				worn.equiped = false;
+		}
+		item.equiped = !item.equiped;
+		JDGameData.SetDirty();
+		JDGameData.Flush();
+		if (JDGameData.IsAccountBased())
+			AutoSaveManager.Instance.Show(false);
 		RefreshInven();
 	}
 

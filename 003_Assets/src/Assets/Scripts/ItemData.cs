@@ -48,6 +48,7 @@ namespace TorchItemDef
 		public ItemType composeTo;			// 두 개를 합성하면 되는 아이템 (0: 합성할 수 없다)
 		public uint sellPrice;				// 하나를 팔면 받는 골드
 		public uint breakPieces;			// 분해하면 받는 조각
+		public OptionName option;			// 무기의 속성
 
 		public float unionValueAvg {
 			get { return (unionValueMin + unionValueMax) / 2.0f; }

@@ -31,10 +31,12 @@ namespace TorchItemDef
 		DragonBow = 1103,
 		AncientBow = 1104,
 		BattleAxe = 1201,
+		HandAxe = 1202,
 		OakStaff = 1301,
 
 		// 옷
 		LeatherArmor = 2101,
 		ChainArmor = 2102,
+		HideArmor = 2201,
 	}
 }

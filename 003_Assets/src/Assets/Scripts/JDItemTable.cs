@@ -7,7 +7,7 @@ namespace PridaRix
 {
 	// the item table: the table ItemTable of the data file Resources/ItemTable (read by CSVTableReader), a row
 	// for each item type, its columns named type, grade, icon, name_<language>, desc_<language>, and category,
-	// class, level, levelReq, min, max, maxStack, enchant, composeTo, sell, pieces (blank: the default)
+	// class, level, levelReq, min, max, maxStack, enchant, composeTo, sell, pieces, option (blank: the default)
 	public class JDItemTable
 	{
 		private const string ITEM_TABLE = "ItemTable";
@@ -77,6 +77,8 @@ namespace PridaRix
 						data.sellPrice = uint.Parse(cols[i]);
 					else if (col == "pieces")
 						data.breakPieces = uint.Parse(cols[i]);
+					else if (col == "option")
+						data.option = (ItemData.OptionName)Enum.Parse(typeof(ItemData.OptionName), cols[i]);
 				}
 				data.name = data.id.ToString();		// an item's prefab (TorchCharacterCustomizer) is named after its type
 				_items[data.id] = data;

@@ -246,7 +246,7 @@ public class TorchMobAIController : TorchCharacterControllerBase
 		return true;
 	}
 
-	// the damage of a hit as it lands: a critical doubles it; the defense comes off it and the resistance
+	// the damage of a hit as it lands: a critical doubles it (the local PC's passives may raise that); the defense comes off it and the resistance
 	// takes its part of the rest (the ticks of an elemental hit go around both); at least 1
 	protected override void CalcDamage(Transform attacker, ref int damage, ref bool isCritical, HitStatusAttr attr)
 	{
@@ -254,7 +254,7 @@ public class TorchMobAIController : TorchCharacterControllerBase
 		bool elementalTick = (null != attr && ElementalType.Elemental_None != attr._elementalType && !attr._isStartElemental);
 		if (!elementalTick) {
 			if (isCritical)
-				dmg *= CRITICAL_DAMAGE_RATE;
+				dmg *= TorchPCLocalController.CriticalDamageRate(attacker);
 			dmg = (dmg - _defense) * (1.0f - _damageResist);
 		}
 		dmg *= _damageReductionModifier;
