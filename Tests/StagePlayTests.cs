@@ -370,4 +370,14 @@ public class StagePlayTests : PlayerSession
 		run("tap inven_2", "tap _btnEquip");
 		Assert.False(saved().chars[0].items[2].equiped);
 	}
+
+	[Fact]
+	public void TheEquippedWeaponsOwnOptionIsOnThePCsHits()
+	{
+		character(2, TorchItemDef.ItemType.BattleAxe);
+		boot("en");
+		enterLevel(1);
+		TorchCharacterController.HitStatusAttr attr = TorchPCLocalController.ApplyElementalAttack(TorchPlayer.PrefabTable.Hit(true, false, 0.5f));
+		Assert.Equal(TorchCharacterController.ElementalType.Elemental_Fire, attr._elementalType);
+	}
 }
