@@ -740,6 +740,7 @@ namespace TorchPlayer
 			button(root, "_btnSell", new Vector3(-100f, -200f, -0.1f), menu, "OnBtnSell");
 			button(root, "_btnBreak", new Vector3(-20f, -200f, -0.1f), menu, "OnBtnBreak");
 			button(root, "_btnUseBooster", new Vector3(60f, -200f, -0.1f), menu, "OnBtnUseBooster");
+			button(root, "_btnEquip", new Vector3(140f, -200f, -0.1f), menu, "OnBtnEquip");
 			return root;
 		}
 

@@ -35,6 +35,7 @@ namespace TorchItemDef
 		AncientBow = 1104,
 		BattleAxe = 1201,
 		DoomAxe = 1202,
+		HandAxe = 1203,
 		OakStaff = 1301,
 		ArchmageStaff = 1302,
 		ShadowDagger = 1401,
@@ -42,5 +43,6 @@ namespace TorchItemDef
 		// 옷
 		LeatherArmor = 2101,
 		ChainArmor = 2102,
+		HideArmor = 2201,
 	}
 }
