@@ -334,12 +334,13 @@ public class BattleTests : PlayerSession
 		Engine.Run(1.5f);
 		Assert.Contains("_myScoreText  SpriteText  \"My Score 3\"", run("screen"));
 
-		// the end: the blue team wins; the result comes after a while
+		// the end: the result comes after a while, my place and score (the juggernaut mode has no team win)
 		send(server, ProtocolNumber.DeathMatchEndNoti, new DeathMatchEndNoti { endType = DeathMatchEndNoti.EndType.E_POINT, winner = DeathMatchEndNoti.Winner.E_BLUE, blueBp = 30 });
 		RunUntil(() => DeathMatchContext.Instance.IsGameEnded());
 		Engine.Run(5.2f);
 		screen = run("screen");
-		Assert.Contains("_textResult  SpriteText  \"Win\"", screen);
+		Assert.Contains("_textResult  SpriteText  \"My Rank: 1\"", screen);
+		Assert.Contains("_textRedScore  SpriteText  \"My Score 3\"", screen);
 		Assert.Contains("_textBP  SpriteText  \"BP +30\"", screen);
 
 		server.Close();

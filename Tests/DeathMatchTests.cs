@@ -148,6 +148,25 @@ public class DeathMatchTests : ServerSession
 	}
 
 	[Fact]
+	public void AfterAFriendlyMatchItsLobbyIsStillTheFriendlyMatch()
+	{
+		roomList();
+		using (Rival rival = new Rival(_server, "rival")) {
+			EnterRoomAns room = rival.Enter(true);
+			run("tap _btnOption", "tap _btnEnterFriendlyRoom", "type _editRoomNo " + room.roomNo, "tap _btnConfirmEnterFriendlyRoom");
+			RunUntil(() => rival.Next<ReadyGameReq>(ProtocolNumber.ReadyGameReq).ready);
+			rival.Send(ProtocolNumber.StartGameReq, new StartGameReq());
+			RunUntil(() => null != DeathMatchContext.Instance && !DeathMatchContext.Instance.IsGameEnded());
+			rival.Kill(ObjectManager.Instance.GetLocalPCObjectId(), GameServer.Server.DeathMatchHp);
+			waitFor(line("_textResult", "SpriteText", "Lose"));
+			run("tap _btnOK");
+			string screen = waitFor("_btnReadyOrStart");
+			Assert.Contains(line("_textGameType", "SpriteText", "Friendly Match"), screen);
+			Assert.Contains(line("_textRoomCat", "SpriteText", ""), screen);
+		}
+	}
+
+	[Fact]
 	public void FastEnterWithoutARoomOffersToCreateOneAndJoinsARoomThereIs()
 	{
 		roomList();
@@ -266,6 +285,66 @@ public class DeathMatchTests : ServerSession
 	}
 
 	[Fact]
+	public void TheJuggernautsKillerIsTheNewJuggernautOnBothScreens()
+	{
+		roomList();
+		createRoom(800, "_btnOptionJuggernaut");
+		using (Rival rival = new Rival(_server, "rival")) {
+			rival.Enter(false, false, Network.Instance._roomContext.roomNo_);
+			rival.Send(ProtocolNumber.ReadyGameReq, new ReadyGameReq { ready = true });
+			waitFor("Rival");
+			startMatch();
+			rival.Kill(ObjectManager.Instance.GetLocalPCObjectId(), GameServer.Server.JuggernautHp);
+
+			// the rival hears it is the juggernaut with its HP; my screen: the juggernaut's kill, the notice, the state handed on
+			JuggernautChangeNoti change = rival.Next<JuggernautChangeNoti>(ProtocolNumber.JuggernautChangeNoti);
+			Assert.Equal(new uint[] { rival.ObjectId, GameServer.Server.JuggernautHp }, new uint[] { change.objectId, change.curHp });
+			string screen = waitFor("Rival is the Juggernaut!");
+			Assert.Contains(line("act", "SpriteText", "Juggernaut Killed (200+100)"), screen);
+			waitFor(line("_mobHP", "UIButton", "Rival 1500/1500"));
+			Assert.False(ObjectManager.Instance.GetLocalPC().GetComponent<TorchCharacterController>().IsJuggernautState());
+			Assert.True(ObjectManager.Instance.FindObject(rival.ObjectId).GetComponent<TorchCharacterController>().IsJuggernautState());
+		}
+	}
+
+	[Fact]
+	public void AnAccountKeepsItsRankRewardAndTheMatchsBpAtTheNextShopLogin()
+	{
+		accountMenu();
+		run("tap _deathMatchBtn");
+		waitFor("_textWelcome");
+		createRoom(100);
+		startMatch();
+		killTheBot();
+		Engine.Run(5.5f);
+		Assert.Contains(line("_textBP", "SpriteText", "BP +32"), run("screen"));
+		run("tap _btnOK", "wait 0.5", "key Escape");
+		waitFor("You ranked #1 last season.");
+		run("tap Dialog_RankingReward(Clone)/_btnOK");
+		RunUntil(() => 50 == JDGameData.Gem);
+
+		// a new install of the account: its shop has the BP and the gem (a new account's 30 and the 50)
+		quit();
+		Engine.Reset();
+		Directory.Delete(_data, true);
+		accountMenu();
+		Assert.Equal(0u, JDGameData.BP);
+		run("send MenuManager ChangeMenu shop");
+		RunUntil(() => 32 == JDGameData.BP && GameServer.Server.StartGem + 50 == JDGameData.Gem);
+	}
+
+	// the account ace at the main menu with its archer (making one is the character menu's job)
+	private void accountMenu()
+	{
+		boot("en", "ace", Program.FIRST_SCENE);
+		waitFor("\"Touch the screen\"");
+		run("tap _gameLogo");
+		waitFor("_deathMatchBtn  UIButton");
+		JDGameData.GetSaveData().chars.Add(new JDSaveData_v1.PerCharData { charNo = 1, name = "Ace", classType = 1, level = 5 });
+		JDGameData.SelectChar(0);
+	}
+
+	[Fact]
 	public void AFriendlyRoomsTeamsAreEvenedOutWhenAPlayerLeaves()
 	{
 		roomList();
@@ -336,6 +415,14 @@ public class DeathMatchTests : ServerSession
 			return ans;
 		}
 
+		// a hit of that much on that player
+		public void Kill(uint objectId, uint damage)
+		{
+			HitReq hit = new HitReq { objectId = ObjectId, attackPos = new Vector() };
+			hit.targets.Add(new HitReq.TargetInfo { objectId = objectId, damage = (int)damage, pos = new Vector() });
+			Send(ProtocolNumber.HitReq, hit);
+		}
+
 		// a room of its own against the server's player: started, one hit of all its HP, the end
 		public void PlayAMatch()
 		{
@@ -345,9 +432,7 @@ public class DeathMatchTests : ServerSession
 			Assert.True(Next<StartGameNoti>(ProtocolNumber.StartGameNoti).success);
 			Send(ProtocolNumber.LoadSceneCompleteReq, new LoadSceneCompleteReq { objectId = ObjectId });
 			Next<DeathMatchInfoNoti>(ProtocolNumber.DeathMatchInfoNoti);
-			HitReq hit = new HitReq { objectId = ObjectId, attackPos = new Vector() };
-			hit.targets.Add(new HitReq.TargetInfo { objectId = bot.instanceInfo.objectId, damage = (int)GameServer.Server.DeathMatchHp, pos = new Vector() });
-			Send(ProtocolNumber.HitReq, hit);
+			Kill(bot.instanceInfo.objectId, GameServer.Server.DeathMatchHp);
 			Assert.Equal(DeathMatchEndNoti.Winner.E_RED, Next<DeathMatchEndNoti>(ProtocolNumber.DeathMatchEndNoti).winner);
 		}
 	}

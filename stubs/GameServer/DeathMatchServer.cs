@@ -3,10 +3,10 @@
 // that each team has someone (a juggernaut room: three players). The host starts when all are ready; the
 // start-game timer goes to the others. In the match (its time limit and target score from the room) a
 // player's hit takes the target's HP; a kill gives the killer its points (a kill, a streak, a revenge;
-// the juggernaut's bounty), those who hit the victim too an assist, and the team the sum; the victim comes
-// back after a while. The match ends when a team (a juggernaut player) reaches the target, when its time
+// the juggernaut's bounty, and its killer is the next juggernaut), those who hit the victim too an assist, and the team
+// the sum; the victim comes back after a while. The match ends when a team (a juggernaut player) reaches the target, when its time
 // is up (the team ahead wins, else a draw; no points at all: no game), or when a team has nobody left;
-// the BP and the points go to the death match rankings. Leaving a match in play is running away: the
+// the BP goes to the account (and a claimed rank reward), the points to the death match rankings. Leaving a match in play is running away: the
 // account may not enter for a while (its next login hears it). A client older than MinClientVersion may
 // not enter.
 using System;
@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using obritia.Game;
 using obritia.Login;
+using obritia.Shop;
 using ProtocolNumber = obritia.MessageId.MessageId;
 
 namespace GameServer
@@ -414,6 +415,8 @@ namespace GameServer
 			noti.blueTeamPoint = teamPoint(room, match, false);
 			noti.restTime = restTime(match);
 			sendRoom(room, ProtocolNumber.DeathMatchKillNoti, noti, null);
+			if (victimId == match.juggernaut)
+				handOnJuggernaut(room, match, killer, victim);
 			if (revenge)
 				a.lastKillMeObjectId = 0;		// 복수했다 (알림은 그것을 보였다)
 			match.resurrects.Add(new KeyValuePair<DateTime, uint>(DateTime.Now.AddSeconds(ResurrectSeconds), victimId));
@@ -421,6 +424,16 @@ namespace GameServer
 			bool reached = isJuggernautRoom(room) ? a.point >= match.goal : (killer.player.redTeam ? noti.redTeamPoint : noti.blueTeamPoint) >= match.goal;
 			if (reached)
 				endDeathMatch(room, match, DeathMatchEndNoti.EndType.E_POINT);
+		}
+
+		// the juggernaut's killer is the new juggernaut (alone in the red team, with the juggernaut's HP); the room hears it
+		private void handOnJuggernaut(Room room, DeathMatch match, Session killer, Session victim)
+		{
+			match.juggernaut = objectId(killer);
+			match.hp[match.juggernaut] = JuggernautHp;
+			killer.player.redTeam = true;
+			victim.player.redTeam = false;
+			sendRoom(room, ProtocolNumber.JuggernautChangeNoti, juggernautInfo(match), null);
 		}
 
 		// the matches: the dead come back, the time left goes to the room now and then, the time up ends them
@@ -481,7 +494,10 @@ namespace GameServer
 				noti.deathMatchRecs.Add(new DeathMatchRecord { objectId = user.objectId, kill = user.killCount, death = user.deathCount, roomCat = room.cat });
 				noti.bonusInfos.Add(new DeathMatchEndNoti.BonusInfo { objectId = user.objectId, bonusBp = user.killCount * KillBonusBp });
 				if (!isBot(m))
+				{
 					recordDeathMatch(m, user);
+					shop(m).bp += (m.player.redTeam ? noti.redBp : noti.blueBp) + user.killCount * KillBonusBp;	// 계정의 BP
+				}
 			}
 			sendRoom(room, ProtocolNumber.DeathMatchEndNoti, noti, null);
 		}
@@ -558,6 +574,16 @@ namespace GameServer
 			if (itemType == GEM || itemType == BP)		// 젬, BP 는 그 자리에
 				return new RankRangeAns.RankReward { lastRank = info.rank, rewardGem = itemType == GEM ? count : 0, rewardBp = itemType == BP ? count : 0 };
 			return new RankRangeAns.RankReward { lastRank = info.rank, itemType = itemType, stackCount = count };
+		}
+
+		// the claimed reward of my rank goes to the account: its gem, BP, gold, or the item to the character
+		private void payDeathMatchRankReward(Session se, RankRewardReq r, string me)
+		{
+			RankRangeAns.RankReward reward = deathMatchRankReward(scores(DeathMatchRankTable, null), me);
+			ShopAccount sa = shop(se);
+			ItemInfo[] items = { new ItemInfo { itemType = GEM, stackCount = reward.rewardGem }, new ItemInfo { itemType = BP, stackCount = reward.rewardBp },
+				new ItemInfo { itemType = reward.itemType, stackCount = reward.stackCount } };
+			give(se, sa, character(sa, r.charNo, r.charName, r.classType, 0), items.Where(i => i.stackCount > 0));
 		}
 	}
 }

@@ -560,6 +560,8 @@ namespace GameServer
 				payTowerRankReward(se, me);
 			if (error == RankRewardAns.Error.E_OK && r.rankTable == BossRaidRankTable)
 				payBossRaidRankReward(se, r, me);
+			if (error == RankRewardAns.Error.E_OK && r.rankTable == DeathMatchRankTable)
+				payDeathMatchRankReward(se, r, me);
 			send(se, ProtocolNumber.RankRewardAns, new RankRewardAns { errorCode = error });
 		}
 

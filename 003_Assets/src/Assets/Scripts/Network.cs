@@ -47,6 +47,7 @@ namespace obritia.Game
 			public RoomMatchingCategory roomCat_ = RoomMatchingCategory.RMC_Novice;
 			public List<CharacterTotalInfo> players_ = new List<CharacterTotalInfo>();
 			public List<DeathMatchRecord> deathMatchRecs_ = new List<DeathMatchRecord>();
+			public bool friendlyMatch_ = false;		// 친선전 방
 
 			public void LeaveRoom()
 			{
@@ -152,6 +153,7 @@ namespace obritia.Game
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.BanPlayerNoti, OnMessage_BanPlayerNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchKillNoti, OnMessage_DeathMatchKillNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchInfoNoti, OnMessage_DeathMatchInfoNoti);
+			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.JuggernautChangeNoti, OnMessage_JuggernautChangeNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.DeathMatchEndNoti, OnMessage_DeathMatchEndNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.TimeSyncNoti, OnMessage_TimeSyncNoti);
 			_dispatcher.AddPacketHandler((UInt16)ProtocolNumber.ResurrectNoti, OnMessage_ResurrectNoti);
@@ -621,6 +623,7 @@ namespace obritia.Game
 				_roomContext.type_ = ans.type;
 				_roomContext.state_ = ans.roomState;
 				_roomContext.roomCat_ = ans.roomCat;
+				_roomContext.friendlyMatch_ = ans.friendlyMatch;
 				_roomContext.players_ = new List<CharacterTotalInfo>(ans.players);
 				_roomContext.deathMatchRecs_ = new List<DeathMatchRecord>(ans.deathMatchRecs);
 				CharacterTotalInfo me = _roomContext.players_.Find(p => p.simpleInfo.usn == _roomContext.usn_);
@@ -816,6 +819,14 @@ namespace obritia.Game
 			DeathMatchInfoNoti noti = Deserialize<DeathMatchInfoNoti>(s);
 			if (null != DeathMatchContext.Instance)
 				DeathMatchContext.Instance.StartGame(noti);
+		}
+
+		// 저거너트가 바뀌었다: 데스매치가 옛 저거너트의 상태를 새 저거너트에게 옮긴다
+		private void OnMessage_JuggernautChangeNoti(MemoryStream s)
+		{
+			JuggernautChangeNoti noti = Deserialize<JuggernautChangeNoti>(s);
+			if (null != DeathMatchContext.Instance)
+				DeathMatchContext.Instance.ChangeJuggernaut(noti);
 		}
 
 		private void OnMessage_DeathMatchEndNoti(MemoryStream s)

@@ -61,7 +61,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 
 		_textGameTypeTitle.Text = TorchStringTable.Instance.GetString("game_type", true) + ":";
 
-		if (null != RoomListMenuController.Instance && RoomListMenuController.Instance.IsFriendlyMatch()) {	// 보스 레이드: 방 목록 메뉴가 없다
+		if (Network.Instance._roomContext.friendlyMatch_) {	// 방 목록 메뉴는 경기 뒤에 없다 (보스 레이드에도 없다)
 			_textGameType.Text = TorchStringTable.Instance.GetString("friendly_room", true);
 		}
 		else if (JDConfig.Instance.IsPVP_JuggernautMode()) {
@@ -111,7 +111,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 
 		_textRoomNo.Text = string.Format(TorchStringTable.Instance.GetString("room_no", true), Network.Instance._roomContext.roomNo_);
 		string roomCatString = string.Empty;
-		if (null == RoomListMenuController.Instance || !RoomListMenuController.Instance.IsFriendlyMatch()) {
+		if (!Network.Instance._roomContext.friendlyMatch_) {
 			roomCatString = MenuManager.ToString(Network.Instance._roomContext.roomCat_);
 		}
 		_textRoomCat.Text = roomCatString;

@@ -490,7 +490,7 @@ public class DeathMatchContext : MonoBehaviour
 			Transform t = ObjectManager.Instance.FindObject(noti.juggernautInfo.objectId);
 			if (null != t)
 			{
-				TorchPCLocalController local = t.GetComponent<TorchPCLocalController>();
+				TorchCharacterController local = t.GetComponent<TorchCharacterController>();	// 다른 사람의 캐릭터도
 				if (null != local)
 				{
 					local.ToggleJuggernautState(true, noti.juggernautInfo.maxHp, noti.juggernautInfo.curHp, noti.juggernautInfo.speedFactor);
@@ -506,6 +506,27 @@ public class DeathMatchContext : MonoBehaviour
 		
 		StopCoroutine("Process_Timer");
 		StartCoroutine("Process_Timer", RestTime);
+	}
+	
+	// the juggernaut handed on (JuggernautChangeNoti): its state off the old juggernaut (dead: its HP stays) and on the new
+	// one, local or simulated, with the notice's max HP, HP and speed factor; the leaderboard follows
+	public void ChangeJuggernaut(obritia.Game.JuggernautChangeNoti noti)
+	{
+		Transform old = ObjectManager.Instance.FindObject(_deathMatchInfo.juggernautInfo.objectId);
+		if (null != old && noti.objectId != _deathMatchInfo.juggernautInfo.objectId)
+		{
+			TorchCharacterController oldJuggernaut = old.GetComponent<TorchCharacterController>();
+			oldJuggernaut.ToggleJuggernautState(false, (uint)oldJuggernaut._MaxHP, (uint)oldJuggernaut._currHP, 1.0f);
+		}
+		
+		Transform t = ObjectManager.Instance.FindObject(noti.objectId);
+		if (null != t)
+		{
+			t.GetComponent<TorchCharacterController>().ToggleJuggernautState(true, noti.maxHp, noti.curHp, noti.speedFactor);
+		}
+		
+		_deathMatchInfo.juggernautInfo = noti;
+		_juggernautLeaderBoard.UpdateLeaderBoard();
 	}
 	
 	public void EndGame(obritia.Game.DeathMatchEndNoti noti)
