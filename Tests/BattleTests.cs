@@ -220,7 +220,7 @@ public class BattleTests : PlayerSession
 		Engine.Run(0.25f);
 		Assert.NotNull(GameObject.Find("FX_Arrow(Clone)"));
 		Engine.Run(0.5f);
-		Assert.Equal(57, hp(mob("Goblin")));
+		Assert.Equal(46, hp(mob("Goblin")));	// (62 - 2) x 0.9: a level 7 archer's attack (the level rule)
 	}
 
 	[Fact]

@@ -27,6 +27,19 @@ public class TorchCharacterControllerBase : TorchCharacterController
 
 	//---------------------------------
 	// 피격
+	// in network play a projectile of the local PC that lands here goes to the server as the PC's hit (HitReq), as its
+	// melee hits do; the server's DamageNoti does the rest
+	public override bool ProcessHit_Local(Transform attacker, uint skillIndex, uint comboIndex, uint hitDetectIndex, int damage, HitStatusAttr applyAttr,
+										  bool isProjectile, bool isCritical, Vector3 skillStartPos, float skillStartRotY)
+	{
+		if (!base.ProcessHit_Local(attacker, skillIndex, comboIndex, hitDetectIndex, damage, applyAttr, isProjectile, isCritical, skillStartPos, skillStartRotY))
+			return false;
+		if (isProjectile && !obritia.Game.Network.Instance._offlineMode && null != attacker && attacker == ObjectManager.Instance.GetLocalPC() && applyAttr.applyDamage)
+			obritia.Game.Network.Instance.SendHitReq(attacker.GetComponent<TorchCharacterController>().GetObjectId(), skillIndex, comboIndex, hitDetectIndex, skillStartPos,
+										new System.Collections.Generic.List<TorchCharacterController> { this }, damage, isCritical);
+		return true;
+	}
+
 	// offline the hit that TorchCharacterController.ProcessHit_Local took is reckoned here: at 0 HP the
 	// character dies, else an elemental hit starts its affect and the hit shows
 	protected void processHit_Offline(Transform attacker, uint skillIndex, HitStatusAttr applyAttr, Vector3 skillStartPos, float skillStartRotY)
