@@ -213,7 +213,7 @@ namespace TorchPlayer
 		{
 			GameObject uiCamera = GameObject.Find("UICamera");
 			UIRootController root = uiCamera.GetComponent<UIRootController>();
-			root._btnPause = PrefabTable.Button(uiCamera, "_btnPause", new Vector3(360f, 200f, 5f), null, null);
+			root._btnPause = PrefabTable.Button(uiCamera, "_btnPause", new Vector3(360f, 200f, 5f), root, "OnBtnPause");
 			root._btnTimer = PrefabTable.Button(uiCamera, "_btnTimer", new Vector3(0f, 220f, 5f), null, null);
 			root._resurrectTime = PrefabTable.Button(uiCamera, "_resurrectTime", new Vector3(0f, 60f, 5f), null, null);
 			root._mobHP = PrefabTable.Button(uiCamera, "_mobHP", new Vector3(0f, 180f, 5f), null, null);

@@ -251,7 +251,7 @@ public class BossRaidTests : ServerSession
 		RunUntil(() => 80u == BossRaidContext.Instance.GetPlayerRecords()[otherId].point);
 		hit(pc, target, 50);
 		RunUntil(() => 50u == myRecord().point);
-		run("send BossRaidContext ShowPause true");
+		run("tap _btnPause");
 		Assert.Contains("_textRecords  SpriteText  \"1. second  80\\n2. raider  50\\n3. Grunt  0\"", run("screen"));
 		run("tap _btnResume");
 		Assert.DoesNotContain("_textRecords", run("screen"));

@@ -209,15 +209,34 @@ public class TowerTests : ServerSession
 		waitFor("You have already received this reward.");
 		Assert.Equal(80u, JDGameData.Gem);
 
-		// the second page, and back to the first
+		// the second page (mina's new season: not ranked), and back to the first
 		run("tap _nextRankPageBtn");
 		menu = waitFor(line("_rankPageInfo", "SpriteText", "2/2"));
 		Assert.Contains(line("_rankingName", "SpriteText", "climber2"), menu);
-		Assert.Contains(line("_rankingName", "SpriteText", "mina"), menu);
+		Assert.DoesNotContain("\"mina\"", menu);
 		Assert.DoesNotContain("\"climber8\"", menu);
 		menu = run("tap _prevRankPageBtn", "screen");
 		Assert.Contains(line("_rankPageInfo", "SpriteText", "1/2"), menu);
 		Assert.Contains("\"climber8\"", menu);
+	}
+
+	[Fact]
+	public void AClaimedRewardStartsANewSeasonFromFloor1()
+	{
+		login();
+		using (Climber me = new Climber(_server, JDGameData.GetUUID()))
+			me.Result(me.Start(1, false).keyNo, 5);
+		towerMenu(2);
+		waitFor("You ranked #1 last season.");
+		run("tap Dialog_RankingReward(Clone)/_btnOK");
+		waitFor("A new season has started.");
+		run("tap Dialog_SimpleModal(Clone)/_btnOK");
+		waitFor(line("_myRank", "SpriteText", "My Rank: 0  Floor 0"));
+		Assert.Contains(line("_btnContinueGame", "UIButton", "Continue (Floor 1)"), run("tap _startBtn", "screen"));
+
+		// the menu again: no reward due
+		run("tap _btnClose", "send MenuManager MenuBack", "tap _unlimitedTowerBtn");
+		Assert.DoesNotContain("last season", waitFor(line("_myRank", "SpriteText", "My Rank: 0  Floor 0")));
 	}
 
 	//---------------------------------

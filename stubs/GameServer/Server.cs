@@ -507,9 +507,12 @@ namespace GameServer
 		private RankRewardAns.Error rewardState(uint rankTable, string name)
 		{
 			RankInfo info = rankInfo(scores(rankTable, null), name);
+			bool paid = _paidRewards.Contains(rankTable + ":" + name);
+			if (paid && !info.exist)		// 탑, 데스매치: 받은 보상이 새 시즌을 열었다, 다시 순위에 들 때까지
+				return RankRewardAns.Error.E_ALREADY_PAYED;
 			if (!info.exist || (info.rank > RewardRanks && rankTable != BossRaidRankTable && rankTable != TowerRankTable))	// 보스 레이드와 탑은 순위마다 보상이 있다
 				return RankRewardAns.Error.E_NO_REWARD;
-			if (_paidRewards.Contains(rankTable + ":" + name))
+			if (paid && rankTable == BossRaidRankTable)
 				return RankRewardAns.Error.E_ALREADY_PAYED;
 			return RankRewardAns.Error.E_OK;
 		}
@@ -561,6 +564,20 @@ namespace GameServer
 			if (error == RankRewardAns.Error.E_OK && r.rankTable == BossRaidRankTable)
 				payBossRaidRankReward(se, r, me);
 			send(se, ProtocolNumber.RankRewardAns, new RankRewardAns { errorCode = error });
+			if (error == RankRewardAns.Error.E_OK)
+				newSeason(r.rankTable, me);
+		}
+
+		// a claimed tower or death match reward starts the player's new season: its best floor (its score and K/D)
+		// goes back to zero, and no reward is due until it is ranked anew
+		private void newSeason(uint rankTable, string me)
+		{
+			if (rankTable != TowerRankTable && rankTable != DeathMatchRankTable)
+				return;
+			scores(rankTable, null).Remove(me);
+			if (rankTable == DeathMatchRankTable)
+				foreach (string modifier in new string[] { null, WeeklyModifier })
+					scores(DeathMatchKDRankTable, modifier).Remove(me);
 		}
 
 		//---------------------------------

@@ -38,6 +38,20 @@ public class UIRootController : MonoBehaviour
 		}
 	}
 
+	// in network play the pause button shows (the death match hides it at its end)
+	void Start()
+	{
+		if (null != _btnPause && JDConfig.Instance._isNetworkPlay)
+			_btnPause.gameObject.SetActiveRecursively(true);
+	}
+
+	// the pause button: in the boss raid the players' records (resume, or leave the raid)
+	void OnBtnPause()
+	{
+		if (JDConfig.Instance.IsBossRaid())
+			BossRaidContext.Instance.ShowPause(true);
+	}
+
 	// the damage (heal: the HP) of a hit, over the one hit, for a second: "123", "123!" for a critical, in its colour
 	public void ShowHitDamage(Transform target, int damage, Color color, bool isCritical, bool isBlocking, bool isHeal)
 	{

@@ -364,6 +364,15 @@ public class UnlimitedTowerMenuController : MonoBehaviour
 		OnRankRangeAns(_rankRangeCache[_currRankPage]);
 	}
 
+	// 새 시즌 (순위 보상을 받았다): 랭킹과 내 층을 다시 받는다
+	public void OnStartNextSeason()
+	{
+		_rankRangeCache.Clear();
+		_currRankPage = 1;
+		Network.Instance.SendRankRangeReq(0, 1, _rankPerPage, true, OnRankRangeAns);
+		showSpinner(true);
+	}
+
 	/// <summary>
 	/// 다음버튼
 	/// </summary>

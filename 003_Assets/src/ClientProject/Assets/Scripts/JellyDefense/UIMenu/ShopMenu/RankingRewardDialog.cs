@@ -247,6 +247,10 @@ public class RankingRewardDialog : MonoBehaviour
 
     void OnStartNextSeason(ModalDialogController dialog)
     {        
+        if (_isTower && null != UnlimitedTowerMenuController.Instance)
+        {
+            UnlimitedTowerMenuController.Instance.OnStartNextSeason();
+        }
         Destroy(gameObject);
     }
 }
