@@ -38,10 +38,10 @@ public class UIRootController : MonoBehaviour
 		}
 	}
 
-	// in network play the pause button shows (the death match hides it at its end)
+	// in network play the level scene shows the pause button (the death match hides it at its end)
 	void Start()
 	{
-		if (null != _btnPause && JDConfig.Instance._isNetworkPlay)
+		if (null != _btnPause && JDConfig.Instance._isNetworkPlay && !JDConfig.Instance._menuPhase)
 			_btnPause.gameObject.SetActiveRecursively(true);
 	}
 
