@@ -237,6 +237,7 @@ namespace TorchPlayer
 			pc._MaxMana = 100f;
 			pc._resistPriority = new TorchCharacterController.ResistPriority(1, 1);
 			pc._animContext = anim(5f);
+			pc.gameObject.AddComponent<TorchCharacterCustomizer>();
 			return pc.gameObject;
 		}
 

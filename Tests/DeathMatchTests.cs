@@ -389,6 +389,26 @@ public class DeathMatchTests : ServerSession
 		}
 	}
 
+	// a player's equipped items go with it: the rival hears my bow, and the rival's axe is on its PC here, its max HP by the level rule
+	[Fact]
+	public void APlayersEquippedWeaponIsOnItsPCAtTheOtherPlayers()
+	{
+		roomList();
+		JDGameData.GetSelectedCharData().items.Add(new JDSaveData_v1.PerItemInfo { itemType = (uint)TorchItemDef.ItemType.ShortBow, stackCount = 1, equiped = true, enchantLevel = 2 });
+		createRoom(100);
+		using (Rival rival = new Rival(_server, "rival")) {
+			EquipedItemInfo mine = rival.Enter(false, true, 0, TorchItemDef.ItemType.BattleAxe).players.Single(p => p.simpleInfo.name == "Robin").items.Single();
+			Assert.Equal(new uint[] { (uint)TorchItemDef.ItemType.ShortBow, 2 }, new uint[] { mine.itemType, mine.enchantLevel });
+			rival.Send(ProtocolNumber.ReadyGameReq, new ReadyGameReq { ready = true });
+			waitFor(line("_textName", "SpriteText", "Rival"));
+			startMatch();
+
+			TorchPCSimulatedController other = ObjectManager.Instance.FindObject(rival.ObjectId).GetComponent<TorchPCSimulatedController>();
+			Assert.Equal("BattleAxe_EquipMesh(Clone)", other._rightWeapon.name);
+			Assert.Equal(500f + 9 * 20, other._MaxHP);
+		}
+	}
+
 	//---------------------------------
 	// another player: a client of the protocol (the client's framing and serializer) with its own device's account
 
@@ -428,12 +448,13 @@ public class DeathMatchTests : ServerSession
 			return (T)Serializer.Deserialize(r, null, typeof(T));
 		}
 
-		// a new death match room (a friendly one), or a fast enter, or the room of that number; a target of one kill
-		public EnterRoomAns Enter(bool friendly, bool fastEnter = false, uint roomNo = 0)
+		// a new death match room (a friendly one), or a fast enter, or the room of that number; a target of one kill; wearing those items
+		public EnterRoomAns Enter(bool friendly, bool fastEnter = false, uint roomNo = 0, params TorchItemDef.ItemType[] equipped)
 		{
 			CharacterTotalInfo me = new CharacterTotalInfo {
 				simpleInfo = new CharacterSimpleInfo { name = _name, objectType = 2, level = 10, langId = obritia.Shop.Lang.en, udid = _name },
 				instanceInfo = new CharacterInstanceInfo() };
+			me.items.AddRange(equipped.Select(item => new EquipedItemInfo { itemType = (uint)item }));
 			Send(ProtocolNumber.EnterRoomReq, new EnterRoomReq { roomNo = roomNo, fastEnter = fastEnter, type = RoomType.DeathMatch, maxUser = 6,
 				timeLimitMin = 3, targetScore = 100, friendlyMatch = friendly, mapLevelIndex = fastEnter ? 0u : 301u, randomDeathMatchType = fastEnter, player = me });
 			EnterRoomAns ans = Next<EnterRoomAns>(ProtocolNumber.EnterRoomAns);

@@ -418,6 +418,14 @@ namespace obritia.Game
 			info.simpleInfo.udid = JDGameData.GetUUID();
 			info.simpleInfo.langId = getLang();
 			info.instanceInfo = new CharacterInstanceInfo();
+			foreach (JDSaveData_v1.PerItemInfo item in charData.items) {
+				if (!item.equiped)
+					continue;
+				EquipedItemInfo equiped = new EquipedItemInfo();
+				equiped.itemType = item.itemType;
+				equiped.enchantLevel = item.enchantLevel;
+				info.items.Add(equiped);
+			}
 			return info;
 		}
 

@@ -18,6 +18,24 @@ public class TorchCharacterControllerBase : TorchCharacterController
 			animation.CrossFade(_animContext.idleAnim.name);
 	}
 
+	// a player character's equipped items on it (TorchPCInfo.items): the customizer loads its weapon with the item's
+	// option and its parts (cloth)
+	protected void loadEquipment(TorchPCInfo info)
+	{
+		TorchCharacterCustomizer customizer = GetComponent<TorchCharacterCustomizer>();
+		if (null == customizer)
+			return;
+		foreach (obritia.Game.JDSaveData_v1.PerItemInfo item in info.items) {
+			TorchItemDef.ItemData itemData = item.equiped ? PridaRix.JDItemTable.GetItemData((TorchItemDef.ItemType)item.itemType) : null;
+			if (null == itemData)
+				continue;
+			if (itemData.IsWeapon())
+				customizer.LoadWeapon(itemData.name, itemData.option);
+			else if (itemData.IsCloth())
+				customizer.LoadCustomizingPart(itemData);
+		}
+	}
+
 	protected virtual void setIdle()
 	{
 		_charState = eCharState.e_Idle;

@@ -17,9 +17,6 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 	private const int SKILL_SLOT_COUNT = 4;
 	private const float PUSH_SYNC_INTERVAL = 0.1f;
 	private const float MOVE_SYNC_INTERVAL = 0.2f;
-	private const int LEVEL_MAX_HP = 20;				// 레벨 1 위로 한 레벨마다: 최대 HP, 공격력, 방어력
-	private const int LEVEL_ATTACK = 2;
-	private const float LEVEL_DEFENSE = 0.5f;
 
 	// what the stage's result shows
 	public class GameResult
@@ -83,78 +80,33 @@ public class TorchPCLocalController : TorchCharacterControllerBase
 		if (0 == _objectId)
 			_objectId = (int)ObjectManager.OFFLINE_LOCAL_PC_OBJECT_ID;
 		ObjectManager.Instance.SetLocalPC(transform, (uint)_objectId);
-		applyStats(PridaRix.JDGameData.GetSelectedCharData());
+		applyStats();
 		InitStatus(0, 0);
 		buildSkillList();
 	}
 
 	protected override void Start()
 	{
-		loadEquipment();
+		loadEquipment(_info);
 		_joystick = FindObjectOfType(typeof(JoystickController)) as JoystickController;
 		base.Start();
 	}
 
-	// the selected character's equipped items on it: the customizer loads its weapon and its parts (cloth)
-	private void loadEquipment()
+	// the stats on top of the class's base (the prefab's) by the rule of TorchPCInfo.GetStats
+	private void applyStats()
 	{
-		TorchCharacterCustomizer customizer = GetComponent<TorchCharacterCustomizer>();
-		JDSaveData_v1.PerCharData charData = PridaRix.JDGameData.GetSelectedCharData();
-		if (null == customizer || null == charData)
-			return;
-		foreach (JDSaveData_v1.PerItemInfo item in charData.items) {
-			TorchItemDef.ItemData itemData = item.equiped ? PridaRix.JDItemTable.GetItemData((TorchItemDef.ItemType)item.itemType) : null;
-			if (null == itemData)
-				continue;
-			if (itemData.IsWeapon())
-				customizer.LoadWeapon(itemData.name, itemData.option);
-			else if (itemData.IsCloth())
-				customizer.LoadCustomizingPart(itemData);
-		}
-	}
-
-	// the stats on top of the class's base (the prefab's): each level above 1 adds LEVEL_MAX_HP, LEVEL_ATTACK and
-	// LEVEL_DEFENSE; the equipped cloth adds its defense (the middle of its min..max), the weapon its attack (a hit
-	// rolls in its min..max), both at their enchant level (TorchItemEnchantTable); the learned passives (the columns
-	// of PassiveSkillLevelTable) add AddHp, AddMp, AttackPer1000 and ArmorPer1000 per mille of the attack and the
-	// defense, CritPer1000 per mille to the critical chance, CritDmg1000 per mille to the critical damage, and
-	// DecRageReqCount, AddRageDuration to the rage
-	private void applyStats(JDSaveData_v1.PerCharData charData)
-	{
-		if (null == charData)
-			return;
-		uint levels = charData.level > 1 ? charData.level - 1 : 0;
-		_MaxHP += levels * LEVEL_MAX_HP;
-		_attackPower += (int)levels * LEVEL_ATTACK;
-		_defense += levels * LEVEL_DEFENSE;
-		foreach (JDSaveData_v1.PerItemInfo item in charData.items) {
-			TorchItemDef.ItemData itemData = item.equiped ? PridaRix.JDItemTable.GetItemData((TorchItemDef.ItemType)item.itemType) : null;
-			if (null == itemData || !itemData.IsEquipable())
-				continue;
-			uint min = TorchItemEnchantTable.GetEnchantedValue(itemData.unionValueMin, itemData.level, item.enchantLevel);
-			uint max = TorchItemEnchantTable.GetEnchantedValue(itemData.unionValueMax, itemData.level, item.enchantLevel);
-			if (itemData.IsWeapon()) {
-				_weaponAttackMin = (int)min;
-				_weaponAttackMax = (int)max;
-			}
-			else
-				_defense += (min + max) / 2.0f;
-		}
-		float defenseRate = 1.0f;
-		foreach (JDSaveData_v1.PerSkillInfo skill in charData.skills) {
-			PassiveSkillLevelData passive = skill.skillIndex > 1000 ? TorchSkillLevelTable.GetPassiveSkillLevelData(skill.skillIndex, skill.skillLevel) : null;
-			if (null == passive)
-				continue;
-			_MaxHP += passive.AddHp;
-			_MaxMana += passive.AddMp;
-			_attackRate += passive.AttackPer1000 / 1000.0f;
-			defenseRate += passive.ArmorPer1000 / 1000.0f;
-			_criticalProb += passive.CritPer1000 / 1000.0f;
-			_criticalDamageRate += passive.CritDmg1000 / 1000.0f;
-			_rageReqCount -= passive.DecRageReqCount;
-			_rageDuration += passive.AddRageDuration;
-		}
-		_defense *= defenseRate;
+		TorchPCInfo.Stats stats = _info.GetStats();
+		_MaxHP += stats.maxHp;
+		_MaxMana += stats.maxMana;
+		_attackPower += stats.attack;
+		_defense = (_defense + stats.defense) * stats.defenseRate;
+		_weaponAttackMin = stats.weaponAttackMin;
+		_weaponAttackMax = stats.weaponAttackMax;
+		_attackRate = stats.attackRate;
+		_criticalProb += stats.criticalProb;
+		_criticalDamageRate += stats.criticalDamageRate;
+		_rageReqCount -= stats.decRageReqCount;
+		_rageDuration += stats.rageDuration;
 	}
 
 	// how many times a critical hit of the attacker does: the local PC's own rate (its passives), else CRITICAL_DAMAGE_RATE

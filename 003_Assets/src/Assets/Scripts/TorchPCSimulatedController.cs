@@ -33,7 +33,8 @@ public class TorchPCSimulatedController : TorchCharacterControllerBase
 		ObjectManager.Instance.RemoveObject(GetObjectId());
 	}
 
-	// the room's player it plays (Network.SpawnLocalPC): its id, class, name, team, HP and skills
+	// the room's player it plays (Network.SpawnLocalPC): its id, class, name, team, HP and skills; its equipped items on it,
+	// and its max HP and MP by the local PC's rule (TorchPCInfo.GetStats)
 	public void SetPlayer(CharacterTotalInfo player, TeamID teamId)
 	{
 		_info = TorchPCInfo.FromRoomPlayer(player);
@@ -41,6 +42,10 @@ public class TorchPCSimulatedController : TorchCharacterControllerBase
 		SetObjectType((TorchRaceContext.eRaceID)player.simpleInfo.objectType);
 		SetTeamID(teamId);
 		_OwnerNetId = player.simpleInfo.name;
+		loadEquipment(_info);
+		TorchPCInfo.Stats stats = _info.GetStats();
+		_MaxHP += stats.maxHp;
+		_MaxMana += stats.maxMana;
 		InitStatus(player.instanceInfo.curHp, player.instanceInfo.curMp);
 
 		_skillList = TorchPCLocalController.GetSkillList(_objectType, _info);
