@@ -51,6 +51,7 @@ namespace GameServer
 			public Dictionary<uint, uint> hp = new Dictionary<uint, uint>();
 			public Dictionary<uint, HashSet<uint>> hitters = new Dictionary<uint, HashSet<uint>>();	// 죽기 전에 때린 사람들
 			public List<KeyValuePair<DateTime, uint>> resurrects = new List<KeyValuePair<DateTime, uint>>();
+			public HashSet<uint> startRed = new HashSet<uint>();		// the red team as each came in: the BP goes by it, as the client's result shows it
 		}
 
 		private Dictionary<Room, DeathMatch> _deathMatches = new Dictionary<Room, DeathMatch>();
@@ -212,6 +213,8 @@ namespace GameServer
 			match.users[id] = new DeathMatchInfoNoti.PerUserInfo { objectId = id };
 			match.hp[id] = id == match.juggernaut ? JuggernautHp : DeathMatchHp;
 			match.hitters[id] = new HashSet<uint>();
+			if (m.player.redTeam)
+				match.startRed.Add(id);
 		}
 
 		// a player left a death match room: from a match in play that is running away; with nobody but the server's
@@ -505,7 +508,7 @@ namespace GameServer
 				if (!isBot(m))
 				{
 					recordDeathMatch(m, user);
-					shop(m).bp += (m.player.redTeam ? noti.redBp : noti.blueBp) + user.killCount * KillBonusBp;	// 계정의 BP
+					shop(m).bp += (match.startRed.Contains(objectId(m)) ? noti.redBp : noti.blueBp) + user.killCount * KillBonusBp;	// 계정의 BP
 				}
 			}
 			sendRoom(room, ProtocolNumber.DeathMatchEndNoti, noti, null);
