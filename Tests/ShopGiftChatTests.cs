@@ -307,10 +307,11 @@ public class ShopGiftChatTests : ServerSession
 	[Fact]
 	public void AGiftWhosePopupIsUpIsNotShownAgain()
 	{
+		// back to the main menu the gifts are asked (the title's ask may have gone before the login); again while the popup is up
+		// (answered before the chat switch that follows)
 		login();
+		run("send MenuManager ChangeMenu shop", "send MenuManager MenuBack");
 		waitFor("_btnRecvGift");
-
-		// back to the main menu: the gifts are asked again (answered before the chat switch that follows)
 		run("send MenuManager ChangeMenu shop", "send MenuManager MenuBack");
 		bool answered = false;
 		ShopClient.Instance.SendSwitchChatReq(true, delegate(SwitchChatAns ans) { answered = true; });
