@@ -69,7 +69,9 @@ public class MainMenuSkillIapTests : ServerSession
 		saveFile(5);
 		login();
 
-		// the gift check goes after the login; the server's gift pops up
+		// the gift check goes after the login (back to the main menu: the title's ask may go before it under load); the
+		// server's gift pops up
+		run("send MenuManager ChangeMenu shop", "send MenuManager MenuBack");
 		Assert.Contains("\"Skill book\"", waitFor("_btnRecvGift"));
 		string menu = run("screen");
 		Assert.Contains("_singleBtn  UIButton  \"Single Play\"  NORMAL", menu);

@@ -176,8 +176,9 @@ public class ShopGiftChatTests : ServerSession
 		login();
 		string udid = JDGameData.GetUUID();
 
-		// the operator's gift (asked for after the login): its popup, receiving it adds its items; the server has no more for
-		// this account
+		// the operator's gift (asked for after the login, back to the main menu: the title's ask may go before it under load):
+		// its popup, receiving it adds its items; the server has no more for this account
+		run("send MenuManager ChangeMenu shop", "send MenuManager MenuBack");
 		string screen = waitFor("_btnRecvGift  UIButton  \"Receive Gift\"");
 		Assert.Contains("_textDesc  SpriteText  \"Welcome gift\"", screen);
 		Assert.Contains("_itemObj0  UIButton  \"5 [#F0F0F0]Gem[#FFFFFF]\"", screen);
