@@ -100,6 +100,7 @@ namespace TorchPlayer
 			// the chat button (the chat window's chat icon, with its "new" mark) opens the window; the recent message shows
 			// under it while the window is closed, and opens it too
 			ChatController chat = manager._chatDialog.GetComponent<ChatController>();
+			Object.Destroy(chat._btnChatting.gameObject);	// the window's own icon and mark: the menu's chat button is its icon
 			chat._btnChatting = manager._btnChat;
 			PrefabTable.Button(manager._btnChat.gameObject, "UI_NewAnim", new Vector3(20f, 20f, -0.1f), null, null).gameObject.SetActiveRecursively(false);
 			chat._btnRecentChatMessage.transform.parent = menus.transform;

@@ -308,7 +308,8 @@ public class BattleTests : PlayerSession
 	{
 		return new CharacterTotalInfo {
 			simpleInfo = new CharacterSimpleInfo { usn = usn, name = name, objectType = classType, level = 10, langId = obritia.Shop.Lang.en },
-			instanceInfo = new CharacterInstanceInfo { objectId = objectId, curHp = 300, curMp = 100 },
+			instanceInfo = new CharacterInstanceInfo { objectId = objectId, curHp = 300, curMp = 100,
+				move = new MoveCommand { curPos = new Vector { x = (int)objectId * 200 }, destPos = new Vector() } },
 			redTeam = redTeam };
 	}
 

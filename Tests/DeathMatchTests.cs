@@ -167,6 +167,26 @@ public class DeathMatchTests : ServerSession
 	}
 
 	[Fact]
+	public void EachPlayerStandsAtTheStartPlaceTheRoomGaveItOnEveryScreen()
+	{
+		roomList();
+		using (Rival rival = new Rival(_server, "rival")) {
+			EnterRoomAns room = rival.Enter(true);
+			MoveCommand rivals = room.players.Single(p => p.instanceInfo.objectId == rival.ObjectId).instanceInfo.move;
+			run("tap _btnOption", "tap _btnEnterFriendlyRoom", "type _editRoomNo " + room.roomNo, "tap _btnConfirmEnterFriendlyRoom");
+			MoveCommand mine = rival.Next<EnterRoomNoti>(ProtocolNumber.EnterRoomNoti).player.instanceInfo.move;	// where the rival's screen stands me
+			RunUntil(() => rival.Next<ReadyGameReq>(ProtocolNumber.ReadyGameReq).ready);
+			rival.Send(ProtocolNumber.StartGameReq, new StartGameReq());
+			RunUntil(() => null != DeathMatchContext.Instance && !DeathMatchContext.Instance.IsGameEnded());
+
+			UnityEngine.Transform me = ObjectManager.Instance.GetLocalPC(), other = ObjectManager.Instance.FindObject(rival.ObjectId);
+			Assert.NotEqual(Network.ToVector(rivals.curPos), Network.ToVector(mine.curPos));
+			Assert.Equal(new object[] { Network.ToVector(mine.curPos), mine.rot_y, Network.ToVector(rivals.curPos), rivals.rot_y },
+				new object[] { me.position, UnityEngine.Mathf.Round(me.rotation.eulerAngles.y), other.position, UnityEngine.Mathf.Round(other.rotation.eulerAngles.y) });
+		}
+	}
+
+	[Fact]
 	public void FastEnterWithoutARoomOffersToCreateOneAndJoinsARoomThereIs()
 	{
 		roomList();

@@ -182,6 +182,23 @@ public class MainMenuSkillIapTests : ServerSession
 		Assert.Equal(new object[] { "Mina", null }, new object[] { JDGameData.Name, JDGameData.GetCharData(2) });
 	}
 
+	[Fact]
+	public void ADeletedCharactersExpBoosterDoesNotPassToTheNextNewCharacter()
+	{
+		login("alice");
+		run("tap _charBtn", "tap _rdoClass1", "type _editName Robin", "tap _btnCreate");
+		RunUntil(() => MenuManager.Instance.IsInMainMenu());
+		Assert.True(BoosterManager.Instance.StartUseExpBooster());
+
+		run("tap _charBtn", "tap _btnDelete", "tap _btnOK");
+		RunUntil(() => JDGameData.GetCharCount() == 0);
+		run("tap _rdoClass1", "type _editName Mina", "tap _btnCreate");
+		RunUntil(() => MenuManager.Instance.IsInMainMenu());
+		Assert.Equal(1u, JDGameData.GetSelectedCharData().charNo);	// Robin's number
+		Assert.False(BoosterManager.Instance.IsUsingExpBooster());
+		Assert.Contains("_imgExpBooster  UIButton  \"\"  DISABLED", run("screen"));
+	}
+
 	[Theory]
 	[InlineData("_singleBtn", RoomType.Normal, 0u, false)]
 	[InlineData("_unlimitedTowerBtn", RoomType.Tower, 901u, false)]

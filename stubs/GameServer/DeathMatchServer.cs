@@ -170,7 +170,8 @@ namespace GameServer
 			CharacterTotalInfo p = new CharacterTotalInfo {
 				simpleInfo = new CharacterSimpleInfo { usn = 0, name = name, objectType = (uint)(1 + _random.Next(3)), level = like.simpleInfo.level,
 					langId = like.simpleInfo.langId },
-				instanceInfo = new CharacterInstanceInfo { objectId = _nextObjectId++, curHp = DeathMatchHp, curMp = DeathMatchMp },
+				instanceInfo = new CharacterInstanceInfo { objectId = _nextObjectId++, curHp = DeathMatchHp, curMp = DeathMatchMp,
+					move = startPlace(room.members.Count, red) },
 				redTeam = red, ready = true };
 			return new Session { player = p, room = room };
 		}

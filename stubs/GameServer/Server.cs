@@ -239,6 +239,13 @@ namespace GameServer
 			return se.player.instanceInfo.objectId;
 		}
 
+		// a player's start place in the room's stage, by its place in the room: 2 m apart, the red team facing the blue one
+		private static MoveCommand startPlace(int index, bool red)
+		{
+			Vector pos = new Vector { x = 200 * index, z = red ? -100 : 100 };
+			return new MoveCommand { curPos = pos, destPos = pos, rot_y = red ? 0f : 180f };
+		}
+
 		private ServerListAns serverList(Session se)
 		{
 			ServerListAns list = new ServerListAns();
@@ -366,6 +373,7 @@ namespace GameServer
 			p.simpleInfo.usn = account(se).usn;
 			p.instanceInfo = new CharacterInstanceInfo { objectId = _nextObjectId++ };
 			p.redTeam = room.members.Count(m => m.player.redTeam) * 2 <= room.members.Count;
+			p.instanceInfo.move = startPlace(room.members.Count, p.redTeam);
 			p.ready = false;
 			se.player = p;
 			se.room = room;

@@ -60,6 +60,7 @@ public class CharacterMenuController : MonoBehaviour
 	{
 		JDGameData.SelectChar(index);
 		JDGameData.Flush();
+		ExpBoosterUI.Instance.Refresh();	// the widget stays up: the chosen character's booster
 		if (JDGameData.IsAccountBased())
 			AutoSaveManager.Instance.Show(true);	// an account's characters are its save data on the shop server
 		MenuManager.Instance.ChangeMenu("main");
@@ -108,10 +109,13 @@ public class CharacterMenuController : MonoBehaviour
 				ErrorPopup.ShowRequestFailed();
 				return;
 			}
+			BoosterManager.Instance.StopExpBooster();	// still the selected one: a new character may take its number
+			BoosterManager.Instance.Flush();
 			JDGameData.GetSaveData().chars.Remove(selected);
 			JDGameData.GetSaveData().curCharNo = 0;
 			JDGameData.SelectChar(0);
 			JDGameData.Flush();
+			ExpBoosterUI.Instance.Refresh();
 			if (JDGameData.IsAccountBased())
 				AutoSaveManager.Instance.Show(true);
 			OnEnable();

@@ -889,7 +889,8 @@ namespace obritia.Game
 		}
 
 		// the room's players in the stage: the local PC takes the id, name and team the room gave it,
-		// every other player comes in as a simulated PC of its class (the prefab PC_Simulated) in front of it;
+		// every other player comes in as a simulated PC of its class (the prefab PC_Simulated); each stands at the
+		// start place the room gave it (instanceInfo.move), the same on every screen;
 		// then the server hears that the scene is loaded
 		public void SpawnLocalPC()
 		{
@@ -901,10 +902,11 @@ namespace obritia.Game
 				TorchPCLocalController local = pc.GetComponent<TorchPCLocalController>();
 				local._OwnerNetId = me.simpleInfo.name;
 				local.SetTeamID(teamOf(me));
+				pc.position = ToVector(me.instanceInfo.move.curPos);
+				pc.rotation = Quaternion.Euler(0.0f, me.instanceInfo.move.rot_y, 0.0f);
 			}
 
 			GameObject prefab = Resources.Load(SIMULATED_PC_PREFAB) as GameObject;
-			int index = 0;
 			foreach (CharacterTotalInfo player in _roomContext.players_) {
 				if (player.instanceInfo.objectId == _roomContext.objectId_)
 					continue;
@@ -912,8 +914,7 @@ namespace obritia.Game
 					Debug.LogError("[Network] cannot load " + SIMULATED_PC_PREFAB);
 					break;
 				}
-				Vector3 pos = ((null != pc) ? pc.position : Vector3.zero) + new Vector3(2.0f * (index++), 0.0f, 2.0f);
-				GameObject go = Instantiate(prefab, pos, Quaternion.Euler(0.0f, 180.0f, 0.0f)) as GameObject;
+				GameObject go = Instantiate(prefab, ToVector(player.instanceInfo.move.curPos), Quaternion.Euler(0.0f, player.instanceInfo.move.rot_y, 0.0f)) as GameObject;
 				go.name = "PC_" + player.simpleInfo.name;
 				TorchPCSimulatedController simulated = go.GetComponent<TorchPCSimulatedController>();
 				simulated.SetPlayer(player, teamOf(player));

@@ -76,11 +76,16 @@ public class SettingsMenuController : MonoBehaviour
 		refresh();
 	}
 
+	private ServerSelectMenuController _regionDialog;	// made on the first tap, shown again on the next
+
 	void OnBtnRegion()
 	{
-		GameObject dialog = Instantiate(Resources.Load("Dialog_ServerSelect")) as GameObject;
-		dialog.transform.parent = UIManager.instance.uiCameras[0].camera.transform;
-		dialog.transform.localRotation = Quaternion.identity;
-		dialog.GetComponent<ServerSelectMenuController>().Show(null);
+		if (null == _regionDialog) {
+			GameObject dialog = Instantiate(Resources.Load("Dialog_ServerSelect")) as GameObject;
+			dialog.transform.parent = UIManager.instance.uiCameras[0].camera.transform;
+			dialog.transform.localRotation = Quaternion.identity;
+			_regionDialog = dialog.GetComponent<ServerSelectMenuController>();
+		}
+		_regionDialog.Show(null);
 	}
 }
