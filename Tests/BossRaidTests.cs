@@ -174,6 +174,20 @@ public class BossRaidTests : ServerSession
 	}
 
 	[Fact]
+	public void ARankingRewardOfAnItemThatDoesNotStackGoesToTheInventory()
+	{
+		bossRaidMenu();
+		TorchPCLocalController pc = startRaid();
+		// the boss down: my points go to the ranking, whose reward the server pays
+		hit(pc, boss(), 600);
+		waitFor("_textMyReward");
+		GameObject dialog = (GameObject)Object.Instantiate(Resources.Load("Dialog_BossRaidRankingReward"));
+		dialog.GetComponent<BossRaidRankingRewardDialog>().Show(BossRaidMenuController.RANK_TABLE, 1, TorchItemDef.ItemType.HandAxe, 1);
+		dialog.SendMessage("OnBtnOK");
+		RunUntil(() => JDGameData.GetSelectedCharData().items.Any(i => (uint)TorchItemDef.ItemType.HandAxe == i.itemType));
+	}
+
+	[Fact]
 	public void TheBossKillsThePCWhoResurrectsForGemUntilTheServerRefusesThenLeaves()
 	{
 		_server.BossAttackSeconds = 0.1;

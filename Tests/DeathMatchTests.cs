@@ -250,6 +250,15 @@ public class DeathMatchTests : ServerSession
 		screen = waitFor(line("_rankPageInfo", "SpriteText", "2/2"));
 		Assert.Contains(line("_rankingName", "SpriteText", "Rival5"), screen);
 		Assert.Contains(line("_rankPageInfo", "SpriteText", "1/2"), run("tap _prevRankPageBtn", "screen"));
+
+		// back to the main menu, another rival's match, and in again: the pages are the server's of now
+		run("send MenuManager MenuBack");
+		using (Rival rival = new Rival(_server, "rival6"))
+			rival.PlayAMatch();
+		run("tap _deathMatchBtn");
+		waitFor(line("_rankPageInfo", "SpriteText", "1/2"));
+		run("tap _nextRankPageBtn");
+		waitFor(line("_rankingName", "SpriteText", "Rival6"));
 	}
 
 	//---------------------------------

@@ -120,7 +120,7 @@ public class BossRaidRankingRewardDialog : MonoBehaviour {
       }
     }
     else {
-      if(_itemData.maxStackSize > 1) {
+      if(null != _itemData) {
         PridaRix.JDGameData.AddSelCharItem(new JDSaveData_v1.PerItemInfo() { itemType = (uint)_itemType, stackCount = _stackCount }, true);
       }
     }

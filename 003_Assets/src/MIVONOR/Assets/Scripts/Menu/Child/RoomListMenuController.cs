@@ -257,6 +257,8 @@ public class RoomListMenuController : MonoBehaviour {
 		//-----------------
 		// Rank
         _infos.Clear();
+		_rankRangeCache.Clear();
+		_rankListCache.Clear();
 		_currRankPage = 1;
 		_rankPageInfo.Text = string.Empty;
 
@@ -655,7 +657,8 @@ public class RoomListMenuController : MonoBehaviour {
 		--_currRankPage;
 
         OnRankRangeAns(_rankRangeCache[_currRankPage]);
-        OnRankListAns(_rankListCache[_currRankPage]);
+        if (_rankListCache.ContainsKey(_currRankPage))
+            OnRankListAns(_rankListCache[_currRankPage]);
 	}
 	
 	//--------------------------------------------------------------
@@ -675,7 +678,8 @@ public class RoomListMenuController : MonoBehaviour {
 		else
 		{
 			OnRankRangeAns(_rankRangeCache[_currRankPage]);
-			OnRankListAns(_rankListCache[_currRankPage]);
+			if (_rankListCache.ContainsKey(_currRankPage))
+				OnRankListAns(_rankListCache[_currRankPage]);
 		}
 	}
     
