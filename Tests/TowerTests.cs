@@ -75,6 +75,7 @@ public class TowerTests : ServerSession
 		waitFor("[JawDropper_Game]");
 		opened<TorchGameResult>().NoticeGameEnd(true, 0f);
 		waitFor(line("_textTitle", "SpriteText", "Win"));
+		Assert.True(opened<TorchPCLocalController>()._currHP > 0);
 		run("tap _gameResultMenu/_btnOK");
 		menu = waitFor("You ranked #1 last season.");
 		Assert.Contains(line("_myRank", "SpriteText", "My Rank: 1  Floor 1"), menu);
@@ -218,6 +219,22 @@ public class TowerTests : ServerSession
 		menu = run("tap _prevRankPageBtn", "screen");
 		Assert.Contains(line("_rankPageInfo", "SpriteText", "1/2"), menu);
 		Assert.Contains("\"climber8\"", menu);
+
+		// five climbers more, the menu again: three pages, the second as the server has it now; two taps
+		// on next before its answer go to the second page, whose list stays when the third and back
+		for (uint i = 9; i <= 13; i++) {
+			using (Climber other = new Climber(_server, "device-" + i, "climber" + i))
+				other.Result(other.Start(1, false).keyNo, 10 * i);
+		}
+		run("send MenuManager MenuBack", "tap _unlimitedTowerBtn");
+		waitFor(line("_rankPageInfo", "SpriteText", "1/3"));
+		run("tap _nextRankPageBtn", "tap _nextRankPageBtn");
+		Assert.Contains("\"climber7\"", waitFor(line("_rankPageInfo", "SpriteText", "2/3")));
+		run("tap _nextRankPageBtn");
+		waitFor(line("_rankPageInfo", "SpriteText", "3/3"));
+		menu = run("tap _prevRankPageBtn", "screen");
+		Assert.Contains(line("_rankPageInfo", "SpriteText", "2/3"), menu);
+		Assert.Contains("\"climber7\"", menu);
 	}
 
 	[Fact]

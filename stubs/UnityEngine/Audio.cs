@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's audio (UnityEngine.AudioSource, AudioClip): they hold their clip and
-// whether they play, and sound nothing.
+// Stand-in for the Unity engine's audio (UnityEngine.AudioSource, AudioClip): they hold their clip, volume and
+// pitch and whether they play, and sound nothing.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -14,6 +14,8 @@ namespace UnityEngine
 		private bool _isPlaying;
 
 		public AudioClip clip;
+		public float volume = 1.0f;
+		public float pitch = 1.0f;
 
 		public bool isPlaying
 		{
@@ -21,6 +23,12 @@ namespace UnityEngine
 		}
 
 		public void Play()
+		{
+			_isPlaying = true;
+		}
+
+		// after a delay in samples of 44.1 kHz, which a source that sounds nothing does not wait
+		public void Play(ulong delay)
 		{
 			_isPlaying = true;
 		}

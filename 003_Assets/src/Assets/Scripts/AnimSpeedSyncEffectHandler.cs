@@ -50,7 +50,7 @@ public class AnimSpeedSyncEffectHandler : MonoBehaviour {
 		_weaponTrail.Emit = true;
 		_weaponTrail.Use = true;
 
-		yield return new WaitForSeconds(_trailEndTime / _speedScale);
+		yield return new WaitForSeconds((_trailEndTime - _trailStartTime) / _speedScale);
 		_weaponTrail.Emit = false;
 		_weaponTrail.Use = false;
 	}

@@ -25,7 +25,9 @@ public class AudioManager
 		go.transform.position = position;
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = clip;
-		source.Play();
+		source.volume = volumeScale;
+		source.pitch = pitch;
+		source.Play((ulong)(delay * 44100));	// the delay in samples of 44.1 kHz
 		Object.Destroy(go, delay + ONE_SHOT_LIFE_TIME);
 	}
 

@@ -115,7 +115,7 @@ public class TorchGameResult : MonoBehaviour
             // 타임어택 고유 퀘스트 완료 처리
             if (isSuccess && JDConfig.Instance.IsSingleTimeAttack())
                 TorchItemQuestHelper.UpdateItemQuest(TorchItemQuestHelper._singleTimeAttackExecuter);
-            else
+            else if (!isSuccess)
             {
                 pcController.ChangeHp(null, -(int)(pcController._MaxHP + 0.1f), false, 0);
                 pcController.Kill(null, pcController.transform.position);

@@ -136,6 +136,7 @@ public class UnlimitedTowerMenuController : MonoBehaviour
 
 		//
 		_infos.Clear();
+		_rankRangeCache.Clear();
 		_currRankPage			= 1;
 		_rankPageInfo.Text		= string.Empty;
 		for (int i = 0; i < _rankPerPage;  i++)
@@ -356,7 +357,7 @@ public class UnlimitedTowerMenuController : MonoBehaviour
 	/// </summary>
 	public void OnClickPrevPage()
 	{
-		if (_currRankPage == 1)
+		if (_currRankPage == 1 || _rankingTableSpinner.gameObject.active)	// 받는 중인 페이지가 있으면 기다린다
 		{
 			return;
 		}
@@ -380,7 +381,7 @@ public class UnlimitedTowerMenuController : MonoBehaviour
 	{
 		// 다음버튼을 눌렀을때
 		int maxPage			= (_curTotalRank / _rankPerPage) + (_curTotalRank % _rankPerPage > 0 ? 1 : 0);
-		if (_currRankPage >= maxPage)
+		if (_currRankPage >= maxPage || _rankingTableSpinner.gameObject.active)	// 받는 중인 페이지가 있으면 기다린다
 		{
 			return;
 		}

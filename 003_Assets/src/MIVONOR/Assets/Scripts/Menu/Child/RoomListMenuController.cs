@@ -651,7 +651,7 @@ public class RoomListMenuController : MonoBehaviour {
 	//--------------------------------------------------------------
 	public void OnClickPrevPage()
 	{
-		if (_currRankPage == 1) // minium page:1
+		if (_currRankPage == 1 || _rankingTableSpinner.active) // minium page:1; a page still coming
 			return;
 		
 		--_currRankPage;
@@ -665,7 +665,7 @@ public class RoomListMenuController : MonoBehaviour {
 	public void OnClickNextPage()
 	{
 		int totalPageCnt = _curTotalRank / _rankPerPage + (_curTotalRank % _rankPerPage > 0 ? 1 : 0);
-		if (_currRankPage >= totalPageCnt) // maxium page
+		if (_currRankPage >= totalPageCnt || _rankingTableSpinner.active) // maxium page; a page still coming
 			return ;
 		
 		++_currRankPage;
