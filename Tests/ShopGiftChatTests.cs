@@ -58,6 +58,19 @@ public class ShopGiftChatTests : ServerSession
 		return UnityEngine.GameObject.Find("product_" + productCode).GetComponent<ShopItemController>();
 	}
 
+	// a row added as the shop adds one, for a product of those items
+	private static ShopItemController addRow(uint productCode, params uint[] itemTypes)
+	{
+		ProductInfo product = new ProductInfo { productCode = productCode, name = "Odd Pack", goldPrice = 10 };
+		foreach (uint itemType in itemTypes)
+			product.items.Add(new ItemInfo { itemType = itemType, stackCount = 1 });
+		UIListItemContainer listItem = InvenMenuController.Instance._shopList.AddItem(InvenMenuController.Instance._prefabShopItem);
+		listItem.name = "product_" + productCode;
+		listItem.Data = product;
+		listItem.GetComponent<ShopItemController>().Init(listItem, new System.Collections.Generic.List<UnityEngine.GameObject>());
+		return listItem.GetComponent<ShopItemController>();
+	}
+
 	[Fact]
 	public void ShopBuysWithGoldAndGemAndOpensTheRandomBoxItSold()
 	{
@@ -394,6 +407,11 @@ public class ShopGiftChatTests : ServerSession
 		string asked = run("tap _btnBuy", "screen");
 		Assert.Contains("_textMessage  SpriteText  \"Do you want to buy Rare Chest?\"", asked);
 		Assert.DoesNotContain("_textSummary", asked);
+
+		// a product of an item that the item table lacks: its row shows its name; a set's detail shows the items it knows
+		Assert.Equal("Odd Pack", addRow(9001, 999999)._textItemName.Text);
+		addRow(9002, 999999, (uint)ItemType.ShortBow);
+		Assert.Contains("item_1  UIButton  \"[#F0F0F0]Short Bow[#FFFFFF]\"", run("tap product_9002/_btnLens", "screen"));
 	}
 
 	[Fact]

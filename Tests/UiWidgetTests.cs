@@ -72,6 +72,10 @@ public class UiWidgetTests : PlayerSession
 		Assert.Contains("_textPrice  SpriteText  \"$0.99\"", cash);
 		Assert.DoesNotContain("img_unit", cash);
 		Assert.Contains("img_unit  UIButton  \"\"  NORMAL  material GoldGemBP ", gold);
+
+		// pieces twice, then gem: the unit is the gold, gem and BP sheet again
+		string gem = run("send UI_Price(Clone) SetPrice_Piece 5", "send UI_Price(Clone) SetPrice_Piece 5", "send UI_Price(Clone) SetPrice_Gem 3", "screen");
+		Assert.Contains("img_unit  UIButton  \"\"  OVER  material GoldGemBP ", gem);
 	}
 
 	[Theory]
@@ -87,6 +91,16 @@ public class UiWidgetTests : PlayerSession
 		Assert.Contains(icon, screen);
 		Assert.Contains("UI_Reward(Clone)  SpriteText  \"" + count + "\"", screen);
 		Assert.Equal(item, opened<RewardController>().GetItemType());
+	}
+
+	[Fact]
+	public void RewardWidgetOfAnItemNotInTheTableShowsItsCount()
+	{
+		run("open UI_Reward");
+
+		opened<RewardController>().SetReward(999999, 3);
+
+		Assert.Contains("UI_Reward(Clone)  SpriteText  \"3\"", run("screen"));
 	}
 
 	[Theory]

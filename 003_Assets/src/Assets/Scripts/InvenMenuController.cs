@@ -253,7 +253,9 @@ public class InvenMenuController : MonoBehaviour
 				boxDialog.GetComponent<RandomBoxDetailPopupDialog>().Show(product);
 			return;
 		}
-		ShowItemDetailPopup((ItemType)product.items[0].itemType, null == itemData ? null : CreateItemIconObject(itemData, 1.0f));
+		GameObject iconObj = null == itemData ? null : CreateItemIconObject(itemData, 1.0f);
+		ShowItemDetailPopup((ItemType)product.items[0].itemType, iconObj);
+		Destroy(iconObj);			// the popup holds its own copy
 	}
 
 	private static GameObject openDialog(string prefabName)

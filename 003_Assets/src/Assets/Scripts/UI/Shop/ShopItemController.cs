@@ -231,7 +231,7 @@ public class ShopItemController : ItemBaseController
 			ItemData data = PridaRix.JDItemTable.GetItemData((ItemType)item.itemType);
 
 			// 착용아이템은 강화레벨과 내구도를 보여준다.
-			if(data.IsEquipable())
+			if(data != null && data.IsEquipable())
 			{
 				// 강화 레벨
 				if(data.allowEnchant)
@@ -285,7 +285,7 @@ public class ShopItemController : ItemBaseController
 				_textLevelReq.gameObject.SetActiveRecursively(false);
 
 				// ex) 팩 상품 중 스톤
-				if( data.category != ItemCategory.Gem &&
+				if( data != null && data.category != ItemCategory.Gem &&
 				    data.category != ItemCategory.Gold )
 				{
 					uint	inventUseItemSlotCount = 0;
@@ -359,14 +359,14 @@ public class ShopItemController : ItemBaseController
 			ItemData data2 = PridaRix.JDItemTable.GetItemData((ItemType)item2.itemType);
 
 			// 대표 스탯 출력 (착용 아이템 없는 경우 최초 아템을 대표로)
-			if(data2.IsWeapon())
+			if(data2 != null && data2.IsWeapon())
 			{
 				_imgAttDef.gameObject.active = true;
 				_imgAttDef.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 				_textMainStat.Text = ((uint)(data2.unionValueAvg+0.5f)).ToString();
 				_textMainStat.gameObject.active = true;
 			}
-			else if( data2.IsCloth() )
+			else if( data2 != null && data2.IsCloth() )
 			{
 				_imgAttDef.gameObject.active = true;
 				_imgAttDef.SetControlState(UIButton.CONTROL_STATE.DISABLED);

@@ -271,6 +271,7 @@ public class ShopClient : MonoBehaviour
 	bool AsyncConnect()
 	{
 		TorchLogger.Log("AsyncConnect to " + ip_ + ":" + port_);
+		asyncConnectEvent_.Reset();
 		if(sock.AsyncConnect(ip_, port_, OnConnected, OnClosed) == false)
 		{
 			TorchLogger.LogError("Fail to connect shop server: " + sock.GetErrorMessage());
@@ -554,7 +555,7 @@ public class ShopClient : MonoBehaviour
 		req.iid = itemInfo.iid;
 		req.charNo = JDGameData.GetSelectedCharData().charNo;
 		req.charName = JDGameData.GetSelectedCharData().name;
-		req.localDateTime = DateTime.UtcNow.ToString("yyyy/MM/dd hh:mm:ss");
+		req.localDateTime = DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss");
 		req.classType = JDGameData.GetSelCharClassType();
 		req.itemIndex = itemIndex;
 		req.itemType = itemInfo.itemType;
@@ -620,7 +621,7 @@ public class ShopClient : MonoBehaviour
 		request.classType = JDGameData.GetSelCharClassType();
 		request.charNo = JDGameData.GetSelectedCharData().charNo;
 		request.charName = JDGameData.Name;
-		request.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd hh:mm:ss");
+		request.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss");
 		Serialize(request);
 		
 		if (sock.SendPacket((UInt16)ProtocolNumber.OpRecvGiftReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false))
@@ -643,7 +644,7 @@ public class ShopClient : MonoBehaviour
 		
 		OpenGachaReq request = new OpenGachaReq();
 		request.itemType = itemType;
-		request.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd hh:mm:ss");
+		request.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss");
 		request.classType = JDGameData.GetSelCharClassType();
 		request.charNo = JDGameData.GetSelectedCharData().charNo;
 		request.level = JDGameData.Level;
@@ -682,6 +683,7 @@ public class ShopClient : MonoBehaviour
 	{
 		ShopLoginAns ans = Deserialize<ShopLoginAns>(s);
 		TorchLogger.Log("recv ShopLoginAns - " + ans.errorCode);
+		_blockChinaIp = ans.errorCode == ShopLoginAns.Error.BLOCK_CHINA_IP ? true : false;
 		if (ans.errorCode != ShopLoginAns.Error.OK) {
 			if (JDGameData.IsAccountBased())
 			{
@@ -705,8 +707,6 @@ public class ShopClient : MonoBehaviour
 		_chatRoomId = ans.chatRoomNo;
 		_notices = ans.notice;
 		_logined = true;
-
-		_blockChinaIp = ans.errorCode == ShopLoginAns.Error.BLOCK_CHINA_IP ? true : false;
 
 		if (!JDGameData.IsAccountBased() && ans.usn > 0)
 		{
@@ -1071,7 +1071,7 @@ public class ShopClient : MonoBehaviour
 		req.charName = JDGameData.GetSelectedCharData().name;
 		req.classType = JDGameData.GetSelCharClassType();
 		req.charNo = JDGameData.GetSelectedCharData().charNo;
-		req.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd hh:mm:ss");
+		req.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss");
 		req.charLevel = JDGameData.Level;
 		Serialize(req);
 		if(sock.SendPacket((UInt16)ProtocolNumber.ProductBuyReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false)) {
@@ -1329,7 +1329,7 @@ public class ShopClient : MonoBehaviour
 		TorchLogger.Log("[DEBUG] SendLoadDataCompleteReq");
 		
 		LoadDataCompleteReq req = new LoadDataCompleteReq();
-		req.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd hh:mm:ss");
+		req.localDateTime = System.DateTime.UtcNow.ToString("yyyy/MM/dd HH:mm:ss");
 		Serialize(req);
 		
 		return sock.SendPacket((UInt16)ProtocolNumber.LoadDataCompleteReq, 0, sendStream_.GetBuffer(), (UInt16)sendStream_.Position, false);	

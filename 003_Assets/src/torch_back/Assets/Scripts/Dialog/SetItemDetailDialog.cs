@@ -57,6 +57,8 @@ public class SetItemDetailDialog : MonoBehaviour
 				itemIcon.transform.localRotation = Quaternion.identity;
 				itemIcon.name = "icon";
 			}
+			if (itemData == null)
+				continue;
 
 			Transform lensTransform = UnityUtil.FindChild(_itemObjs[i].transform, "lens_mark");
 			UIButton lensBtn = lensTransform.GetComponent<UIButton>();

@@ -125,8 +125,12 @@ public class PriceController : MonoBehaviour
 
         if (PriceType.e_Piece == _type)
         {
-            _goldGemBpMat = _imgUnit.renderer.sharedMaterial;
+            if (null == _goldGemBpMat)
+            {
+                _goldGemBpMat = _imgUnit.renderer.sharedMaterial;
+            }
             _imgUnit.SetMaterial(_pieceMat);
+            _imgUnit.gameObject.SetActiveRecursively(true);
         }
         else
         {

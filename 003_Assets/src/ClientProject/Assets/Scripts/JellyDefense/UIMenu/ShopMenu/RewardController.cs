@@ -93,6 +93,11 @@ public class RewardController : MonoBehaviour
             gameObject.SetActiveRecursively(true);
         }
 
+        if (null == _imgUnit)
+        {
+            return;
+        }
+
         if (_alignCenter)
         {
             float width = _textPrice.GetWidth(_textPrice.Text);
