@@ -30,7 +30,7 @@ namespace TorchPlayer
 				case "--login": options.Login = value; break;
 				case "--lang": options.Lang = value; break;
 				case "--data": options.Data = value; break;
-				case "--port-base": options.PortBase = int.Parse(value); break;
+				case "--port-base": if (!int.TryParse(value, out options.PortBase)) throw new ArgumentException("bad value for --port-base: " + value); break;
 				default: throw new ArgumentException("unknown option " + args[i - 1]);
 				}
 			}

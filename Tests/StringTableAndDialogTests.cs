@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using PridaRix;
 using Xunit;
 
 // J14 (first part): the string table and the modal dialog, run as the player joins them.
@@ -63,6 +65,28 @@ public class StringTableAndDialogTests : PlayerSession
 
 		Assert.Contains(korean, next);
 		Assert.DoesNotContain(cancelText(TorchLocalizedStringTable.BuildStringTable_e_English), next);
+	}
+
+	// a first start (no language set or saved): the device's language; simplified Chinese has no table and gets English
+	[Theory]
+	[InlineData("en-US", TorchStringTable.LangID.e_English)]
+	[InlineData("zh-TW", TorchStringTable.LangID.e_Chinese_Traditional)]
+	[InlineData("zh-CN", TorchStringTable.LangID.e_English)]
+	public void FirstStartTakesTheDevicesLanguage(string culture, TorchStringTable.LangID expected)
+	{
+		CultureInfo machine = CultureInfo.CurrentUICulture;
+		TorchStringTable.LangID before = TorchStringTable.GetLangId();
+		CultureInfo.CurrentUICulture = new CultureInfo(culture);
+		JDGameData.Settings_Lang = 0;
+		TorchStringTable.SetLangId(TorchStringTable.LangID.e_None);
+
+		TorchStringTable.LangID langId = TorchStringTable.GetLangId();
+		int saved = JDGameData.Settings_Lang;
+		CultureInfo.CurrentUICulture = machine;
+		TorchStringTable.SetLangId(before);
+
+		Assert.Equal(expected, langId);
+		Assert.Equal((int)expected, saved);
 	}
 
 	[Fact]

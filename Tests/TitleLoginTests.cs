@@ -77,4 +77,28 @@ public class TitleLoginTests : ServerSession
 		RunUntil(() => ShopClient.Instance.IsLogined());
 		Assert.NotEqual(0u, AccountManager.Instance.USN);
 	}
+
+	[Fact]
+	public void TapOnTheTitleStartsACorruptedSaveFileAnewAndLogsNoToken()
+	{
+		Directory.CreateDirectory(_data);
+		File.WriteAllText(Path.Combine(_data, "savedata.jd"), "not a save file");
+		TextWriter console = Console.Out, errors = Console.Error;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		Console.SetError(printed);
+		try {
+			title();
+			run("open Dialog_ServerSelect", "tap _rdoAsia", "tap _btnOK", "tap _gameLogo");
+		}
+		finally {
+			Console.SetOut(console);
+			Console.SetError(errors);
+		}
+
+		Assert.True(MenuManager.Instance.IsInMainMenu());
+		Assert.Contains("[JDGameData] save data: e_Corrupted", printed.ToString());
+		Assert.DoesNotContain("token", printed.ToString());
+		Assert.DoesNotContain("Exception:", printed.ToString());
+	}
 }

@@ -169,7 +169,7 @@ namespace PridaRix
 			return charData.items.Find(i => i.itemType == (uint)itemType);
 		}
 
-		// the item goes to the selected character: a stackable one onto its stack when it has one, else in a slot of its own
+		// the item goes to the selected character: a stackable one onto its stack when it has one with room, else in a slot of its own
 		// with the next item serial; isNew marks it new in the inventory
 		public static void AddSelCharItem(JDSaveData_v1.PerItemInfo item, bool isNew)
 		{
@@ -181,7 +181,7 @@ namespace PridaRix
 			JDSaveData_v1.PerItemInfo stack = null;
 			if (null != itemData && itemData.maxStackSize > 1)
 				stack = GetSelCharItem(itemData.id);
-			if (null != stack) {
+			if (null != stack && stack.stackCount + item.stackCount <= itemData.maxStackSize) {
 				stack.stackCount += item.stackCount;
 				item = stack;
 			}
@@ -310,14 +310,15 @@ namespace PridaRix
 			Flush();
 		}
 
-		// how the load of the save data went (the id and token it was loaded for): logged when it failed
+		// how the load of the save data went (the id and token it was loaded for): logged, without the token, when it failed
 		public static void SetGameDataError(GameDataError error, string id, string accessToken)
 		{
 			if (GameDataError.e_None != error)
-				TorchLogger.Log(string.Format("[JDGameData] save data: {0} (id {1}, token {2})", error, id, accessToken));
+				TorchLogger.Log(string.Format("[JDGameData] save data: {0} (id {1})", error, id));
 		}
 
 		// read from the file under the data folder at the first call (again when the folder changes); a new one when there is none
+		// or it cannot be read (the login finds it corrupted and starts it anew: LoadGameData)
 		private static JDSaveData_v1 getSaveData()
 		{
 			string path = Path.Combine(Application.persistentDataPath, SAVE_DATA_FILE_NAME);
@@ -327,8 +328,14 @@ namespace PridaRix
 			_saveDataPath = path;
 			_saveData = null;
 			if (File.Exists(path)) {
-				using (FileStream stream = File.OpenRead(path))
-					_saveData = _serializer.Deserialize(stream, null, typeof(JDSaveData_v1)) as JDSaveData_v1;
+				try {
+					using (FileStream stream = File.OpenRead(path))
+						_saveData = _serializer.Deserialize(stream, null, typeof(JDSaveData_v1)) as JDSaveData_v1;
+				}
+				catch (Exception e) {
+					if (e is OutOfMemoryException)
+						throw;
+				}
 			}
 			if (null == _saveData) {
 				_saveData = new JDSaveData_v1();

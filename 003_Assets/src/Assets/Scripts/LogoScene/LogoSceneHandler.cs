@@ -267,6 +267,7 @@ public class LogoSceneHandler : MonoBehaviour
 
     void OnRetryCheckDeviceLogin(ModalDialogController dialog)
     {
+        _checkAns = null;
         StartCoroutine("Process_CheckDeviceLogin");
     }
 

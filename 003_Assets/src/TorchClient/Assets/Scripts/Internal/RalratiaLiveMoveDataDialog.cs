@@ -222,6 +222,7 @@ public class RalratiaLiveMoveDataDialog : MonoBehaviour
             yield break;
         }
 
+        count = 0;
         while (_ans == null)
         {
             yield return new WaitForSeconds(0.1f);

@@ -216,6 +216,8 @@ public class SaveDataMgmtDialog : MonoBehaviour
 
 		saveData.chars.Clear();
 		foreach (LoadCharDataAns info in listLoadCharData) {
+			if (info.charData.curChar == null)
+				continue;
 			JDSaveData_v1.PerCharData charData = new JDSaveData_v1.PerCharData();
 			charData.charNo = info.charData.curChar.charNo;
 			charData.classType = info.charData.curChar.classType;

@@ -129,7 +129,7 @@ public class TorchStringTable : MonoBehaviour
 						_langId = LangID.e_Japanese;
 						break;
 					}
-				case SystemLanguage.English:
+				case SystemLanguage.Chinese:
 					{
 						string currentLanguage = UnityToAndroid.getLanguage ();
 

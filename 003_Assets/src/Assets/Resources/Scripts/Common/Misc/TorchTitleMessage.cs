@@ -68,7 +68,7 @@ public class TorchTitleMessage : MonoBehaviour
 	
 	public void Clear()
 	{
-		StopCoroutine("Process_ShowMessge");
+		StopCoroutine("Process_ShowMessage");
 		
 		_isShowing = false;
 		_curItem = null;
@@ -83,6 +83,8 @@ public class TorchTitleMessage : MonoBehaviour
 		{
 			_anim.gameObject.SetActiveRecursively(false);
 		}
+		
+		StartCoroutine("Process_ShowMessage");
 	}
 	
 	public void Queue(string title, BackColor bc, float duration = 2.0f, bool effectAnim = false)
