@@ -142,6 +142,25 @@ public class BattleTests : PlayerSession
 		Assert.Null(GameObject.Find("FX_Fireball(Clone)"));
 	}
 
+	[Fact]
+	public void TheFireballsBurstPassesOverAColliderWithoutACharacterAndReachesTheOrcComingIn()
+	{
+		enterStage();
+		GameObject shield = new GameObject("Shield");	// the goblin's, on its layer, with no controller of its own
+		shield.layer = TorchCharacterController.charMobLayer;
+		shield.AddComponent<BoxCollider>();
+		shield.transform.parent = mob("Goblin").transform;
+		shield.transform.localPosition = Vector3.up;
+		TorchMobAIController orc = BattleTests.orc(new Vector3(1.5f, 0f, 9f));
+
+		run("tap _btnSkill1");
+		Engine.Run(1f);		// burst, out of the orc's reach
+		Assert.Equal(300, hp(orc));
+		orc.transform.position = new Vector3(1.5f, 0f, 3.5f);
+		Engine.Run(0.2f);
+		Assert.Equal(256, hp(orc));
+	}
+
 	// the selected character: a level 7 sorceress who learned these skills (level 1; equipped: the first of a group)
 	private static void mage(params uint[] skills)
 	{
@@ -221,6 +240,24 @@ public class BattleTests : PlayerSession
 		Assert.NotNull(GameObject.Find("FX_Arrow(Clone)"));
 		Engine.Run(0.5f);
 		Assert.Equal(46, hp(mob("Goblin")));	// (62 - 2) x 0.9: a level 7 archer's attack (the level rule)
+	}
+
+	[Fact]
+	public void ALongHitBoxTellsOnlyOfWhatItTouches()
+	{
+		enterStage();
+		Collider goblin = mob("Goblin").collider;
+		GameObject hitBox = new GameObject("LongHitBox");
+		hitBox.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 6f);
+		System.Collections.Generic.List<Collider> told = new System.Collections.Generic.List<Collider>();
+		hitBox.AddComponent<TriggerDetector>().EvtCollisionTrigger += other => told.Add(other);
+
+		hitBox.transform.position = goblin.transform.position + new Vector3(1.5f, 1f, 0f);	// a metre off its side
+		Engine.Frame();
+		Assert.DoesNotContain(goblin, told);
+		hitBox.transform.position = goblin.transform.position + new Vector3(0.3f, 1f, 0f);
+		Engine.Frame();
+		Assert.Contains(goblin, told);
 	}
 
 	[Fact]
@@ -424,6 +461,25 @@ public class BattleTests : PlayerSession
 			attr._elementalContext._elementalDuration = 3f;
 		}
 		Assert.Equal(taken, takeHit(pc, goblin, 0, damage, critical, attr));
+	}
+
+	[Fact]
+	public void AHitShowsItsOneEffectAndOneWithoutAttributesHurtsNothing()
+	{
+		TorchPCLocalController pc = enterStage();
+		TorchMobAIController goblin = mob("Goblin");
+		goblin._hitEffects = new[] { new GameObject("HitEffect1").transform, new GameObject("HitEffect2").transform };
+		foreach (Transform effect in goblin._hitEffects)
+			effect.gameObject.SetActiveRecursively(false);
+		TorchCharacterController.HitStatusAttr attr = TorchPlayer.PrefabTable.Hit(false, false, 0f);
+		attr.idxEffect2 = -1;		// no second effect
+
+		Assert.Equal(43, takeHit(pc, goblin, 0, 50, false, attr));
+		Engine.Frame();
+		Assert.True(goblin._hitEffects[0].gameObject.activeSelf);
+		Assert.False(goblin._hitEffects[1].gameObject.activeSelf);
+
+		Assert.Equal(0, takeHit(pc, goblin, 0, 50, false, null));
 	}
 
 	[Fact]

@@ -20,6 +20,10 @@ public class TriggerDetector : MonoBehaviour
 		foreach (Collider other in Physics.OverlapSphere(bounds.center, radius)) {
 			if (other.transform.root == transform.root)
 				continue;
+			Bounds theirs = other.bounds;
+			if (theirs.min.x > bounds.max.x || theirs.max.x < bounds.min.x || theirs.min.y > bounds.max.y || theirs.max.y < bounds.min.y ||
+				theirs.min.z > bounds.max.z || theirs.max.z < bounds.min.z)
+				continue;
 			OnTriggerStay(other);
 		}
 	}

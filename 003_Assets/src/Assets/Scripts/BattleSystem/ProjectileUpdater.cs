@@ -460,7 +460,12 @@ public class ProjectileUpdater : ProjectileBase
                 newTargetInfo._lastHitTime = Time.time;
                 _targetList.Add(newTargetInfo);
 
-                ProcessDamage(hit.transform.GetComponent<TorchCharacterController>());
+                TorchCharacterController targetController = hit.transform.GetComponent<TorchCharacterController>();
+                if (null != targetController &&
+                    targetController.GetCharState() != TorchCharacterController.eCharState.e_Dead)
+                {
+                    ProcessDamage(targetController);
+                }
             }
 
             yield return null;

@@ -863,7 +863,7 @@ public class TorchCharacterController : MonoBehaviour {
 			}
 		}
 		
-		if(Network.Instance._offlineMode)
+		if(Network.Instance._offlineMode && null != applyAttr)
 		{
 			ElementalType type = applyAttr._elementalType;
 			if( type != ElementalType.Elemental_None && applyAttr._elementalContext._elementalDuration < 0.01f )
@@ -1256,7 +1256,7 @@ public class TorchCharacterController : MonoBehaviour {
 			yield break;
 		
 		Transform hitEffect1 = _hitEffects[_currHitEffectIdx1];
-		Transform hitEffect2 = _hitEffects[_currHitEffectIdx2];
+		Transform hitEffect2 = (_currHitEffectIdx2 == -1) ? null : _hitEffects[_currHitEffectIdx2];
 		
 		if(null == hitEffect1 && null == hitEffect2)
 			yield break;

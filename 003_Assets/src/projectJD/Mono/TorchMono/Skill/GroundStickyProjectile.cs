@@ -17,6 +17,7 @@ public class GroundStickyProjectileUpdater : ProjectileBase
 		_Socket = null;
 		_skillIndex = skillIndex;
 		_comboIndex = comboIndex;
+		_critical = critical;
 		_speedModifier = speedModifier;
 		setHitStatusAttr(owner, skillIndex, attr);
 
@@ -110,7 +111,7 @@ public class GroundStickyProjectileUpdater : ProjectileBase
 			}
 
 			yield return new WaitForSeconds( 0.2f );
-            accumTime += Time.deltaTime;
+            accumTime += 0.2f;
 		}
 	}
 }
