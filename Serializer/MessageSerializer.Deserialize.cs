@@ -9,279 +9,191 @@ using Common = obritia.Common;
 
 public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
 {
-	#region Nested type: Type151
 	internal static object _151(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Login.Platform)value, reader) : Read(default(Login.Platform), reader);
 	}
-	#endregion
-	#region Nested type: Type152
 	internal static object _152(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Common.ServerType)value, reader) : Read(default(Common.ServerType), reader);
 	}
-	#endregion
-	#region Nested type: Type154
 	internal static object _154(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Login.LoginAns.Error)value, reader) : Read(default(Login.LoginAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type155
 	internal static object _155(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.Lang)value, reader) : Read(default(Shop.Lang), reader);
 	}
-	#endregion
-	#region Nested type: Type159
 	internal static object _159(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.RoomType)value, reader) : Read(default(Game.RoomType), reader);
 	}
-	#endregion
-	#region Nested type: Type160
 	internal static object _160(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.RoomMatchingCategory)value, reader) : Read(default(Game.RoomMatchingCategory), reader);
 	}
-	#endregion
-	#region Nested type: Type161
 	internal static object _161(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.EnterRoomAns.Error)value, reader) : Read(default(Game.EnterRoomAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type162
 	internal static object _162(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.RoomState)value, reader) : Read(default(Game.RoomState), reader);
 	}
-	#endregion
 
-	#region Nested type: Type165
 	internal static object _165(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.AIState)value, reader) : Read(default(Game.AIState), reader);
 	}
-	#endregion
-	#region Nested type: Type167
 	internal static object _167(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.UseObjectAns.Error)value, reader) : Read(default(Game.UseObjectAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type170
 	internal static object _170(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.UseItemAns.Error)value, reader) : Read(default(Game.UseItemAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type172
 	internal static object _172(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.ResurrectNoti.Error)value, reader) : Read(default(Game.ResurrectNoti.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type175
 	internal static object _175(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.ProductBuyAns.Error)value, reader) : Read(default(Shop.ProductBuyAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type178
 	internal static object _178(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.PurchaseInfo.Type)value, reader) : Read(default(Shop.PurchaseInfo.Type), reader);
 	}
-	#endregion
 
-	#region Nested type: Type181
 	internal static object _181(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.EnchantItemAns.Error)value, reader) : Read(default(Shop.EnchantItemAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type182
 	internal static object _182(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.ComposeItemAns.Error)value, reader) : Read(default(Shop.ComposeItemAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type183
 	internal static object _183(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.ChatReq.Category)value, reader) : Read(default(Shop.ChatReq.Category), reader);
 	}
-	#endregion
-	#region Nested type: Type184
 	internal static object _184(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.ShopLoginAns.Error)value, reader) : Read(default(Shop.ShopLoginAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type185
 	internal static object _185(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.RemoveItemReq.Type)value, reader) : Read(default(Shop.RemoveItemReq.Type), reader);
 	}
-	#endregion
-	#region Nested type: Type186
 	internal static object _186(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.RemoveItemAns.Error)value, reader) : Read(default(Shop.RemoveItemAns.Error), reader);
 	}
-	#endregion
 
-	#region Nested type: Type187
 	internal static object _187(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.BuyTowerKeyAns.Error)value, reader) : Read(default(Shop.BuyTowerKeyAns.Error), reader);
 	}
-	#endregion
 
-	#region Nested type: Type190
 	internal static object _190(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.BuySkillAns.Error)value, reader) : Read(default(Shop.BuySkillAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type191
 	internal static object _191(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Common.NoticeType)value, reader) : Read(default(Common.NoticeType), reader);
 	}
-	#endregion
 
-	#region Nested type: Type0
 	internal static object _0(object value, ProtoReader reader)
 	{
 		return value != null ? Read((MessageId)value, reader) : Read(default(MessageId), reader);
 	}
-	#endregion
 
-	#region Nested type: Type198
 	internal static object _198(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.DeathMatchEndNoti.EndType)value, reader) : Read(default(Game.DeathMatchEndNoti.EndType), reader);
 	}
-	#endregion
 
-	#region Nested type: Type199
 	internal static object _199(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.DeathMatchEndNoti.Winner)value, reader) : Read(default(Game.DeathMatchEndNoti.Winner), reader);
 	}
-	#endregion
-	#region Nested type: Type206
 	internal static object _206(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.BossRaidBuyKeyAns.Error)value, reader) : Read(default(Game.BossRaidBuyKeyAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type207
 	internal static object _207(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.LoadDataAns.Error)value, reader) : Read(default(Game.LoadDataAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type208
 	internal static object _208(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.SaveDataMoveRegisterAns.Error)value, reader) : Read(default(Game.SaveDataMoveRegisterAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type209
 	internal static object _209(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.TowerInfoAns.Error)value, reader) : Read(default(Game.TowerInfoAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type210
 	internal static object _210(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.TowerBuyKeyAns.Error)value, reader) : Read(default(Game.TowerBuyKeyAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type211
 	internal static object _211(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.TowerStartAns.Error)value, reader) : Read(default(Game.TowerStartAns.Error), reader);
 	}
-	#endregion
 
-	#region Nested type: Type212
 	internal static object _212(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.DeathMatchInfoAns.Error)value, reader) : Read(default(Game.DeathMatchInfoAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type215
 	internal static object _215(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.SaveCharDataAns.Error)value, reader) : Read(default(Game.SaveCharDataAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type216
 	internal static object _216(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.LoadCharDataAns.Error)value, reader) : Read(default(Game.LoadCharDataAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type217
 	internal static object _217(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.CreateCharAns.Error)value, reader) : Read(default(Shop.CreateCharAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type218
 	internal static object _218(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.DeleteCharAns.Error)value, reader) : Read(default(Shop.DeleteCharAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type219
 	internal static object _219(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.RankRewardAns.Error)value, reader) : Read(default(Game.RankRewardAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type220
 	internal static object _220(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Login.BanNoti.Reason)value, reader) : Read(default(Login.BanNoti.Reason), reader);
 	}
-	#endregion
 
-	#region Nested type: Type221
 	internal static object _221(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Login.CheckDeviceLoginAns.Error)value, reader) : Read(default(Login.CheckDeviceLoginAns.Error), reader);
 	}
-	#endregion
-	#region Nested type: Type222
 	internal static object _222(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.BanPlayerReason)value, reader) : Read(default(Game.BanPlayerReason), reader);
 	}
-	#endregion
-	#region Nested type: Type223
 	internal static object _223(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Login.ServerItem.State)value, reader) : Read(default(Login.ServerItem.State), reader);
 	}
-	#endregion
-	#region Nested type: Type231
 	internal static object _231(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Shop.Transaction.State)value, reader) : Read(default(Shop.Transaction.State), reader);
 	}
-	#endregion
-	#region Nested type: Type237
 	internal static object _237(object value, ProtoReader reader)
 	{
 		return value != null ? Read((Game.JDSaveData_v1.PerStageInfo.Rank)value, reader) : Read(default(Game.JDSaveData_v1.PerStageInfo.Rank), reader);
 	}
-	#endregion
 
 	protected override object Deserialize(int key, object value, ProtoReader reader)
 	{
