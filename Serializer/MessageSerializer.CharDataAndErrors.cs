@@ -20,11 +20,10 @@ public sealed partial class MessageSerializer : TypeModel
 		List<uint> list = value.existCharNos;
 		if (list != null)
 		{
-			List<uint> list2 = list;
-			int count = list2.Count;
+			int count = list.Count;
 			for (int i = 0; i < count; i++)
 			{
-				uint num3 = list2[i];
+				uint num3 = list[i];
 				ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 				ProtoWriter.WriteUInt32(num3, writer);
 			}
@@ -776,11 +775,10 @@ public sealed partial class MessageSerializer : TypeModel
 		List<obritia.Game.ItemOption> list = value.options;
 		if (list != null)
 		{
-			List<obritia.Game.ItemOption> list2 = list;
-			int count = list2.Count;
+			int count = list.Count;
 			for (int i = 0; i < count; i++)
 			{
-				obritia.Game.ItemOption item = list2[i];
+				obritia.Game.ItemOption item = list[i];
 				ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
 				SubItemToken token = ProtoWriter.StartSubItem(item, writer);
 				Write(item, writer);
