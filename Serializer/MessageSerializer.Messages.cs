@@ -13,9 +13,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         ProtoWriter.WriteUInt32(number, writer);
         string text;
         text = obj.charName;
-        if(text == null)
-        { }
-        else
+        if(text != null)
         {
             ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
             ProtoWriter.WriteString(text, writer);
@@ -177,9 +175,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         ProtoWriter.WriteBoolean(flag, writer);
         uint number;
         number = obj.chatRoomNo;
-        if(number == 0u)
-        { }
-        else
+        if(number != 0u)
         {
             ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
@@ -269,9 +265,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(obritia.Login.CheckDeviceLoginReq obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.CheckDeviceLoginReq)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.CheckDeviceLoginReq), obj.GetType());string text;
         text = obj.cscode;
-        if(text == null)
-        { }
-        else
+        if(text != null)
         {
             ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
             ProtoWriter.WriteString(text, writer);
@@ -374,42 +368,32 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
         ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(flag, writer);
         number = obj.maxHp;
-        if(number == 0u)
-        { }
-        else
+        if(number != 0u)
         {
             ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         number = obj.attack;
-        if(number == 0u)
-        { }
-        else
+        if(number != 0u)
         {
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         float factor;
         factor = obj.speedFactor;
-        if(factor == 0f)
-        { }
-        else
+        if(factor != 0f)
         {
             ProtoWriter.WriteFieldHeader(5, WireType.Fixed32, writer);
             ProtoWriter.WriteSingle(factor, writer);
         }
         number = obj.state;
-        if(number == 0u)
-        { }
-        else
+        if(number != 0u)
         {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
         }
         number = obj.curHp;
-        if(number == 0u)
-        { }
-        else
+        if(number != 0u)
         {
             ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
             ProtoWriter.WriteUInt32(number, writer);
