@@ -56,13 +56,13 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}obj.rankTable = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}obj.rankTable = reader.ReadUInt32();
                 break;
                 case 2:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}obj.charNo = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}obj.charNo = reader.ReadUInt32();
                 break;
                 case 3:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}obritia.Game.RankRewardReq nameTarget = obj;string text;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}obritia.Game.RankRewardReq nameTarget = obj;string text;
                 text = reader.ReadString();
                 if(text != null)
                 {
@@ -70,10 +70,10 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 }
                 break;
                 case 4:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}obj.classType = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}obj.classType = reader.ReadUInt32();
                 break;
                 case 5:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}obritia.Game.RankRewardReq langTarget = obj;obritia.Shop.Lang lang;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}obritia.Game.RankRewardReq langTarget = obj;obritia.Shop.Lang lang;
                 int wireValue = reader.ReadInt32();
                 switch(wireValue)
                 {
@@ -89,11 +89,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 break;
 
                 default:
-                if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Game.RankRewardReq created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardReq(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardReq(), reader);}return obj;
     }
     private static void Write(obritia.Game.RankRewardAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.RankRewardAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.RankRewardAns), obj.GetType());obritia.Game.RankRewardAns.Error error;
@@ -125,7 +125,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Game.RankRewardAns created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardAns(), reader);obj = created;}obritia.Game.RankRewardAns target = obj;obritia.Game.RankRewardAns.Error error;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardAns(), reader);}obritia.Game.RankRewardAns target = obj;obritia.Game.RankRewardAns.Error error;
                 int wireValue = reader.ReadInt32();
                 switch(wireValue)
                 {
@@ -139,11 +139,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 break;
 
                 default:
-                if(obj == null){obritia.Game.RankRewardAns created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardAns(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardAns(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Game.RankRewardAns created; ProtoReader.NoteObject(created = new obritia.Game.RankRewardAns(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.RankRewardAns(), reader);}return obj;
     }
     private static void Write(obritia.Shop.SwitchChatReq obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Shop.SwitchChatReq)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Shop.SwitchChatReq), obj.GetType());bool flag;
@@ -158,15 +158,15 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Shop.SwitchChatReq created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatReq(), reader);obj = created;}obj.onOff = reader.ReadBoolean();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatReq(), reader);}obj.onOff = reader.ReadBoolean();
                 break;
 
                 default:
-                if(obj == null){obritia.Shop.SwitchChatReq created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatReq(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatReq(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Shop.SwitchChatReq created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatReq(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatReq(), reader);}return obj;
     }
     private static void Write(obritia.Shop.SwitchChatAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Shop.SwitchChatAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Shop.SwitchChatAns), obj.GetType());bool flag;
@@ -188,18 +188,18 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Shop.SwitchChatAns created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatAns(), reader);obj = created;}obj.onOff = reader.ReadBoolean();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatAns(), reader);}obj.onOff = reader.ReadBoolean();
                 break;
                 case 2:
-                if(obj == null){obritia.Shop.SwitchChatAns created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatAns(), reader);obj = created;}obj.chatRoomNo = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatAns(), reader);}obj.chatRoomNo = reader.ReadUInt32();
                 break;
 
                 default:
-                if(obj == null){obritia.Shop.SwitchChatAns created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatAns(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatAns(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Shop.SwitchChatAns created; ProtoReader.NoteObject(created = new obritia.Shop.SwitchChatAns(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Shop.SwitchChatAns(), reader);}return obj;
     }
     private static void Write(obritia.Login.BanNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.BanNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.BanNoti), obj.GetType());obritia.Login.BanNoti.Reason reason;
@@ -236,7 +236,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Login.BanNoti created; ProtoReader.NoteObject(created = new obritia.Login.BanNoti(), reader);obj = created;}obritia.Login.BanNoti reasonTarget = obj;obritia.Login.BanNoti.Reason reason;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.BanNoti(), reader);}obritia.Login.BanNoti reasonTarget = obj;obritia.Login.BanNoti.Reason reason;
                 int wireValue = reader.ReadInt32();
                 switch(wireValue)
                 {
@@ -247,7 +247,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 reasonTarget.reason = reason;
                 break;
                 case 2:
-                if(obj == null){obritia.Login.BanNoti created; ProtoReader.NoteObject(created = new obritia.Login.BanNoti(), reader);obj = created;}obritia.Login.BanNoti msgTarget = obj;string text;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.BanNoti(), reader);}obritia.Login.BanNoti msgTarget = obj;string text;
                 text = reader.ReadString();
                 if(text != null)
                 {
@@ -256,11 +256,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 break;
 
                 default:
-                if(obj == null){obritia.Login.BanNoti created; ProtoReader.NoteObject(created = new obritia.Login.BanNoti(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.BanNoti(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Login.BanNoti created; ProtoReader.NoteObject(created = new obritia.Login.BanNoti(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.BanNoti(), reader);}return obj;
     }
     private static void Write(obritia.Login.CheckDeviceLoginReq obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.CheckDeviceLoginReq)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.CheckDeviceLoginReq), obj.GetType());string text;
@@ -278,7 +278,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Login.CheckDeviceLoginReq created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginReq(), reader);obj = created;}obritia.Login.CheckDeviceLoginReq target = obj;string text;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginReq(), reader);}obritia.Login.CheckDeviceLoginReq target = obj;string text;
                 text = reader.ReadString();
                 if(text != null)
                 {
@@ -287,11 +287,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 break;
 
                 default:
-                if(obj == null){obritia.Login.CheckDeviceLoginReq created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginReq(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginReq(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Login.CheckDeviceLoginReq created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginReq(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginReq(), reader);}return obj;
     }
     private static void Write(obritia.Login.CheckDeviceLoginAns obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Login.CheckDeviceLoginAns)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Login.CheckDeviceLoginAns), obj.GetType());obritia.Login.CheckDeviceLoginAns.Error error;
@@ -331,7 +331,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Login.CheckDeviceLoginAns created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginAns(), reader);obj = created;}obritia.Login.CheckDeviceLoginAns errorTarget = obj;obritia.Login.CheckDeviceLoginAns.Error error;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginAns(), reader);}obritia.Login.CheckDeviceLoginAns errorTarget = obj;obritia.Login.CheckDeviceLoginAns.Error error;
                 int wireValue = reader.ReadInt32();
                 switch(wireValue)
                 {
@@ -343,7 +343,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 errorTarget.errorCode = error;
                 break;
                 case 2:
-                if(obj == null){obritia.Login.CheckDeviceLoginAns created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginAns(), reader);obj = created;}obritia.Login.CheckDeviceLoginAns codeTarget = obj;string text;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginAns(), reader);}obritia.Login.CheckDeviceLoginAns codeTarget = obj;string text;
                 text = reader.ReadString();
                 if(text != null)
                 {
@@ -352,11 +352,11 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 break;
 
                 default:
-                if(obj == null){obritia.Login.CheckDeviceLoginAns created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginAns(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginAns(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Login.CheckDeviceLoginAns created; ProtoReader.NoteObject(created = new obritia.Login.CheckDeviceLoginAns(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Login.CheckDeviceLoginAns(), reader);}return obj;
     }
     private static void Write(obritia.Game.JuggernautChangeNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.JuggernautChangeNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.JuggernautChangeNoti), obj.GetType());uint number;
@@ -406,33 +406,33 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.objectId = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.objectId = reader.ReadUInt32();
                 break;
                 case 2:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.changed = reader.ReadBoolean();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.changed = reader.ReadBoolean();
                 break;
                 case 3:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.maxHp = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.maxHp = reader.ReadUInt32();
                 break;
                 case 4:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.attack = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.attack = reader.ReadUInt32();
                 break;
                 case 5:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.speedFactor = reader.ReadSingle();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.speedFactor = reader.ReadSingle();
                 break;
                 case 6:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.state = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.state = reader.ReadUInt32();
                 break;
                 case 7:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}obj.curHp = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}obj.curHp = reader.ReadUInt32();
                 break;
 
                 default:
-                if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Game.JuggernautChangeNoti created; ProtoReader.NoteObject(created = new obritia.Game.JuggernautChangeNoti(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.JuggernautChangeNoti(), reader);}return obj;
     }
     private static void Write(obritia.Game.BanPlayerNoti obj, ProtoBuf.ProtoWriter writer){
         if(obj.GetType() != typeof(obritia.Game.BanPlayerNoti)) TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.BanPlayerNoti), obj.GetType());obritia.Game.BanPlayerReason reason;
@@ -462,7 +462,7 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
             switch (field)
             {
                 case 1:
-                if(obj == null){obritia.Game.BanPlayerNoti created; ProtoReader.NoteObject(created = new obritia.Game.BanPlayerNoti(), reader);obj = created;}obritia.Game.BanPlayerNoti target = obj;obritia.Game.BanPlayerReason reason;
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.BanPlayerNoti(), reader);}obritia.Game.BanPlayerNoti target = obj;obritia.Game.BanPlayerReason reason;
                 int wireValue = reader.ReadInt32();
                 switch(wireValue)
                 {
@@ -473,15 +473,15 @@ public sealed partial class MessageSerializer : ProtoBuf.Meta.TypeModel
                 target.reason = reason;
                 break;
                 case 2:
-                if(obj == null){obritia.Game.BanPlayerNoti created; ProtoReader.NoteObject(created = new obritia.Game.BanPlayerNoti(), reader);obj = created;}obj.objectId = reader.ReadUInt32();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.BanPlayerNoti(), reader);}obj.objectId = reader.ReadUInt32();
                 break;
 
                 default:
-                if(obj == null){obritia.Game.BanPlayerNoti created; ProtoReader.NoteObject(created = new obritia.Game.BanPlayerNoti(), reader);obj = created;}reader.SkipField();
+                if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.BanPlayerNoti(), reader);}reader.SkipField();
                 break;
             }
         }
-        if(obj == null){obritia.Game.BanPlayerNoti created; ProtoReader.NoteObject(created = new obritia.Game.BanPlayerNoti(), reader);obj = created;}return obj;
+        if(obj == null){ProtoReader.NoteObject(obj = new obritia.Game.BanPlayerNoti(), reader);}return obj;
     }
     private static void Write(obritia.Login.Platform platform, ProtoBuf.ProtoWriter writer){
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
