@@ -73,14 +73,14 @@ public sealed partial class MessageSerializer : TypeModel
 
 	private static obritia.Game.CharSyncData Read(obritia.Game.CharSyncData value, ProtoReader reader)
 	{
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
 			if (value == null)
 			{
 				ProtoReader.NoteObject(value = new obritia.Game.CharSyncData(), reader);
 			}
-			switch (num)
+			switch (field)
 			{
 			case 1:
 				value.ver = reader.ReadUInt32();
@@ -118,9 +118,9 @@ public sealed partial class MessageSerializer : TypeModel
 			case 4:
 			{
 				obritia.Game.CharSyncData obj = value;
-				obritia.Game.CharSyncData.PerCharData field = value.curChar;
+				obritia.Game.CharSyncData.PerCharData curChar = value.curChar;
 				SubItemToken token = ProtoReader.StartSubItem(reader);
-				obritia.Game.CharSyncData.PerCharData perCharData = Read(field, reader);
+				obritia.Game.CharSyncData.PerCharData perCharData = Read(curChar, reader);
 				ProtoReader.EndSubItem(token, reader);
 				if (perCharData != null)
 				{
@@ -195,14 +195,14 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Game.SaveCharDataReq.StageResult Read(obritia.Game.SaveCharDataReq.StageResult value, ProtoReader reader)
 	{
 		obritia.Game.JDSaveData_v1.PerStageInfo.Rank rank = default(obritia.Game.JDSaveData_v1.PerStageInfo.Rank);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
 			if (value == null)
 			{
 				ProtoReader.NoteObject(value = new obritia.Game.SaveCharDataReq.StageResult(), reader);
 			}
-			switch (num)
+			switch (field)
 			{
 			case 1:
 				value.stageNo = reader.ReadUInt32();
@@ -213,8 +213,8 @@ public sealed partial class MessageSerializer : TypeModel
 			case 3:
 			{
 				obritia.Game.SaveCharDataReq.StageResult obj = value;
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					rank = obritia.Game.JDSaveData_v1.PerStageInfo.Rank.None;
@@ -229,7 +229,7 @@ public sealed partial class MessageSerializer : TypeModel
 					rank = obritia.Game.JDSaveData_v1.PerStageInfo.Rank.Rank3;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Game.JDSaveData_v1.PerStageInfo.Rank), num2);
+					reader.ThrowEnumException(typeof(obritia.Game.JDSaveData_v1.PerStageInfo.Rank), wireValue);
 					break;
 				}
 				obj.rank = rank;
@@ -267,13 +267,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Game.SaveCharDataAns.Error Read(obritia.Game.SaveCharDataAns.Error value, ProtoReader reader)
 	{
 		obritia.Game.SaveCharDataAns.Error error = default(obritia.Game.SaveCharDataAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					error = obritia.Game.SaveCharDataAns.Error.Success;
@@ -282,7 +282,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Game.SaveCharDataAns.Error.DBError;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Game.SaveCharDataAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Game.SaveCharDataAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -327,13 +327,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Game.LoadCharDataAns.Error Read(obritia.Game.LoadCharDataAns.Error value, ProtoReader reader)
 	{
 		obritia.Game.LoadCharDataAns.Error error = default(obritia.Game.LoadCharDataAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					error = obritia.Game.LoadCharDataAns.Error.Success;
@@ -354,7 +354,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Game.LoadCharDataAns.Error.SaveError3;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Game.LoadCharDataAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Game.LoadCharDataAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -396,13 +396,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Shop.CreateCharAns.Error Read(obritia.Shop.CreateCharAns.Error value, ProtoReader reader)
 	{
 		obritia.Shop.CreateCharAns.Error error = default(obritia.Shop.CreateCharAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 1:
 					error = obritia.Shop.CreateCharAns.Error.AlreadyExistedChar;
@@ -420,7 +420,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Shop.CreateCharAns.Error.UnknownItem;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Shop.CreateCharAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Shop.CreateCharAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -456,13 +456,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Shop.DeleteCharAns.Error Read(obritia.Shop.DeleteCharAns.Error value, ProtoReader reader)
 	{
 		obritia.Shop.DeleteCharAns.Error error = default(obritia.Shop.DeleteCharAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 1:
 					error = obritia.Shop.DeleteCharAns.Error.Success;
@@ -474,7 +474,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Shop.DeleteCharAns.Error.InternalFail;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Shop.DeleteCharAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Shop.DeleteCharAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -513,13 +513,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Game.RankRewardAns.Error Read(obritia.Game.RankRewardAns.Error value, ProtoReader reader)
 	{
 		obritia.Game.RankRewardAns.Error error = default(obritia.Game.RankRewardAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					error = obritia.Game.RankRewardAns.Error.Success;
@@ -534,7 +534,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Game.RankRewardAns.Error.DBError;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Game.RankRewardAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Game.RankRewardAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -567,13 +567,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Login.BanNoti.Reason Read(obritia.Login.BanNoti.Reason value, ProtoReader reader)
 	{
 		obritia.Login.BanNoti.Reason reason = default(obritia.Login.BanNoti.Reason);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					reason = obritia.Login.BanNoti.Reason.TemporaryBan;
@@ -582,7 +582,7 @@ public sealed partial class MessageSerializer : TypeModel
 					reason = obritia.Login.BanNoti.Reason.PermanentBan;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Login.BanNoti.Reason), num2);
+					reader.ThrowEnumException(typeof(obritia.Login.BanNoti.Reason), wireValue);
 					break;
 				}
 				value = reason;
@@ -618,13 +618,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Login.CheckDeviceLoginAns.Error Read(obritia.Login.CheckDeviceLoginAns.Error value, ProtoReader reader)
 	{
 		obritia.Login.CheckDeviceLoginAns.Error error = default(obritia.Login.CheckDeviceLoginAns.Error);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					error = obritia.Login.CheckDeviceLoginAns.Error.NoDevice;
@@ -636,7 +636,7 @@ public sealed partial class MessageSerializer : TypeModel
 					error = obritia.Login.CheckDeviceLoginAns.Error.BlockVersion;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Login.CheckDeviceLoginAns.Error), num2);
+					reader.ThrowEnumException(typeof(obritia.Login.CheckDeviceLoginAns.Error), wireValue);
 					break;
 				}
 				value = error;
@@ -669,13 +669,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Game.BanPlayerReason Read(obritia.Game.BanPlayerReason value, ProtoReader reader)
 	{
 		obritia.Game.BanPlayerReason banPlayerReason = default(obritia.Game.BanPlayerReason);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					banPlayerReason = obritia.Game.BanPlayerReason.Hacking;
@@ -684,7 +684,7 @@ public sealed partial class MessageSerializer : TypeModel
 					banPlayerReason = obritia.Game.BanPlayerReason.Abuse;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Game.BanPlayerReason), num2);
+					reader.ThrowEnumException(typeof(obritia.Game.BanPlayerReason), wireValue);
 					break;
 				}
 				value = banPlayerReason;
@@ -720,13 +720,13 @@ public sealed partial class MessageSerializer : TypeModel
 	private static obritia.Login.ServerItem.State Read(obritia.Login.ServerItem.State value, ProtoReader reader)
 	{
 		obritia.Login.ServerItem.State state = default(obritia.Login.ServerItem.State);
-		int num;
-		while ((num = reader.ReadFieldHeader()) > 0)
+		int field;
+		while ((field = reader.ReadFieldHeader()) > 0)
 		{
-			if (num == 1)
+			if (field == 1)
 			{
-				int num2 = reader.ReadInt32();
-				switch (num2)
+				int wireValue = reader.ReadInt32();
+				switch (wireValue)
 				{
 				case 0:
 					state = obritia.Login.ServerItem.State.Reserve;
@@ -738,7 +738,7 @@ public sealed partial class MessageSerializer : TypeModel
 					state = obritia.Login.ServerItem.State.Close;
 					break;
 				default:
-					reader.ThrowEnumException(typeof(obritia.Login.ServerItem.State), num2);
+					reader.ThrowEnumException(typeof(obritia.Login.ServerItem.State), wireValue);
 					break;
 				}
 				value = state;
