@@ -946,7 +946,7 @@ public class TorchCharacterController : MonoBehaviour {
 					_tweakedAttr._elementalContext._elementalDuration = (float)targetInfo.elementalDuration10 / 10.0f + 1.0f;
 					_tweakedAttr._isStartElemental = true;
 					
-					if(targetInfo.elementalType == 2u)// == ElementalType.Elemental_Ice
+					if(targetInfo.elementalType == (uint)ElementalType.Elemental_Ice)
 						_tweakedAttr._elementalContext._elementalAffectVal = (float)targetInfo.elementalValue100 / 100.0f;
 					else
 						_tweakedAttr._elementalContext._elementalAffectVal = (float)targetInfo.elementalValue100;
@@ -1092,8 +1092,7 @@ public class TorchCharacterController : MonoBehaviour {
 	
 	public virtual int CalcAttack(int skillDamagePercOrDamage)
 	{
-		int damage = skillDamagePercOrDamage;
-		return damage;
+		return skillDamagePercOrDamage;
 	}
 	
 	protected virtual void CalcDamage(Transform attacker, ref int damage, ref bool isCritical, HitStatusAttr attr)
@@ -1141,7 +1140,7 @@ public class TorchCharacterController : MonoBehaviour {
 			if(null != attacker)
 			{
 				atkPC = attacker.GetComponent<TorchPCSimulatedController>();
-				atkLocalPC = attacker.GetComponent<TorchPCLocalController>() as TorchPCLocalController;
+				atkLocalPC = attacker.GetComponent<TorchPCLocalController>();
 			}
 			
 			if(null != atkPC)
@@ -1943,7 +1942,7 @@ public class TorchCharacterController : MonoBehaviour {
 		
 		TorchRaceContext.eRaceID raceID = TorchRaceContext.eRaceID.e_None;
 		
-		TorchPCLocalController	lpc = attacker.GetComponent<TorchPCLocalController>() as TorchPCLocalController;
+		TorchPCLocalController	lpc = attacker.GetComponent<TorchPCLocalController>();
 		if(null != lpc)
 		{
 			raceID = lpc.GetObjectType();
