@@ -329,7 +329,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 				TorchPCLocalController pcController = ObjectManager.Instance.GetLocalPC().GetComponent<TorchPCLocalController>();
 				pcController._OwnerNetId = _info.simpleInfo.name;
 
-				pcController.SetTeamID(_info.redTeam ? TorchCharacterController.TeamID.Delta : TorchCharacterController.TeamID.UT);
+				pcController.SetTeamID(_info.redTeam ? TorchCharacterController.TeamID.e_RedTeam : TorchCharacterController.TeamID.e_BlueTeam);
 			}
 
 			_player._textName.gameObject.active = true;
@@ -458,7 +458,7 @@ public class NetworkLobbyMenuController : MonoBehaviour {
 
 			if ((null != cc) && (cc._isPC))
 			{
-				cc.SetTeamID(redTeam ? TorchCharacterController.TeamID.Delta : TorchCharacterController.TeamID.UT);
+				cc.SetTeamID(redTeam ? TorchCharacterController.TeamID.e_RedTeam : TorchCharacterController.TeamID.e_BlueTeam);
 			}
 		}
 	}
