@@ -76,7 +76,7 @@ public class TorchStringTable : MonoBehaviour
 	{
 		Table.Clear();
 		
-		LangID langId = (LangID)GetLangId();
+		LangID langId = GetLangId();
 		switch(langId)
 		{
 		case LangID.e_Korean:
