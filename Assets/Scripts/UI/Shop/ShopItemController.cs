@@ -252,7 +252,7 @@ public class ShopItemController : ItemBaseController
 				{
 					_imgAttDef.gameObject.active = true;
 					_imgAttDef.SetControlState(UIButton.CONTROL_STATE.DISABLED);
-					_textMainStat.Text = ((uint)data.unionValueMin).ToString();
+					_textMainStat.Text = data.unionValueMin.ToString();
 				}
 				else
 				{
@@ -355,22 +355,22 @@ public class ShopItemController : ItemBaseController
 
 
 			// 대표 아템
-			ItemInfo item2 = _product.items[0];
-			ItemData data2 = PridaRix.JDItemTable.GetItemData((ItemType)item2.itemType);
+			ItemInfo mainItem = _product.items[0];
+			ItemData mainData = PridaRix.JDItemTable.GetItemData((ItemType)mainItem.itemType);
 
 			// 대표 스탯 출력 (착용 아이템 없는 경우 최초 아템을 대표로)
-			if(data2 != null && data2.IsWeapon())
+			if(mainData != null && mainData.IsWeapon())
 			{
 				_imgAttDef.gameObject.active = true;
 				_imgAttDef.SetControlState(UIButton.CONTROL_STATE.NORMAL);
-				_textMainStat.Text = ((uint)(data2.unionValueAvg+0.5f)).ToString();
+				_textMainStat.Text = ((uint)(mainData.unionValueAvg+0.5f)).ToString();
 				_textMainStat.gameObject.active = true;
 			}
-			else if( data2 != null && data2.IsCloth() )
+			else if( mainData != null && mainData.IsCloth() )
 			{
 				_imgAttDef.gameObject.active = true;
 				_imgAttDef.SetControlState(UIButton.CONTROL_STATE.DISABLED);
-				_textMainStat.Text = ((uint)data2.unionValueMin).ToString();
+				_textMainStat.Text = mainData.unionValueMin.ToString();
 				_textMainStat.gameObject.active = true;
 			}
 			_btnLens.gameObject.SetActiveRecursively(true);	// 돋보기 보이게
