@@ -81,7 +81,7 @@ public class TorchCharacterCustomizer : MonoBehaviour
 				replaceObject.layer = TorchCharacterController.weaponLayer;
 				
 				TorchPCLocalController pcController = _charController as TorchPCLocalController;
-				TorchPCSimulatedController pcController2 = _charController as TorchPCSimulatedController;
+				TorchPCSimulatedController simulatedController = _charController as TorchPCSimulatedController;
 				if (isLeftSocket) {
 					_charController._leftWeapon = replaceObject.transform;
 					MeleeWeaponTrail meleeWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();
@@ -98,11 +98,11 @@ public class TorchCharacterCustomizer : MonoBehaviour
 						
 						pcController._leftWeaponTrail = meleeWeaponTrail;
 					}
-					else if (null != pcController2) {
-						if (null != pcController2._leftWeaponTrail)
-						    Destroy(pcController2._leftWeaponTrail.gameObject);
+					else if (null != simulatedController) {
+						if (null != simulatedController._leftWeaponTrail)
+						    Destroy(simulatedController._leftWeaponTrail.gameObject);
 						
-						pcController2._leftWeaponTrail = meleeWeaponTrail;
+						simulatedController._leftWeaponTrail = meleeWeaponTrail;
 					}
 				}
 				else {
@@ -121,11 +121,11 @@ public class TorchCharacterCustomizer : MonoBehaviour
 						
 						pcController._rightWeaponTrail = meleeWeaponTrail;
 					}
-					else if (null != pcController2) {
-						if (null != pcController2._rightWeaponTrail)
-						    Destroy(pcController2._rightWeaponTrail.gameObject);
+					else if (null != simulatedController) {
+						if (null != simulatedController._rightWeaponTrail)
+						    Destroy(simulatedController._rightWeaponTrail.gameObject);
 						
-						pcController2._rightWeaponTrail = meleeWeaponTrail;
+						simulatedController._rightWeaponTrail = meleeWeaponTrail;
 					}
 				}
 				
@@ -161,7 +161,7 @@ public class TorchCharacterCustomizer : MonoBehaviour
 				replaceObject.layer = TorchCharacterController.weaponLayer;
 						
 				TorchPCLocalController pcController = _charController as TorchPCLocalController;
-				TorchPCSimulatedController pcController2 = _charController as TorchPCSimulatedController;
+				TorchPCSimulatedController simulatedController = _charController as TorchPCSimulatedController;
 				
 				_charController._rightWeapon = replaceObject.transform;
 				MeleeWeaponTrail meleeWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();
@@ -178,11 +178,11 @@ public class TorchCharacterCustomizer : MonoBehaviour
 					
 					pcController._rightWeaponTrail = meleeWeaponTrail;
 				}
-				else if (null != pcController2) {
-					if (null != pcController2._rightWeaponTrail)
-					    Destroy(pcController2._rightWeaponTrail.gameObject);
+				else if (null != simulatedController) {
+					if (null != simulatedController._rightWeaponTrail)
+					    Destroy(simulatedController._rightWeaponTrail.gameObject);
 					
-					pcController2._rightWeaponTrail = meleeWeaponTrail;
+					simulatedController._rightWeaponTrail = meleeWeaponTrail;
 				}
 				
 				Destroy(weapon);
@@ -207,20 +207,20 @@ public class TorchCharacterCustomizer : MonoBehaviour
 			}			
 			
 			TorchPCLocalController pcController = _charController as TorchPCLocalController;
-			TorchPCSimulatedController pcController2 = _charController as TorchPCSimulatedController;
+			TorchPCSimulatedController simulatedController = _charController as TorchPCSimulatedController;
 			if (isLeftSocket) {
 				_charController._leftWeapon = weapon.transform;
 				if (pcController)
 					pcController._leftWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();
-				if (pcController2)
-					pcController2._leftWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();
+				if (simulatedController)
+					simulatedController._leftWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();
 			}
 			else {
 				_charController._rightWeapon = weapon.transform;
 				if (pcController)
 					pcController._rightWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();		
-				if (pcController2)
-					pcController2._rightWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();	
+				if (simulatedController)
+					simulatedController._rightWeaponTrail = weapon.transform.GetComponentInChildren<MeleeWeaponTrail>();	
 			}
 		}
 		
