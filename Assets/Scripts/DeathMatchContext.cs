@@ -490,10 +490,10 @@ public class DeathMatchContext : MonoBehaviour
 			Transform t = ObjectManager.Instance.FindObject(noti.juggernautInfo.objectId);
 			if (null != t)
 			{
-				TorchCharacterController local = t.GetComponent<TorchCharacterController>();	// 다른 사람의 캐릭터도
-				if (null != local)
+				TorchCharacterController juggernaut = t.GetComponent<TorchCharacterController>();	// 다른 사람의 캐릭터도
+				if (null != juggernaut)
 				{
-					local.ToggleJuggernautState(true, noti.juggernautInfo.maxHp, noti.juggernautInfo.curHp, noti.juggernautInfo.speedFactor);
+					juggernaut.ToggleJuggernautState(true, noti.juggernautInfo.maxHp, noti.juggernautInfo.curHp, noti.juggernautInfo.speedFactor);
 				}
 			}
 			
@@ -720,11 +720,11 @@ public class DeathMatchContext : MonoBehaviour
 
 		if (true == isMyGain)
 		{
-			Transform victimThrasform = ObjectManager.Instance.FindObject(noti.victim.objectId);
-			if (null != victimThrasform)
+			Transform victimTransform = ObjectManager.Instance.FindObject(noti.victim.objectId);
+			if (null != victimTransform)
 			{
-				Transform go = GameObject.Instantiate(_uiController._timeGainedEffectPrefab, victimThrasform.position, Quaternion.identity) as Transform;
-				ValueGainedEffectHandler handler = go.GetComponent<ValueGainedEffectHandler>();
+				Transform effect = GameObject.Instantiate(_uiController._timeGainedEffectPrefab, victimTransform.position, Quaternion.identity) as Transform;
+				ValueGainedEffectHandler handler = effect.GetComponent<ValueGainedEffectHandler>();
 				if (null != handler)
 				{
 					handler.SetUITarget(_juggernautLeaderBoard._myScoreText.transform, 0.8f, 0.4f);
