@@ -152,7 +152,7 @@ public class ProtoLevelSceneHandler : MonoBehaviour
 
     void SetTargetFrameRate()
     {
-        TorchQualitySetting.Quality currQualitay = TorchQualitySetting.Instance.GetCurrSetting();
+        TorchQualitySetting.Quality currQuality = TorchQualitySetting.Instance.GetCurrSetting();
         
         if (TorchQualitySetting.Instance.IsHighQuality())
         {
@@ -220,8 +220,8 @@ public class ProtoLevelSceneHandler : MonoBehaviour
 
     void PreLoadMobs()
     {
-        TorchQualitySetting.Quality currQualitay = TorchQualitySetting.Instance.GetCurrSetting();
-        if (TorchQualitySetting.Quality.low == currQualitay)
+        TorchQualitySetting.Quality currQuality = TorchQualitySetting.Instance.GetCurrSetting();
+        if (TorchQualitySetting.Quality.low == currQuality)
         {
             return;
         }
