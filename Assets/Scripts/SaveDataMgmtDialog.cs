@@ -120,7 +120,7 @@ public class SaveDataMgmtDialog : MonoBehaviour
 		if (_isLoadingData)
 			return;
 
-		bool hasLevel5charater = false;
+		bool hasLevel5Character = false;
 		uint maxCharCount = 4;
 		if (PridaRix.JDGameData.GetCharCount() > 0) {
 			for (uint i = 1; i <= maxCharCount; ++i) {
@@ -129,13 +129,13 @@ public class SaveDataMgmtDialog : MonoBehaviour
 					continue;
 
 				if (charData.level >= 5) {
-					hasLevel5charater = true;
+					hasLevel5Character = true;
 					break;
 				}
 			}
 		}
 
-		if (hasLevel5charater) {
+		if (hasLevel5Character) {
 			ErrorPopup.ShowNeedNotRestore();
 			return;
 		}
