@@ -311,9 +311,9 @@ public class MainMenuController : MonoBehaviour
 		}
 	}
 	
-	void OnApplicationPause(bool flag)
+	void OnApplicationPause(bool pauseStatus)
 	{
-		if (flag) {
+		if (pauseStatus) {
 		}
 		else
 		{

@@ -87,9 +87,9 @@ public class RalratiaLiveDialog : MonoBehaviour
     }
 
 #if UNITY_ANDROID && !UNITY_EDITOR
-    private void OnApplicationPause(bool flag)
+    private void OnApplicationPause(bool pauseStatus)
     {
-        if (!flag)
+        if (!pauseStatus)
         {
             updateUI();
         }
