@@ -94,8 +94,8 @@ public class LogoSceneHandler : MonoBehaviour
 
     void showPrivacyButton()
     {
-        TorchStringTable.LangID engId = TorchStringTable.GetLangId();
-        if (RalratiaManager.Instance.GetDeviceLanguage().Substring(0, 2) == "en" || engId == TorchStringTable.LangID.e_English)
+        TorchStringTable.LangID langId = TorchStringTable.GetLangId();
+        if (RalratiaManager.Instance.GetDeviceLanguage().Substring(0, 2) == "en" || langId == TorchStringTable.LangID.e_English)
         {
             _btnPrivacyPolicy.gameObject.SetActiveRecursively(true);
         }
@@ -461,8 +461,7 @@ public class LogoSceneHandler : MonoBehaviour
 
     void OnBtnPrivacy() 
     {
-        string strURL = "http://policy.example/news.php?m=policy";
-        Application.OpenURL(strURL);
+        Application.OpenURL("http://policy.example/news.php?m=policy");
     }
 
     void OnBtnLogin()
