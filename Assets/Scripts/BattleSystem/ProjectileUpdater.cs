@@ -119,8 +119,8 @@ public class ProjectileUpdater : ProjectileBase
             uint skillLevel = 1;
             if (_Owner == ObjectManager.Instance.GetLocalPC())
             {
-                obritia.Game.JDSaveData_v1.PerSkillInfo rslt = PridaRix.JDGameData.GetSelCharSkill(skillIndex);
-                skillLevel = rslt.skillLevel;
+                obritia.Game.JDSaveData_v1.PerSkillInfo skillInfo = PridaRix.JDGameData.GetSelCharSkill(skillIndex);
+                skillLevel = skillInfo.skillLevel;
             }
             else
             {
@@ -279,10 +279,10 @@ public class ProjectileUpdater : ProjectileBase
 
         if (hitted)
         {
-			TorchPCLocalController _local = ownerController as TorchPCLocalController;
-			if (null != _local && _applyAttr.applyDamage)
+			TorchPCLocalController pcController = ownerController as TorchPCLocalController;
+			if (null != pcController && _applyAttr.applyDamage)
 			{
-				_local.AddRageCount();
+				pcController.AddRageCount();
 
                 IsometricCameraController mainCamController = Camera.mainCamera.GetComponent<IsometricCameraController>();
                 if (null != mainCamController &&
