@@ -217,8 +217,7 @@ public class SkillMenuController : MonoBehaviour
 		{
 			UIButton btn = pair.Value;
 			// delete gage texts
-			string btnString = btn.Text;
-			btn.Text = btnString.Replace("[#0000FF]", string.Empty);
+			btn.Text = btn.Text.Replace("[#0000FF]", string.Empty);
 		}
 	}
 	
@@ -228,8 +227,7 @@ public class SkillMenuController : MonoBehaviour
 		{
 			UIButton btn = pair.Value;
 			// delete gage texts
-			string btnString = btn.Text;
-			btn.Text = btnString.Replace("[#0000FF]", string.Empty);
+			btn.Text = btn.Text.Replace("[#0000FF]", string.Empty);
 		}
 	}
 
@@ -698,9 +696,7 @@ public class SkillMenuController : MonoBehaviour
 	{
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
 
-		UIButton selectedButton = (UIButton)ptr.targetObj;
-
-		_selectedSkillBtn = selectedButton;
+		_selectedSkillBtn = (UIButton)ptr.targetObj;
 		
 		foreach(KeyValuePair<uint, UIButton> pair in _skills)
 		{
@@ -727,9 +723,7 @@ public class SkillMenuController : MonoBehaviour
 		
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
 		
-		UIButton selectedButton = (UIButton)ptr.targetObj;
-		
-		_selectedSkillBtn = selectedButton;
+		_selectedSkillBtn = (UIButton)ptr.targetObj;
 		
 		foreach(KeyValuePair<uint, UIButton> pair in _bpskills)
 		{
@@ -1418,9 +1412,7 @@ public class SkillMenuController : MonoBehaviour
 		if(null != info)
 			skillLevel = info.skillLevel;
 		
-		SkillLevelDataBase retData = UpdateUI_SkillButtonClicked( (uint)skillIndex, skillLevel);
-		
-		_selectedSkillBtn.Data = retData;
+		_selectedSkillBtn.Data = UpdateUI_SkillButtonClicked( (uint)skillIndex, skillLevel);
 		
 		_selectCircleAnim.position = _selectedSkillBtn.transform.position - Vector3.forward;
 		_selectCircleAnim.localRotation = Quaternion.identity;
