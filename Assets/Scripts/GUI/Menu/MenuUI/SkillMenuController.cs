@@ -258,9 +258,9 @@ public class SkillMenuController : MonoBehaviour
 			{
 				UIButton button = skillButtonObj[skillButtonObjIndex].transform.GetChild(i).GetComponent<UIButton>();
 
-				string skillName = button.transform.name.Remove(0, 9);
+				string keyText = button.transform.name.Remove(0, 9);
 				
-				uint key = uint.Parse(skillName);
+				uint key = uint.Parse(keyText);
 				uint skillIndex = key / 10u;
 				uint skillLevel = key % 10u;
 				
@@ -495,62 +495,62 @@ public class SkillMenuController : MonoBehaviour
 			return string.Empty;
 		
 		string retStr = "Lv." + data.SkillLevel.ToString() + ": ";
-		string tStr = string.Empty;
+		string descStr = string.Empty;
 		
 		switch( data.SkillIndex )
 		{
 		case 1001:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.DecRageReqCount, data.AddRageDuration );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.DecRageReqCount, data.AddRageDuration );
 			break;
 		
 		case 1002:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.CritDmg1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.CritDmg1000 / 10.0f).ToString("0.0") );
 			break;
 		
 		case 1003:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.CritPer1000 / 10.0f).ToString("0.0")  );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.CritPer1000 / 10.0f).ToString("0.0")  );
 			break;
 
 		
 		case 1004:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.AddHp );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.AddHp );
 			break;
 		
 		case 1005:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.AddMp );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), data.AddMp );
 			break;
 
 		
 		case 1006:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.DodgePer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.DodgePer1000 / 10.0f).ToString("0.0") );
 			break;
 		
 		case 1007:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.MpRegenPer1000 / 100.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.MpRegenPer1000 / 100.0f).ToString("0.0") );
 			break;
 
 		case 1008:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.AttackPer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.AttackPer1000 / 10.0f).ToString("0.0") );
 			break;
 		
 		case 1009:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.ResistPer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.ResistPer1000 / 10.0f).ToString("0.0") );
 			break;
 		
 		case 1010:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.PotionPer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.PotionPer1000 / 10.0f).ToString("0.0") );
 			break;
 
 		case 1011:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.AddGoldPer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.AddGoldPer1000 / 10.0f).ToString("0.0") );
 			break;
 		
 		case 1012:
-			tStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.ArmorPer1000 / 10.0f).ToString("0.0") );
+			descStr = string.Format( TorchStringTable.Instance.GetString( data.Description + "_desc"), ((float)data.ArmorPer1000 / 10.0f).ToString("0.0") );
 			break;		
 		}
 		
-		retStr = retStr + tStr;
+		retStr = retStr + descStr;
 		
 		return retStr;
 	}
@@ -919,18 +919,18 @@ public class SkillMenuController : MonoBehaviour
 			deleteExclamationMark(_selectedSkillBtn.transform);
 			enableBuyButtons(false, false);
 			
-			string skillName = "Btn_Skill" + levelData.SkillIndex.ToString() + (levelData.SkillLevel + 1).ToString();
+			string nextButtonName = "Btn_Skill" + levelData.SkillIndex.ToString() + (levelData.SkillLevel + 1).ToString();
 			GameObject panel = (_isBPActiveSkillTab == true) ? _activeBPSkillButtons : _activeSkillButtons;
-			Transform obj = UnityUtil.FindChild(panel.transform, skillName);
+			Transform nextButtonTr = UnityUtil.FindChild(panel.transform, nextButtonName);
 			
-			if(null != obj)
+			if(null != nextButtonTr)
 			{
-				UIButton button = obj.GetComponent<UIButton>();
+				UIButton button = nextButtonTr.GetComponent<UIButton>();
 				SkillLevelData nextLevelData = (SkillLevelData)button.Data;
 				if(null != nextLevelData
 					&& nextLevelData.PCLevelCap <= PridaRix.JDGameData.Level)
 				{
-					showExclamationMark(obj, true, true);
+					showExclamationMark(nextButtonTr, true, true);
 				}
 			}
 		}
