@@ -102,9 +102,9 @@ public class BossRaidContext : MonoBehaviour {
   private static GameObject _bossRaidResultDialogPrefab;
   IEnumerator Process_ShowBossRaidResult(BossRaidEndNoti noti) {
     foreach(BossRaidEndNoti.RewardInfo reward in noti.rewards) {
-      Transform obj = ObjectManager.Instance.FindObject(reward.objectId);
+      Transform pcTr = ObjectManager.Instance.FindObject(reward.objectId);
       if(reward.objectId == ObjectManager.Instance.GetLocalPCObjectId()) {
-        TorchPCLocalController localPc = obj.GetComponent<TorchPCLocalController>();
+        TorchPCLocalController localPc = pcTr.GetComponent<TorchPCLocalController>();
         
         JDGameData.BP += reward.bp;
         
