@@ -37,8 +37,8 @@ public class NotEnoughGemBuyDialog : UnityEngine.MonoBehaviour {
 		}
 
 		_gemPrice.Text = "$"+((float)_product.dollarPrice - 0.01f).ToString("0.00");
-		TorchItemDef.ItemData _itemData = PridaRix.JDItemTable.GetItemData(TorchItemDef.ItemType.Gem);
-		_gemName.Text = TorchColorTag.ColoredItemName(_itemData.grade, _itemData.displayName, 7, true);
+		TorchItemDef.ItemData itemData = PridaRix.JDItemTable.GetItemData(TorchItemDef.ItemType.Gem);
+		_gemName.Text = TorchColorTag.ColoredItemName(itemData.grade, itemData.displayName, 7, true);
 
 		UIManager.instance.SetTopMostCtrl(transform, OnClickBackButton);
 	}
