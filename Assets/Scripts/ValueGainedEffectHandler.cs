@@ -28,7 +28,7 @@ public class ValueGainedEffectHandler : MonoBehaviour {
         Vector3 targetPos = Vector3.zero;
         Vector3 currPos = Vector3.zero;
 
-        Vector3 intialPos = transform.position;
+        Vector3 initialPos = transform.position;
 
         // 지형 무시하고 multiLayer로 체크해야 하므로 camera의 distanceFromCamera를 가져온다. 
         IsometricCameraController camController = Camera.mainCamera.GetComponent<IsometricCameraController>();
@@ -42,9 +42,9 @@ public class ValueGainedEffectHandler : MonoBehaviour {
             targetPos = ray.GetPoint(lookAtDist);
 
             float ratio = Mathf.Min(1f, (accumTime / duration));
-            currPos.x = TorchEaseFunctions.easeInCubic(intialPos.x, targetPos.x, ratio);
-            currPos.y = TorchEaseFunctions.easeInCubic(intialPos.y, targetPos.y, ratio);
-            currPos.z = TorchEaseFunctions.easeInCubic(intialPos.z, targetPos.z, ratio);
+            currPos.x = TorchEaseFunctions.easeInCubic(initialPos.x, targetPos.x, ratio);
+            currPos.y = TorchEaseFunctions.easeInCubic(initialPos.y, targetPos.y, ratio);
+            currPos.z = TorchEaseFunctions.easeInCubic(initialPos.z, targetPos.z, ratio);
             transform.position = currPos;
             yield return null;
             accumTime += Time.deltaTime;
