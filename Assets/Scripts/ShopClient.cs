@@ -351,7 +351,7 @@ public class ShopClient : MonoBehaviour
 		StopCoroutine("Process_Connect");
 		Disconnect();
 
-		retryConnectElpased = 3;
+		retryConnectElapsed = 3;
 	}
 
 	public bool IsConnecting()
@@ -369,7 +369,7 @@ public class ShopClient : MonoBehaviour
 		return _logined;
 	}
 
-	float retryConnectElpased = 0;
+	float retryConnectElapsed = 0;
 
 	IEnumerator Process_Connect()
 	{
@@ -1032,10 +1032,10 @@ public class ShopClient : MonoBehaviour
 		if (false == _inited)
 			return;
 
-		retryConnectElpased += Time.deltaTime;
+		retryConnectElapsed += Time.deltaTime;
 		if (false == sock.IsConnected()) {
-			if (retryConnectElpased > 2.0f) {
-				retryConnectElpased = 0;
+			if (retryConnectElapsed > 2.0f) {
+				retryConnectElapsed = 0;
 				if (_retainConnection == false)
 					return;
 				if (isConnecting_)
