@@ -30,8 +30,7 @@ public class RecentChatMessageController : MonoBehaviour
 		
 		if(message.Length > _trimStartMessageLength)
 		{
-			string newMessage = message.Substring(0, _trimStartMessageLength) + "...";
-			recentChatMessageBtn.Text = newMessage;
+			recentChatMessageBtn.Text = message.Substring(0, _trimStartMessageLength) + "...";
 		}
 		else
 		{
