@@ -392,8 +392,6 @@ public class TorchCharacterController : MonoBehaviour {
 		e_BlueTeam = 3,
 		e_Mob = 9,
 		e_BgObject = 10,
-		Delta = e_RedTeam,		// the lobby's names of the two teams
-		UT = e_BlueTeam,
 	}
 
 	public enum PVPEffectIndex
