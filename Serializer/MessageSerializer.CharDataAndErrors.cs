@@ -11,21 +11,21 @@ public sealed partial class MessageSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.CharSyncData), value.GetType());
 		}
-		uint num = value.ver;
+		uint ver = value.ver;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num, writer);
-		uint num2 = value.gold;
+		ProtoWriter.WriteUInt32(ver, writer);
+		uint gold = value.gold;
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num2, writer);
+		ProtoWriter.WriteUInt32(gold, writer);
 		List<uint> list = value.existCharNos;
 		if (list != null)
 		{
 			int count = list.Count;
 			for (int i = 0; i < count; i++)
 			{
-				uint num3 = list[i];
+				uint charNo = list[i];
 				ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
-				ProtoWriter.WriteUInt32(num3, writer);
+				ProtoWriter.WriteUInt32(charNo, writer);
 			}
 		}
 		obritia.Game.CharSyncData.PerCharData curChar = value.curChar;
@@ -36,38 +36,38 @@ public sealed partial class MessageSerializer : TypeModel
 			Write(curChar, writer);
 			ProtoWriter.EndSubItem(token, writer);
 		}
-		uint num4 = value.curCharNo;
+		uint curCharNo = value.curCharNo;
 		ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num4, writer);
-		uint num5 = value.curPurchaseId;
-		if (num5 != 0)
+		ProtoWriter.WriteUInt32(curCharNo, writer);
+		uint curPurchaseId = value.curPurchaseId;
+		if (curPurchaseId != 0)
 		{
 			ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
-			ProtoWriter.WriteUInt32(num5, writer);
+			ProtoWriter.WriteUInt32(curPurchaseId, writer);
 		}
-		uint num6 = value.curItemSerial;
-		if (num6 != 0)
+		uint curItemSerial = value.curItemSerial;
+		if (curItemSerial != 0)
 		{
 			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
-			ProtoWriter.WriteUInt32(num6, writer);
+			ProtoWriter.WriteUInt32(curItemSerial, writer);
 		}
-		uint num7 = value.lastRunDay;
-		if (num7 != 0)
+		uint lastRunDay = value.lastRunDay;
+		if (lastRunDay != 0)
 		{
 			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
-			ProtoWriter.WriteUInt32(num7, writer);
+			ProtoWriter.WriteUInt32(lastRunDay, writer);
 		}
-		uint num8 = value.gem;
-		if (num8 != 0)
+		uint gem = value.gem;
+		if (gem != 0)
 		{
 			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
-			ProtoWriter.WriteUInt32(num8, writer);
+			ProtoWriter.WriteUInt32(gem, writer);
 		}
-		uint num9 = value.battlePoint;
-		if (num9 != 0)
+		uint battlePoint = value.battlePoint;
+		if (battlePoint != 0)
 		{
 			ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
-			ProtoWriter.WriteUInt32(num9, writer);
+			ProtoWriter.WriteUInt32(battlePoint, writer);
 		}
 	}
 
@@ -164,9 +164,9 @@ public sealed partial class MessageSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.SaveCharDataReq.StageResult), value.GetType());
 		}
-		uint num = value.stageNo;
+		uint stageNo = value.stageNo;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num, writer);
+		ProtoWriter.WriteUInt32(stageNo, writer);
 		bool flag = value.timeAttack;
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteBoolean(flag, writer);
@@ -757,21 +757,21 @@ public sealed partial class MessageSerializer : TypeModel
 		{
 			TypeModel.ThrowUnexpectedSubtype(typeof(obritia.Game.ItemInstance), value.GetType());
 		}
-		uint num = value.itemType;
+		uint itemType = value.itemType;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num, writer);
-		uint num2 = value.stackCount;
+		ProtoWriter.WriteUInt32(itemType, writer);
+		uint stackCount = value.stackCount;
 		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num2, writer);
-		uint num3 = value.enchantLevel;
+		ProtoWriter.WriteUInt32(stackCount, writer);
+		uint enchantLevel = value.enchantLevel;
 		ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num3, writer);
-		uint num4 = value.minVal;
+		ProtoWriter.WriteUInt32(enchantLevel, writer);
+		uint minVal = value.minVal;
 		ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num4, writer);
-		uint num5 = value.maxVal;
+		ProtoWriter.WriteUInt32(minVal, writer);
+		uint maxVal = value.maxVal;
 		ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
-		ProtoWriter.WriteUInt32(num5, writer);
+		ProtoWriter.WriteUInt32(maxVal, writer);
 		List<obritia.Game.ItemOption> list = value.options;
 		if (list != null)
 		{
