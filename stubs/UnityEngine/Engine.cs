@@ -53,7 +53,14 @@ namespace StandIn
 			Input.NextFrame();
 
 			List<GameObject> objects = _objects.FindAll(go => !go._destroyed);
-			forEachRunning(objects, mb => !mb._started, mb => { mb._started = true; Messages.Callback(mb, "Start"); });
+			// what a Start instantiates starts within the same pass, before the Updates, as in Unity
+			HashSet<GameObject> seen = new HashSet<GameObject>(objects);
+			List<GameObject> batch = objects;
+			while (batch.Count > 0) {
+				forEachRunning(batch, mb => !mb._started, mb => { mb._started = true; Messages.Callback(mb, "Start"); });
+				batch = _objects.FindAll(go => !go._destroyed && seen.Add(go));
+				objects.AddRange(batch);
+			}
 			forEachRunning(objects, mb => mb._started, mb => Messages.Callback(mb, "Update"));
 			Coroutines.StepAll();
 			forEachRunning(objects, mb => mb._started, mb => Messages.Callback(mb, "LateUpdate"));
